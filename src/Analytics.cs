@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
-using ThreadedTree;
 
 namespace CyteVia
 {
@@ -1022,8 +1021,8 @@ namespace CyteVia
 
       void ReadForecastData()
       {
-         DailyAgeDynamics = new double[(int)Database.AgencyType.NumSales][];
-         DailyAgeIntegral = new double[(int)Database.AgencyType.NumSales][];
+         DailyAgeDynamics = new double[(int)Database.AgencyType.AgencyCount][];
+         DailyAgeIntegral = new double[(int)Database.AgencyType.AgencyCount][];
          // Each line holds one age in days, with one column per agency. Columns beyond the agency
          // count are ignored.
          string[] AllDynamics = System.IO.File.ReadAllLines("d:\\DailyDynamics.csv");
@@ -1032,7 +1031,7 @@ namespace CyteVia
             DailyAgeDynamics[i] = new double[AllDynamics.Length];
             DailyAgeIntegral[i] = new double[AllDynamics.Length];
          }
-         double[] TotalIntegral = new double[(int)Database.AgencyType.NumSales];
+         double[] TotalIntegral = new double[(int)Database.AgencyType.AgencyCount];
          for (int i = 0; i < AllDynamics.Length; i++)
          {
             string[] SplV = AllDynamics[i].Split(new char[] { ',' });

@@ -122,7 +122,7 @@ namespace CyteVia
                         results.RevenueByCollection[(int)logic.DB.FileInfoArray[FileId].SubType] += FileRevenue;
 
                         // results.Sales and results.Revenue have the same 11 slots as ItemSales
-                        // and ItemRevenue. The earnings-split pie reads them by AgencyType value.
+                        // and ItemRevenue.
                         for (int j = 0; j < ItemSales.Length; j++)
                         {
                             results.Sales[j] += ItemSales[j];
@@ -228,7 +228,7 @@ namespace CyteVia
                     results.MaxAgePerAgency[i] = results.MaxAge;
 
                 results.RevenueByFileType = new double[7];
-                results.RevenueByCollection = new double[3];
+                results.RevenueByCollection = new double[(int)Database.FileInfo.FileSubType.General + 1];
 
                 // The revenue, download and file-count arrays are sized by FileSetNames, but the
                 // age arrays are sized by FileSetFileList. Both are indexed by the same set index.
@@ -753,15 +753,8 @@ namespace CyteVia
                     break;
                 case AgencyChartType.AgencyChartEarningsSplit:
                     {
-                        // This array is built in a fixed agency order from the per-item revenue
-                        // slots, not from RevenuePerAgency.
-                        double[] earningsSplit = {  results.Revenue[(int)AgencyType.ShutterstockAll],
-                                                    results.Revenue[(int)AgencyType.AdobeStock],
-                                                    results.Revenue[(int)AgencyType.AlamyVector],
-                                                    results.Revenue[(int)AgencyType.Vecteezy],
-                                                    results.Revenue[(int)AgencyType.VectorStock],
-                                                    results.Revenue[(int)AgencyType.Istock],
-                                                    results.Revenue[(int)AgencyType.Dreamstime]};
+                        // The split is the revenue per FileSubType, so point i is subtype i.
+                        double[] earningsSplit = results.RevenueByCollection;
 
                         UpdateAgencyPieChart(chartParams, earningsSplit);
                     }

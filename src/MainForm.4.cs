@@ -156,6 +156,7 @@ namespace CyteVia
                 AgencyChart.Series[0].Points[(int)Database.FileInfo.FileSubType.Prints].LegendText = "Prints";
                 AgencyChart.Series[0].Points[(int)Database.FileInfo.FileSubType.Delayed].LegendText = "Delayed";
                 AgencyChart.Series[0].Points[(int)Database.FileInfo.FileSubType.Partner].LegendText = "Partner";
+                AgencyChart.Series[0].Points[(int)Database.FileInfo.FileSubType.General].LegendText = "General";
             }
             else if (chartParams.agencyChartType == AgencyChartType.AgencyChartEarningsByFileType)
             {

@@ -69,7 +69,7 @@ namespace CyteVia
         /// numeric suffix starting at 2: adding "Revenue" three times gives "Revenue", "Revenue-2"
         /// and "Revenue-3". This keeps FindByName and the legend unambiguous.
         /// </summary>
-        private int AddChartSeries(ChartParams chartParams, ref Chart chart, string SeriesName, bool Downloads, bool bForceLine = false)
+        private int AddChartSeries(ChartParams chartParams, ref Chart chart, string SeriesName, bool Downloads, bool bForceLine = false, bool bOnSeconadryAxis = false)
         {
             int Count = chart.Series.Count();
             // in case of duplicate use the series name with a number at the end

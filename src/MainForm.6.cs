@@ -422,7 +422,7 @@ namespace CyteVia
                             AddChartSeries(chartParams, ref PrimaryChart, "Revenue Projection", Downloads, bOnSeconadryAxis: false);
                             // On stacked bars every series needs a point at each x. Zeros before
                             // EndPosInclusive keep the projection stacked on the right buckets.
-                            if (chartParams.visualType == CharVisualType.StackedBar)
+                            if (chartParams.visualType == CharVisualType.Bar)
                             {
                                 for (int bucket = StartPosExclusive; bucket < EndPosInclusive; bucket++)
                                 {

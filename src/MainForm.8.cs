@@ -10,7 +10,7 @@ using System.ComponentModel;
 using System.Diagnostics;
 using System.Drawing.Imaging;
 using System.Drawing.Printing;
-using Database;
+using static CyteVia.Database;
 
 namespace CyteVia
 {

@@ -762,14 +762,6 @@ namespace CyteVia
             }
         }
 
-        public enum InternetConnectionState
-        {
-            INTERNET_CONNECTION_MODEM = 1,
-            INTERNET_CONNECTION_LAN = 2,
-            INTERNET_CONNECTION_PROXY = 4,
-            INTERNET_CONNECTION_MODEM_BUSY = 8
-        }
-
 
         #endregion
     }

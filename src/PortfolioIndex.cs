@@ -906,7 +906,7 @@ namespace CyteVia
                         // Only Shutterstock files count, and only ones whose keywords are not in
                         // alphabetical order, since those show a chosen order. The first such file
                         // in a group counts for the whole group.
-                        if (DB.FileInfoArray[FileId].Agency == Database.FileInfo.AgencyType.Shutterstock)
+                        if (DB.FileInfoArray[FileId].Agency == Database.AgencyType.Shutterstock)
                         {
                             if (!KeywordsAreOrdered(DB, FileId))
                             {

@@ -1,0 +1,6 @@
+namespace CyteVia
+{
+    public static class AgencyAPI
+    {
+    }
+}

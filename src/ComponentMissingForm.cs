@@ -1,0 +1,8 @@
+using System.Windows.Forms;
+
+namespace CyteVia
+{
+    public partial class ComponentMissingForm : Form
+    {
+    }
+}

@@ -1,0 +1,11 @@
+using System.Windows.Forms;
+
+namespace CyteVia
+{
+    public partial class ExportIdeasForm : Form
+    {
+        public Database DB;
+        public Logic logic;
+        public int[] SelectedFileList;
+    }
+}

@@ -1,0 +1,11 @@
+using System.Collections.Generic;
+using System.Windows.Forms;
+
+namespace CyteVia
+{
+    public partial class SuggestKeywordsForm : Form
+    {
+        public Database DB;
+        public List<int> Files;
+    }
+}
