@@ -5,14 +5,45 @@ using System.Windows.Forms;
 
 namespace CyteVia
 {
+    /// <summary>
+    /// Shows a database thumbnail beside the closest local files. OK with a candidate picked sets
+    /// SelectedIndex to its position in Images2; otherwise it stays -1.
+    /// </summary>
     public partial class MatchForm : Form
     {
         public List<Image> Images2;
-        public int SelectedIndex;
+        public int SelectedIndex = -1;
+
+        public MatchForm()
+        {
+            InitializeComponent();
+        }
 
         public void SetImage1(Image Img)
         {
-            throw new NotImplementedException("issue 7");
+            picImage1.Image = Img;
+        }
+
+        private void MatchForm_Load(object sender, EventArgs e)
+        {
+            if (Images2 == null)
+                return;
+            // A candidate without a picture keeps its place as an empty square.
+            for (int i = 0; i < Images2.Count; i++)
+            {
+                imlCandidates.Images.Add(Images2[i] ?? new Bitmap(1, 1));
+                lstCandidates.Items.Add(new ListViewItem((i + 1).ToString(), i));
+            }
+        }
+
+        private void btnOK_Click(object sender, EventArgs e)
+        {
+            SelectedIndex = lstCandidates.SelectedIndices.Count > 0 ? lstCandidates.SelectedIndices[0] : -1;
+        }
+
+        private void lstCandidates_DoubleClick(object sender, EventArgs e)
+        {
+            btnOK.PerformClick();
         }
     }
 }

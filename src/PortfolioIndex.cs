@@ -596,7 +596,7 @@ namespace CyteVia
                                     MinDiff = num8;
                                     MaxIdx = j;
                                 }
-                                if (DB.FileInfoArray[FileId].Type == Database.FileInfo.FileType.Image && !bVideoFile[j])
+                                if (DB.FileInfoArray[FileId].Type != Database.FileInfo.FileType.Video && !bVideoFile[j])
                                 {
                                     MinDiff = num8;
                                     MaxIdx = j;
@@ -614,7 +614,7 @@ namespace CyteVia
                                         TopMatchingFiles.Add(num8, j);
                                     }
                                 }
-                                if (DB.FileInfoArray[FileId].Type == Database.FileInfo.FileType.Image && !bVideoFile[j])
+                                if (DB.FileInfoArray[FileId].Type != Database.FileInfo.FileType.Video && !bVideoFile[j])
                                 {
                                     if (bDisplayDialog && !TopMatchingFiles.ContainsKey(num8))
                                     {
@@ -974,6 +974,7 @@ namespace CyteVia
             PortfolioIndex subIndex = new PortfolioIndex(DestinationPath + "\\");
             subIndex.PortfolioPath = "";
             subIndex.DestinationPath = "";
+            subIndex.PortfolioPath2 = subIndex.PortfolioPath3 = subIndex.PortfolioBackPath = "";
             subIndex.FileInfoList = new FileIndexInfo[FileList.Count];
 
             for (int i = 0; i < FileList.Count; i++)
@@ -991,6 +992,7 @@ namespace CyteVia
                 }
             }
             subIndex.Save(subIndex.IndexFileName);
+            subIndex.Dispose();
         }
         string GetFilesetFolder(Database DB, int SetIndex)
         {
