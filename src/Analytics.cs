@@ -258,7 +258,7 @@ namespace CyteVia
                      }
                      // The by-type totals are indexed by the same year as YearlySales, so their
                      // inner arrays need one slot per year from the oldest upload year.
-                     RevenueBySaleType[(int)SaleDay.Sales.Type][YearIndex] += TotalPrice;
+                     if (YearIndex >= 0) RevenueBySaleType[(int)SaleDay.Sales.Type][YearIndex] += TotalPrice;
                   }
                }
             }
@@ -868,14 +868,12 @@ namespace CyteVia
             {
                // Walks back up to six months from the month before DateNow. A negative index
                // reaches into the previous year: -1 maps to PrevSales[1] (December) and to
-               // MonthWeights[10]; -3 maps to PrevSales[3] (October) and MonthWeights[8].
+               // MonthWeights[11]; -3 maps to PrevSales[3] (October) and MonthWeights[9].
                int MonthIndex = DateNow.Month - 1 - i;
                if (MonthIndex < 0)
                {
                   int PrevMonthIndex = (0-MonthIndex);
-                  // The weight index is one below the month the PrevSales slot holds: slot 1 is
-                  // December but is divided by MonthWeights[10].
-                  WeightedSale += PrevSales[PrevMonthIndex] / DB.MonthWeights[MonthIndex+12-1];
+                  WeightedSale += PrevSales[PrevMonthIndex] / DB.MonthWeights[MonthIndex+12];
                   if (PrevSales[PrevMonthIndex] > 0) WeightedSaleCount++;
                }
                else

@@ -544,9 +544,9 @@ namespace CyteVia
 			Array.Resize(ref FileUniqueList, FileUniqueList.Length+1);
 			FileUniqueList[FileUniqueList.Length-1].FilesIds=new int[FilesToSplit.Length];
 			FileUniqueList[FileUniqueList.Length-1].bOnline=true;
-			UpdateUniqueFileRevenueTotals(FileUniqueList.Length-1);
 			for(int i=0; i<FilesToSplit.Length; ++i)
 				FileUniqueList[FileUniqueList.Length-1].FilesIds[i]=FilesToSplit[i];
+			UpdateUniqueFileRevenueTotals(FileUniqueList.Length-1);
 
 			UpdateFileIdToUniqueIdIndex();
 			bDatabaseChanged=true;

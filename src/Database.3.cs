@@ -277,8 +277,8 @@ namespace CyteVia
 
         /// <summary>
         /// Merges duplicate keywords, drops marker words, compacts FileKeywords, and remaps sale
-        /// indexes. It does nothing when FileKeywords is null, and it leaves null when every
-        /// keyword is dropped.
+        /// indexes and keyword orders. It does nothing when FileKeywords is null, and it leaves
+        /// null when every keyword is dropped.
         /// </summary>
         public void CleanupKeywords()
         {
@@ -290,6 +290,8 @@ namespace CyteVia
             // Maps each old keyword index to its new index, or to -1 when the keyword was merged
             // into an earlier one or dropped. Only KeywordSales indexes are remapped through it.
             int[] KeywordIndexRemapping = new int[FileKeywords.Length];
+            // Keyword orders follow a merged keyword to the one it was merged into.
+            int[] KeywordOrderRemapping = new int[FileKeywords.Length];
 
             for (int n = 0; n < FileKeywords.Length; n++)
             {
@@ -307,6 +309,7 @@ namespace CyteVia
                         {
                             //Found a duplicate, so just remap the fileids
                             Found = true;
+                            KeywordOrderRemapping[n] = n2;
 
                             if (FileKeywords[n].FileIds != null)
                             {
@@ -346,7 +349,10 @@ namespace CyteVia
                 // Words carrying these markers are dropped like duplicates, so they get a -1 remap
                 // and their file ids are discarded rather than merged.
                 if ((Word.IndexOf("Fotolia #") != -1) || (Word.IndexOf("representative_category_id") != -1) || (Word.IndexOf("&hellip") != -1))
+                {
                     Found = true;
+                    KeywordOrderRemapping[n] = -1;
+                }
 
 
                 if (!Found)
@@ -361,6 +367,7 @@ namespace CyteVia
                     NewKeywords[NewKeywords.Length - 1] = FileKeywords[n];
                     NewKeywords[NewKeywords.Length - 1].Word = Word;
                     KeywordIndexRemapping[n] = NewKeywords.Length - 1;
+                    KeywordOrderRemapping[n] = NewKeywords.Length - 1;
                 }
                 else
                     KeywordIndexRemapping[n] = -1; //Removing
@@ -369,6 +376,8 @@ namespace CyteVia
             //Remap all the keywords in use
             for (int n = 0; n < FileInfoArray.Length; n++)
             {
+                if (FileInfoArray[n].KeywordsOrder != null)
+                    FileInfoArray[n].KeywordsOrder = FileInfoArray[n].KeywordsOrder.Where(k => k >= 0 && k < KeywordOrderRemapping.Length && KeywordOrderRemapping[k] >= 0).Select(k => KeywordOrderRemapping[k]).Distinct().ToArray();
                 if (FileInfoArray[n].KeywordSales != null)
                 {
                     for (int n2 = 0; n2 < FileInfoArray[n].KeywordSales.Length; n2++)

@@ -8,9 +8,10 @@ namespace CyteVia
     {
         public int[] SearchFilesBySingleKeyword(string Keyword)
         {
-            // Sized to one slot per entry of FileInfoArray, which bounds how many hits a branch
-            // can write. The array is shrunk to the real count before it is returned.
-            int[] Result = new int[FileInfoArray.Length];
+            // Sized for the most hits the branches can write together: one per release of each
+            // file, one per group, and three per file (iStock keyword, keyword and title). The
+            // array is shrunk to the real count before it is returned.
+            int[] Result = new int[3 * FileInfoArray.Length + (FileUniqueList != null ? FileUniqueList.Length : 0) + FileInfoArray.Sum(f => f.Releases != null ? f.Releases.Length : 0)];
             int NbResult = 0;
 
             //Search by Adobe Id number
@@ -99,7 +100,7 @@ namespace CyteVia
                             // release.
                             if (ReleaseList[ReleaseId].Name.IndexOf(SearchKw, StringComparison.CurrentCultureIgnoreCase) != -1)
                             {
-                                if (FileIdToUniqueIdIndex[i] > 0)
+                                if (FileIdToUniqueIdIndex[i] >= 0)
                                 {
                                     Result[NbResult] = FileIdToUniqueIdIndex[i];
                                     NbResult++;
@@ -123,7 +124,7 @@ namespace CyteVia
                             int ReleaseId = FileInfoArray[i].Releases[j];
                             if ((ReleaseList[ReleaseId].Gender != null) && (ReleaseList[ReleaseId].Gender.ToLower().CompareTo(SearchKw.ToLower()) == 0))
                             {
-                                if (FileIdToUniqueIdIndex[i] > 0)
+                                if (FileIdToUniqueIdIndex[i] >= 0)
                                 {
                                     Result[NbResult] = FileIdToUniqueIdIndex[i];
                                     NbResult++;
@@ -147,7 +148,7 @@ namespace CyteVia
                             int ReleaseId = FileInfoArray[i].Releases[j];
                             if ((ReleaseList[ReleaseId].Ethnicity != null) && (ReleaseList[ReleaseId].Ethnicity.ToLower().IndexOf(SearchKw, StringComparison.CurrentCultureIgnoreCase) != -1))
                             {
-                                if (FileIdToUniqueIdIndex[i] > 0)
+                                if (FileIdToUniqueIdIndex[i] >= 0)
                                 {
                                     Result[NbResult] = FileIdToUniqueIdIndex[i];
                                     NbResult++;
@@ -202,7 +203,7 @@ namespace CyteVia
                                 int ReleaseId = FileInfoArray[i].Releases[j];
                                 if ((ReleaseList[ReleaseId].Age >= MinAge) && (ReleaseList[ReleaseId].Age <= MaxAge))
                                 {
-                                    if (FileIdToUniqueIdIndex[i] > 0)
+                                    if (FileIdToUniqueIdIndex[i] >= 0)
                                     {
                                         // Property releases also have an age field, but only
                                         // people are counted as matches.
@@ -254,7 +255,7 @@ namespace CyteVia
                             }
                             if ((NbModels >= MinModels ) && (NbModels <= MaxModels))
                             {
-                                if (FileIdToUniqueIdIndex[i] > 0)
+                                if (FileIdToUniqueIdIndex[i] >= 0)
                                 {
                                     Result[NbResult] = FileIdToUniqueIdIndex[i];
                                     NbResult++;
@@ -299,7 +300,7 @@ namespace CyteVia
                             }
                             if (NbPropertiesInFile == NbProperties)
                             {
-                                if (FileIdToUniqueIdIndex[i] > 0)
+                                if (FileIdToUniqueIdIndex[i] >= 0)
                                 {
                                     Result[NbResult] = FileIdToUniqueIdIndex[i];
                                     NbResult++;
@@ -317,7 +318,7 @@ namespace CyteVia
                 {
                     if (FileInfoArray[i].Filename != null && FileInfoArray[i].Filename != "ZNOTFOUND")
                     {
-                        if (FileIdToUniqueIdIndex[i] > 0)
+                        if (FileIdToUniqueIdIndex[i] >= 0)
                         {
                             Result[NbResult] = FileIdToUniqueIdIndex[i];
                             NbResult++;
@@ -776,7 +777,7 @@ namespace CyteVia
                                     int FileYear = ExtractYear(FileInfoArray[i].Filename);
                                     if( (FileYear >= SearchYear) && (FileYear <= SearchYear2) )
                                     {
-                                        if (FileIdToUniqueIdIndex[i] > 0)
+                                        if (FileIdToUniqueIdIndex[i] >= 0)
                                         {
                                             Result[NbResult] = FileIdToUniqueIdIndex[i];
                                             NbResult++;
@@ -1066,9 +1067,9 @@ namespace CyteVia
                             }
                             else
                             {
-                                // A leading "not" starts from every index from 0 to
-                                // FileInfoArray.Length - 1 and then removes the term's matches.
-                                List = new int[FileInfoArray.Length];
+                                // A leading "not" starts from every unique file index and
+                                // then removes the term's matches.
+                                List = new int[FileUniqueList.Length];
                                 for (int i = 0; i < List.Length; i++) List[i] = i;
                                 List = SubstractSortedArrays(List, FilesTemp);
                             }
@@ -1132,7 +1133,7 @@ namespace CyteVia
                                 // to.
                                 if (FileInfoArray[FileIndex].Agency == Agency)
                                 {
-                                    if (SaleType1 == SaleInfo.SaleType.Count || SaleType1 == SaleDays[d].Sales[s].Type || SaleType2 == SaleInfo.SaleType.Count || SaleType2 == SaleDays[d].Sales[s].Type)
+                                    if ((SaleType1 == SaleInfo.SaleType.Count && SaleType2 == SaleInfo.SaleType.Count) || SaleType1 == SaleDays[d].Sales[s].Type || SaleType2 == SaleDays[d].Sales[s].Type)
                                         Total += SaleDays[d].Sales[s].TotalPrice;
                                 }
                             }
@@ -1162,7 +1163,7 @@ namespace CyteVia
                                 int FileIndex = SaleDays[d].Sales[s].FileIndex;
                                 if (FileInfoArray[FileIndex].Agency == Agency)
                                 {
-                                    if (SaleType1 == SaleInfo.SaleType.Count || SaleType1 == SaleDays[d].Sales[s].Type || SaleType2 == SaleInfo.SaleType.Count || SaleType2 == SaleDays[d].Sales[s].Type)
+                                    if ((SaleType1 == SaleInfo.SaleType.Count && SaleType2 == SaleInfo.SaleType.Count) || SaleType1 == SaleDays[d].Sales[s].Type || SaleType2 == SaleDays[d].Sales[s].Type)
                                         Total += SaleDays[d].Sales[s].Count;
                                 }
                             }

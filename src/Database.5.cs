@@ -187,6 +187,7 @@ namespace CyteVia
                 {
                     this.FileInfoArray[i].Revenue = 0f;
                     this.FileInfoArray[i].RevenueLastMonth = 0f;
+                    this.FileInfoArray[i].RevenueFirst90Days = 0f;
                 }
             }
             if (this.SaleDays != null)
@@ -207,8 +208,6 @@ namespace CyteVia
                                 fileInfoArray = this.FileInfoArray;
                                 fileInfoArray[fileIndex].RevenueLastMonth += GetSalePriceUSD(this.SaleDays[j].Sales[k], this.SaleDays[j].Date.Year);
                             }
-                            // RevenueFirst90Days is never reset here, unlike Revenue and
-                            // RevenueLastMonth, so each call adds on top of the earlier value.
                             int firstDaysLimit = 90;
                             if (this.SaleDays[j].Date.Subtract(this.FileInfoArray[fileIndex].UploadDate).Days <= firstDaysLimit)
                             {

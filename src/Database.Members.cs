@@ -23,16 +23,6 @@ namespace CyteVia
         [XmlIgnore]
         public static Dictionary<AgencyType, string> SiteBoundInfo = new Dictionary<AgencyType, string>();
 
-        public DatabaseSaveResult Save(string FolderPath)
-        {
-            throw new NotImplementedException("issue 4");
-        }
-
-        public static Database Load(string FolderPath, bool bInReadOnly, out string ErrorMsg)
-        {
-            throw new NotImplementedException("issue 4");
-        }
-
         public void GetLoginPassword(AgencyType Agency, out string Login, out string Password)
         {
             Login = null;
@@ -44,7 +34,15 @@ namespace CyteVia
                     if (LoginInfo[i].Agency == Agency)
                     {
                         Login = LoginInfo[i].Login;
-                        Password = DecryptBytes(LoginInfo[i].Password);
+                        try
+                        {
+                            Password = DecryptBytes(LoginInfo[i].Password);
+                        }
+                        catch (System.Security.Cryptography.CryptographicException)
+                        {
+                            // A password stored under another key reads as none, so it is asked
+                            // for again.
+                        }
                         return;
                     }
                 }
@@ -244,69 +242,312 @@ namespace CyteVia
             }
         }
 
-        public int UpdateUploadDate(long FileId, DateTime UploadDate, string Filename, AgencyType Agency, FileInfo.FileStatus Status, FileInfo.FileType Type, FileInfo.FileSubType SubType)
+        /// <summary>
+        /// Creates the agency's file when it is new and sets its upload date, status, type and
+        /// subtype. A file that belongs to no group gets a group of its own, so it shows in the
+        /// portfolio. The address of the thumbnail is not stored: the caller fetches the thumbnail
+        /// and passes it to SetThumbnailsImage. Returns the file's index.
+        /// </summary>
+        public int UpdateUploadDate(long FileId, DateTime UploadDate, string ThumbnailUrl, AgencyType Agency, FileInfo.FileStatus Status, FileInfo.FileType Type, FileInfo.FileSubType SubType)
         {
-            throw new NotImplementedException("issue 4");
+            int FileIndex = AddFile(FileId, Agency, Status);
+            FileInfoArray[FileIndex].UploadDate = UploadDate;
+            FileInfoArray[FileIndex].Status = Status;
+            FileInfoArray[FileIndex].Type = Type;
+            FileInfoArray[FileIndex].SubType = SubType;
+
+            if (FileIdToUniqueIdIndex == null || FileIdToUniqueIdIndex.Length != FileInfoArray.Length)
+            {
+                UpdateFileIdToUniqueIdIndex();
+            }
+            if (FileUniqueList == null || FileIdToUniqueIdIndex[FileIndex] < 0)
+            {
+                int Group = FileUniqueList == null ? 0 : FileUniqueList.Length;
+                Array.Resize(ref FileUniqueList, Group + 1);
+                FileUniqueList[Group].FilesIds = new int[] { FileIndex };
+                FileUniqueList[Group].bOnline = Status == FileInfo.FileStatus.Online || Status == FileInfo.FileStatus.Deleted;
+                UpdateFileIdToUniqueIdIndex();
+            }
+            bDatabaseChanged = true;
+            return FileIndex;
         }
 
+        /// <summary>
+        /// With bOverrideBudget the set's Budget and HoursSpent are shared equally among its
+        /// files. Every file of the set then gets the set's hourly rate: the revenue earned and
+        /// still expected, less the budget, per hour spent.
+        /// </summary>
         public void UpdateBudgeting(int FileSetIndex)
         {
-            throw new NotImplementedException("issue 4");
+            int[] Files = FileSets[FileSetIndex].FilesIds;
+            if (Files != null && Files.Length > 0)
+            {
+                SubsetInfo Subset = new SubsetInfo();
+                foreach (int Unique in Files)
+                {
+                    if (FileSets[FileSetIndex].bOverrideBudget)
+                    {
+                        FileUniqueList[Unique].Budget = FileSets[FileSetIndex].Budget / Files.Length;
+                        FileUniqueList[Unique].HoursSpent = FileSets[FileSetIndex].HoursSpent / Files.Length;
+                    }
+                    Subset.RevenueEstimate += FileUniqueList[Unique].Revenue + EstimateFutureRevenue(Unique);
+                    Subset.Budget += FileUniqueList[Unique].Budget;
+                    Subset.HoursSpent += FileUniqueList[Unique].HoursSpent;
+                    Subset.FileCount++;
+                }
+                if (Subset.HoursSpent > 0)
+                {
+                    Subset.HourlyRate = (Subset.RevenueEstimate - Subset.Budget) / Subset.HoursSpent;
+                }
+                foreach (int Unique in Files)
+                {
+                    FileUniqueList[Unique].SubsetHourlyRate = Subset.HourlyRate;
+                }
+            }
+            UpdateFileSetRevenueTotals(FileSetIndex);
+            bDatabaseChanged = true;
         }
 
+        /// <summary>
+        /// RevenueEstimate is the set's monthly revenue and RevenueDecreaseEstimate the drop of
+        /// its yearly revenue per year, as Analytics.EstimateMonthlyRevenue gives them. Both are
+        /// kept in the set's history and shared among its files by the revenue each has earned
+        /// (equally when none has earned any).
+        /// </summary>
         public void UpdateRevenueEstimates(int FileSetIndex, float RevenueEstimate, float RevenueDecreaseEstimate)
         {
-            throw new NotImplementedException("issue 4");
+            FileSetEstimate[] History = FileSets[FileSetIndex].EstimatedRevenueHistory;
+            int n = History == null ? 0 : History.Length;
+            Array.Resize(ref History, n + 1);
+            History[n].Date = DateTime.Now;
+            History[n].EstimatedRevenue = RevenueEstimate;
+            History[n].EstimatedRevenueDecrease = RevenueDecreaseEstimate;
+            FileSets[FileSetIndex].EstimatedRevenueHistory = History;
+
+            int[] Files = FileSets[FileSetIndex].FilesIds;
+            if (Files != null && Files.Length > 0)
+            {
+                float TotalRevenue = 0;
+                foreach (int Unique in Files)
+                {
+                    TotalRevenue += FileUniqueList[Unique].Revenue;
+                }
+                foreach (int Unique in Files)
+                {
+                    float Share = TotalRevenue > 0 ? FileUniqueList[Unique].Revenue / TotalRevenue : 1.0f / Files.Length;
+                    FileUniqueList[Unique].EstimatedRevenue = RevenueEstimate * Share;
+                    FileUniqueList[Unique].EstimatedRevenueDecrease = RevenueDecreaseEstimate * Share;
+                    FileUniqueList[Unique].TotalEstimatedRevenue = FileUniqueList[Unique].Revenue + EstimateFutureRevenue(Unique);
+                }
+            }
+            bDatabaseChanged = true;
         }
 
+        /// <summary>
+        /// The revenue still to come from the group's monthly estimate and its yearly decrease.
+        /// </summary>
         public float EstimateFutureRevenue(int FileUniqueIndex)
         {
-            throw new NotImplementedException("issue 4");
+            return FutureRevenue(DateTime.Now, FileUniqueList[FileUniqueIndex].EstimatedRevenue, FileUniqueList[FileUniqueIndex].EstimatedRevenueDecrease);
         }
 
+        /// <summary>
+        /// The lifetime revenue projected for the group's files, the sum of their
+        /// RevenueMultiplier as Analytics.UpdateFileMultipliers sets it.
+        /// </summary>
         public float EstimateTotalRevenue(int FileUniqueIndex)
         {
-            throw new NotImplementedException("issue 4");
+            float Total = 0;
+            if (FileUniqueList[FileUniqueIndex].FilesIds != null)
+            {
+                foreach (int FileIndex in FileUniqueList[FileUniqueIndex].FilesIds)
+                {
+                    Total += FileInfoArray[FileIndex].RevenueMultiplier;
+                }
+            }
+            return Total;
         }
 
         public float EstimateFilesetFutureRevenue(int FileSetIndex)
         {
-            throw new NotImplementedException("issue 4");
+            float Total = 0;
+            if (FileSets[FileSetIndex].FilesIds != null)
+            {
+                foreach (int Unique in FileSets[FileSetIndex].FilesIds)
+                {
+                    Total += EstimateFutureRevenue(Unique);
+                }
+            }
+            return Total;
         }
 
+        /// <summary>
+        /// The revenue the set was expected to bring after Date, by an estimate made that day.
+        /// </summary>
         public float EstimateFilesetFutureRevenue(int FileSetIndex, DateTime Date, float EstimatedRevenue, float EstimatedRevenueDecrease)
         {
-            throw new NotImplementedException("issue 4");
+            return FutureRevenue(Date, EstimatedRevenue, EstimatedRevenueDecrease);
         }
 
+        const int FutureRevenueYears = 10;
+
+        /// <summary>
+        /// The monthly revenue runs to the end of From's year; each later year earns the yearly
+        /// revenue less one more YearlyDecrease, until that reaches 0 or FutureRevenueYears pass.
+        /// For example 10 a month from July 1 with a decrease of 40 gives 60 + 80 + 40 = 180.
+        /// </summary>
+        static float FutureRevenue(DateTime From, float MonthlyRevenue, float YearlyDecrease)
+        {
+            if (MonthlyRevenue <= 0)
+            {
+                return 0;
+            }
+            double Yearly = MonthlyRevenue * 12.0;
+            double Future = Yearly * new DateTime(From.Year + 1, 1, 1).Subtract(From).TotalDays / (DateTime.IsLeapYear(From.Year) ? 366 : 365);
+            for (int Year = 0; Year < FutureRevenueYears; Year++)
+            {
+                Yearly -= YearlyDecrease;
+                if (Yearly <= 0)
+                {
+                    break;
+                }
+                Future += Yearly;
+            }
+            return (float)Future;
+        }
+
+        /// <summary>
+        /// One value per group: the day number of the newest upload among its files of the
+        /// agencies the filter lets through, or -1 when it has none, so newer groups rank higher.
+        /// </summary>
         public float[] CalculateUploadDateMetric(bool[] AgencyFilter)
         {
-            throw new NotImplementedException("issue 4");
+            float[] Metrics = new float[FileUniqueList.Length];
+            for (int i = 0; i < FileUniqueList.Length; i++)
+            {
+                Metrics[i] = -1;
+                if (FileUniqueList[i].FilesIds != null)
+                {
+                    foreach (int FileIndex in FileUniqueList[i].FilesIds)
+                    {
+                        if (AgencyFilter == null || AgencyFilter[(int)FileInfoArray[FileIndex].Agency])
+                        {
+                            Metrics[i] = Math.Max(Metrics[i], FileInfoArray[FileIndex].UploadDate.Ticks / TimeSpan.TicksPerDay);
+                        }
+                    }
+                }
+            }
+            return Metrics;
         }
 
+        /// <summary>
+        /// The file's thumbnail at the memory cache's size, loaded at once when it is not in memory
+        /// yet; a blank one when the file has none, so the caller can always draw it.
+        /// </summary>
         public Image GetThumbnail(int FileIndex, int ItemIndex, out long Offset)
         {
-            throw new NotImplementedException("issue 4");
+            Offset = FileInfoArray[FileIndex].ThumbnailOffset;
+            Image Thumbnail = ThumbMemCache != null ? ThumbMemCache.GetThumbnailSync(Offset) : null;
+            if (Thumbnail == null)
+            {
+                int Size = ThumbMemCache != null ? ThumbMemCache.GetThumbnailSize() : 1;
+                if (BlankThumbnail == null || BlankThumbnail.Width != Size)
+                {
+                    BlankThumbnail = new Bitmap(Size, Size);
+                    using (Graphics G = Graphics.FromImage(BlankThumbnail))
+                    {
+                        G.Clear(Color.White);
+                    }
+                }
+                Thumbnail = BlankThumbnail;
+            }
+            return Thumbnail;
         }
 
+        [XmlIgnore]
+        static Bitmap BlankThumbnail;
+
+        /// <summary>
+        /// The stored thumbnail at its full size, or null.
+        /// </summary>
         public Image GetThumbnailSync(int FileIndex)
         {
-            throw new NotImplementedException("issue 4");
+            long Offset = FileInfoArray[FileIndex].ThumbnailOffset;
+            if (Offset == 0 || ThumbFileCache == null)
+            {
+                return null;
+            }
+            try
+            {
+                return ThumbFileCache.GetThumbnail(Offset);
+            }
+            catch (Exception)
+            {
+                return null;
+            }
         }
 
+        /// <summary>
+        /// The thumbnail of the group's first file that has one, or null.
+        /// </summary>
         public Image GetThumbnailSyncFileUnique(int FileUniqueIndex)
         {
-            throw new NotImplementedException("issue 4");
+            if (FileUniqueList[FileUniqueIndex].FilesIds != null)
+            {
+                foreach (int FileIndex in FileUniqueList[FileUniqueIndex].FilesIds)
+                {
+                    Image Thumbnail = GetThumbnailSync(FileIndex);
+                    if (Thumbnail != null)
+                    {
+                        return Thumbnail;
+                    }
+                }
+            }
+            return null;
         }
 
+        /// <summary>
+        /// Stores the image in the thumbnail file and points the file at it. Nothing changes when
+        /// the cache does not write (read-only).
+        /// </summary>
         public void SetThumbnailsImage(int FileIndex, Image Img)
         {
-            throw new NotImplementedException("issue 4");
+            long Offset = ThumbFileCache != null ? ThumbFileCache.AddThumbnail(Img) : 0;
+            if (Offset != 0)
+            {
+                FileInfoArray[FileIndex].ThumbnailOffset = Offset;
+                FileInfoArray[FileIndex].GenericThumbnailOffset = 0;
+                bDatabaseChanged = true;
+            }
         }
 
+        /// <summary>
+        /// The 64x64 matching data of the file's thumbnail (GenericThumbnailCache). It is made from
+        /// the stored thumbnail on first use, and its offset kept in the file. Null when the file
+        /// has no thumbnail.
+        /// </summary>
         public byte[] GetGenericThumbnailData(int FileIndex)
         {
-            throw new NotImplementedException("issue 4");
+            if (GenericThumbCache == null)
+            {
+                return null;
+            }
+            long Offset = FileInfoArray[FileIndex].GenericThumbnailOffset;
+            if (Offset <= 0)
+            {
+                Image Thumbnail = GetThumbnailSync(FileIndex);
+                if (Thumbnail == null)
+                {
+                    return null;
+                }
+                Bitmap Blurred;
+                Offset = GenericThumbCache.AddThumbnail(Thumbnail, out Blurred);
+                Blurred.Dispose();
+                Thumbnail.Dispose();
+                FileInfoArray[FileIndex].GenericThumbnailOffset = Offset;
+                bDatabaseChanged = true;
+            }
+            return GenericThumbCache.GetThumbnailData(Offset);
         }
     }
 }

@@ -23,7 +23,7 @@ namespace CyteVia
             Editorial
         }
 
-        public struct SaleInfo : IEquatable<SaleInfo>
+        public partial struct SaleInfo : IEquatable<SaleInfo>
         {
             /// <summary>
             /// The stored types come first: each indexes 11-slot arrays, NumSaleTypes-sized arrays
@@ -69,7 +69,7 @@ namespace CyteVia
             }
         }
 
-        public struct SaleDayInfo
+        public partial struct SaleDayInfo
         {
             public DateTime Date;
             public SaleInfo[] Sales;
@@ -77,7 +77,7 @@ namespace CyteVia
             public bool[] bValidated;
         }
 
-        public struct FileInfo
+        public partial struct FileInfo
         {
             /// <summary>
             /// Indexes the 7-slot file type arrays (filters, counters, the file type pie). Count is
@@ -144,6 +144,7 @@ namespace CyteVia
             public int ShotSeconds;
             public int ViewCount;
             public long ThumbnailOffset;
+            public long GenericThumbnailOffset;
             public bool Temp;
             public bool iStockKeywordsChanged;
             public bool bAdobeEligibleNomination;
@@ -163,14 +164,14 @@ namespace CyteVia
             public bool bAdobeAcceptedNomination5;
         }
 
-        public struct FileSetEstimate
+        public partial struct FileSetEstimate
         {
             public DateTime Date;
             public float EstimatedRevenue;
             public float EstimatedRevenueDecrease;
         }
 
-        public struct FileSet
+        public partial struct FileSet
         {
             public string Name;
             public string Keywords;
@@ -186,7 +187,7 @@ namespace CyteVia
             public FileSetEstimate[] EstimatedRevenueHistory;
         }
 
-        public struct FileUnique
+        public partial struct FileUnique
         {
             public int[] FilesIds;
             public bool bOnline;
@@ -203,7 +204,7 @@ namespace CyteVia
             public int OldIndexTemp;
         }
 
-        public struct Keyword
+        public partial struct Keyword
         {
             public string Word;
             public int[] FileIds;
@@ -214,7 +215,7 @@ namespace CyteVia
             public float EstHourlyRate;
         }
 
-        public struct iStockKeyword
+        public partial struct iStockKeyword
         {
             public string Word;
             public string TagId;
@@ -222,14 +223,14 @@ namespace CyteVia
             public iStockTerm[] Terms;
         }
 
-        public struct iStockTerm
+        public partial struct iStockTerm
         {
             public string TermId;
             public string FullWord;
             public int[] FileIds;
         }
 
-        public struct ReleaseInfo
+        public partial struct ReleaseInfo
         {
             public string Name;
             public string Gender;
@@ -237,7 +238,7 @@ namespace CyteVia
             public int Age;
         }
 
-        public struct FileKeywordSaleInfo
+        public partial struct FileKeywordSaleInfo
         {
             public int KeywordIndex;
             public float DreamstimeRevenue;

@@ -173,13 +173,8 @@ namespace CyteVia
             // update lookup table
             for (int i = AgeStart; i < AgeEnd && i < BucketsLookup.Length; i++)
             {
-                // Age 0 is never mapped, so its entry stays -1 and AddSale ignores sales at that
-                // age.
-                if (i > 0)
-                {
-                    // If buckets overlap, the bucket added later takes over the shared ages.
-                    BucketsLookup[i] = index;
-                }
+                // If buckets overlap, the bucket added later takes over the shared ages.
+                BucketsLookup[i] = index;
             }
         }
 
