@@ -7,8 +7,13 @@ using Xunit;
 namespace CyteVia.Tests
 {
     [Collection("App")]
-    public class DatabaseTests
+    public class DatabaseTests : IDisposable
     {
+        public void Dispose()
+        {
+            TestDatabase.Cleanup();
+        }
+
         static readonly Database.AgencyType SS = Database.AgencyType.Shutterstock;
         static readonly Database.AgencyType DT = Database.AgencyType.Dreamstime;
 
@@ -74,8 +79,11 @@ namespace CyteVia.Tests
             Assert.Equal(Database.DatabaseSaveResult.Unknown, Loaded.Save(Folder));
             Assert.True(Loaded.bDatabaseSaveError);
             Assert.NotNull(Loaded.DatabaseSaveErrorMsg);
-            Loaded.DisposeCache();
             Assert.Equal("Beach", Database.Load(Folder, false, out ErrorMsg).FileSets[1].Name);
+            Directory.Delete(Folder + Database.DatabaseFileName + ".tmp");
+            Assert.Equal(Database.DatabaseSaveResult.Ok, Loaded.Save(Folder));
+            Assert.Equal("Changed", Database.Load(Folder, false, out ErrorMsg).FileSets[1].Name);
+            Loaded.DisposeCache();
         }
 
         [Fact]

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Drawing;
 using System.IO;
 
@@ -10,11 +11,27 @@ namespace CyteVia.Tests
     /// </summary>
     public static class TestDatabase
     {
+        static List<string> Folders = new List<string>();
+
         public static string NewFolder()
         {
             string Folder = Path.Combine(Path.GetTempPath(), "CyteViaTest" + Guid.NewGuid().ToString("N")) + Path.DirectorySeparatorChar;
             Directory.CreateDirectory(Folder);
+            Folders.Add(Folder);
             return Folder;
+        }
+
+        /// <summary>
+        /// Closes the caches and deletes every folder made so far.
+        /// </summary>
+        public static void Cleanup()
+        {
+            new Database(false).DisposeCache();
+            foreach (string Folder in Folders)
+            {
+                Directory.Delete(Folder, true);
+            }
+            Folders.Clear();
         }
 
         public static Database CreateEmpty(string Folder)
