@@ -394,7 +394,7 @@ namespace CyteVia
         /// <summary>
         /// The monthly revenue runs to the end of From's year; each later year earns the yearly
         /// revenue less one more YearlyDecrease, until that reaches 0 or FutureRevenueYears pass.
-        /// For example 10 a month from July 1 with a decrease of 40 gives 60 + 80 + 40 = 180.
+        /// For example 10 a month from July 2 with a decrease of 40 gives about 60 + 80 + 40.
         /// </summary>
         static float FutureRevenue(DateTime From, float MonthlyRevenue, float YearlyDecrease)
         {
