@@ -16,6 +16,11 @@ namespace CyteVia
             throw new NotImplementedException("issue 4");
         }
 
+        public Image GetThumbnail(long Offset, int ItemIndex, out long RequestId)
+        {
+            throw new NotImplementedException("issue 4");
+        }
+
         public int GetThumbnailSize()
         {
             throw new NotImplementedException("issue 4");
