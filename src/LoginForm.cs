@@ -3,29 +3,64 @@ using System.Windows.Forms;
 
 namespace CyteVia
 {
+    /// <summary>
+    /// Asks for the account login and password, stores them and logs in to the account server.
+    /// </summary>
     public partial class LoginForm : Form
     {
-        public AutoLoginResult LoginResult;
+        public AutoLoginResult LoginResult = AutoLoginResult.NoLoginInfo;
         public string Response;
+
+        private Logic logic;
+
+        public LoginForm()
+        {
+            InitializeComponent();
+        }
 
         public void SetLogic(Logic InLogic)
         {
-            throw new NotImplementedException("issue 5");
+            logic = InLogic;
         }
 
         public void SetLoginPassword(string Login, string Password)
         {
-            throw new NotImplementedException("issue 5");
+            txtLogin.Text = Login ?? "";
+            txtPassword.Text = Password ?? "";
         }
 
         public void InvalidLoginPassword()
         {
-            throw new NotImplementedException("issue 5");
+            lblMessage.Text = "Invalid login or password.";
         }
 
         public void ServerNotResponding()
         {
-            throw new NotImplementedException("issue 5");
+            lblMessage.Text = "The account server is not responding. Please check your Internet connection and try again.";
+        }
+
+        private void btnLogin_Click(object sender, EventArgs e)
+        {
+            lblMessage.Text = "Logging in...";
+            lblMessage.Refresh();
+
+            logic.DB.SetBackendLoginPassword(txtLogin.Text, txtPassword.Text);
+            logic.DB.SetChangedFlag();
+
+            LoginResult = LogicBase.PostAccountLogin(txtLogin.Text, txtPassword.Text, logic.DB, out Response);
+            if (LoginResult == AutoLoginResult.LoggedIn)
+            {
+                DialogResult = DialogResult.OK;
+                Close();
+            }
+            else if (LoginResult == AutoLoginResult.InvalidLoginPassword)
+            {
+                InvalidLoginPassword();
+            }
+            else
+            {
+                ServerNotResponding();
+            }
         }
     }
 }

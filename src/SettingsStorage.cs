@@ -1,23 +1,28 @@
 using System;
+using System.IO;
+using System.Reflection;
+using System.Xml.Serialization;
 
 namespace CyteVia
 {
     /// <summary>
-    /// The main window's settings between runs. Sizes and positions are -1 when unset.
+    /// Window, chart and filter settings of the main window, kept in Settings.xml in the CyteVia
+    /// folder of the user's application data. Sizes and positions never saved read back as -1.
     /// </summary>
     public class SettingsStorage
     {
-        public int MainWindow_Left;
-        public int MainWindow_Top;
-        public int MainWindow_Width;
-        public int MainWindow_Height;
+        public int MainWindow_Left = -1;
+        public int MainWindow_Top = -1;
+        public int MainWindow_Width = -1;
+        public int MainWindow_Height = -1;
         public bool MainWindow_Maximized;
-        public bool MainWindow_bFilesetTabActive;
-        public bool MainWindow_bStatsTabActive;
-        public int MainWindow_LeftPanelSize;
-        public int MainWindow_StatsPanelSize;
-        public int MainWindow_AgencyChartPanelSize;
-        public int MainWindow_BottomPanelSize;
+        public bool MainWindow_bFilesetTabActive = true;
+        public bool MainWindow_bStatsTabActive = true;
+        public int MainWindow_LeftPanelSize = -1;
+        public int MainWindow_StatsPanelSize = -1;
+        public int MainWindow_AgencyChartPanelSize = -1;
+        public int MainWindow_BottomPanelSize = -1;
+
         public AgencyChartType Chart_AgencyCurrent;
         public FileSetSortMode FileSet_SortMode;
         public PortfolioSortMode SortMode;
@@ -26,21 +31,60 @@ namespace CyteVia
         public CharVisualType Chart_VisualType;
         public bool Chart_bShowNumbers;
         public bool Chart_bPerAgencyStats;
-        public bool[] FileTypeFilter;
-        public bool[] AgencyFilter;
-        public int[] SalesFilter;
+
+        public bool[] FileTypeFilter = new bool[] { true, true, true, true, true, true, true };
+        public bool[] AgencyFilter = new bool[] { true, true, true, true, true, true, true };
+        public int[] SalesFilter = new int[4];
         public bool bShowUnassignedFiles;
-        public int ThumbnailSize;
-        public string LastVersion;
+        public int ThumbnailSize = 96;
+        public string LastVersion = "";
+
+        static string GetSettingsFileName()
+        {
+            return Path.Combine(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "CyteVia"), "Settings.xml");
+        }
 
         public void SaveSettings()
         {
-            throw new NotImplementedException("issue 5");
+            try
+            {
+                string FileName = GetSettingsFileName();
+                Directory.CreateDirectory(Path.GetDirectoryName(FileName));
+                using (StreamWriter Writer = new StreamWriter(FileName))
+                {
+                    new XmlSerializer(typeof(SettingsStorage)).Serialize(Writer, this);
+                }
+            }
+            catch (Exception) { }
         }
 
+        /// <summary>
+        /// A missing or unreadable file leaves the defaults; an array of another length than the
+        /// default keeps the default.
+        /// </summary>
         public void LoadSettings()
         {
-            throw new NotImplementedException("issue 5");
+            SettingsStorage Stored;
+            try
+            {
+                using (StreamReader Reader = new StreamReader(GetSettingsFileName()))
+                {
+                    Stored = (SettingsStorage)new XmlSerializer(typeof(SettingsStorage)).Deserialize(Reader);
+                }
+            }
+            catch (Exception)
+            {
+                return;
+            }
+
+            foreach (FieldInfo Field in typeof(SettingsStorage).GetFields())
+            {
+                object Value = Field.GetValue(Stored);
+                Array Default = Field.GetValue(this) as Array;
+                if (Value == null || (Default != null && ((Array)Value).Length != Default.Length))
+                    continue;
+                Field.SetValue(this, Value);
+            }
         }
     }
 }
