@@ -65,11 +65,12 @@ namespace CyteVia
         }
 
         /// <summary>
-        /// Shows the given unique files that pass the filters, sorted, in the virtual list. A copy
-        /// of a file counts when it is not hidden and its agency, type, upload month and year and,
-        /// with a sales filter, its sales pass; a file is shown when one of its copies counts. When
-        /// more files are online than the account allows, only the online files ranking highest by
-        /// upload-date metric are shown, as in the keyword statistics. Negative ids are skipped.
+        /// Lists the unique files of FilesetIds (negative ids are skipped) that are in FilterFiles
+        /// and SearchResultFiles when these are given and, with bShowUnassigned, in no file set.
+        /// A file is shown when one of its copies is not hidden and passes the agency, type, upload
+        /// month (1-12) and year and, when set, sales filters; 0 or less turns month or year off.
+        /// With more files online than the account allows, only the online files ranking highest
+        /// by upload-date metric are shown, as in the keyword statistics.
         /// </summary>
         public void DisplayPortfolio(int AccountFileLimit, ListView List, PortfolioSortMode SortMode, int ThumbnailSize, int[] FilesetIds, int[] FilterFiles, int MonthFilter, int YearFilter, int[] SearchResultFiles, bool bShowUnassigned, bool[] FileTypeFilter, bool[] AgencyFilter, int[] SalesFilter, string SearchText)
         {
@@ -106,7 +107,7 @@ namespace CyteVia
                     int[] Ranked = new int[UniqueCount];
                     for (int u = 0; u < UniqueCount; u++)
                         Ranked[u] = u;
-                    Array.Sort(Ranked, (a, b) => Metrics[b] != Metrics[a] ? Metrics[b].CompareTo(Metrics[a]) : a.CompareTo(b));
+                    Array.Sort(Ranked, (a, b) => Metrics[b] != Metrics[a] ? Metrics[b].CompareTo(Metrics[a]) : a - b);
 
                     int OnlineCount = 0;
                     foreach (int u in Ranked)
