@@ -35,7 +35,8 @@ namespace CyteVia
 
             string ErrorMsg;
             Database DB = Database.Load(FolderPath, bPartnerMode, out ErrorMsg);
-            if (DB == null && ErrorMsg == null)
+            bool bNewDatabase = (DB == null && ErrorMsg == null);
+            if (bNewDatabase)
             {
                 DB = new Database(bPartnerMode);
             }
@@ -46,7 +47,8 @@ namespace CyteVia
             {
                 DB.Initialize(FolderPath);
                 DB.InitializeCache(FolderPath);
-                DB.UpdateOldestFileUploadDate();
+                if (bNewDatabase)
+                    DB.UpdateOldestFileUploadDate();
                 analytics = new Analytics(DB);
 
                 string Login, Password;
@@ -63,7 +65,7 @@ namespace CyteVia
 
             if (DB == null)
             {
-                MessageBox.Show("The database could not be loaded from " + FolderPath + ".\n\n" + ErrorMsg, "CyteVia", MessageBoxButtons.OK);
+                MessageBox.Show(ErrorMsg, "CyteVia", MessageBoxButtons.OK);
             }
         }
     }

@@ -201,11 +201,15 @@ namespace CyteVia
             double[] Keys = new double[Files.Count];
             string[] Names = new string[Files.Count];
             int[] Order = new int[Files.Count];
+            float[] UploadMetrics = (SortMode == PortfolioSortMode.SortByUploadDate && Files.Count > 0) ? DB.CalculateUploadDateMetric(AgencyFilter) : null;
 
             for (int i = 0; i < Files.Count; i++)
             {
                 Order[i] = i;
-                Keys[i] = GetSortKey(Files[i], SortMode, AgencyFilter, Words);
+                if (UploadMetrics != null)
+                    Keys[i] = UploadMetrics[Files[i]] >= 0 ? UploadMetrics[Files[i]] : double.NaN;
+                else
+                    Keys[i] = GetSortKey(Files[i], SortMode, AgencyFilter, Words);
                 if (double.IsNaN(Keys[i]))
                     Keys[i] = bAscending ? double.PositiveInfinity : double.NegativeInfinity;
                 if (SortMode == PortfolioSortMode.SortByFilename || SortMode == PortfolioSortMode.SortBySimilarityFilename)
@@ -292,11 +296,6 @@ namespace CyteVia
 
                 switch (SortMode)
                 {
-                    case PortfolioSortMode.SortByUploadDate:
-                        // The first upload of the file at any agency.
-                        if (!double.IsNaN(UploadDays) && !(Key <= UploadDays))
-                            Key = UploadDays;
-                        break;
                     case PortfolioSortMode.SortById:
                         if (!(Key >= Info.FileId))
                             Key = Info.FileId;
