@@ -406,8 +406,8 @@ namespace CyteVia
         }
 
         /// <summary>
-        /// The tooltip of a row lists each agency copy of its file: type, agency, status and upload
-        /// date. It is made once unless forced.
+        /// The tooltip of a row: the file's title, then each agency copy with type, agency, status
+        /// and upload date. It is made once unless forced.
         /// </summary>
         public void UpdateItemTooltip(int ItemIndex, bool bForce)
         {
@@ -419,22 +419,19 @@ namespace CyteVia
                 return;
 
             int u = (int)Item.Tag;
+            string Title = "";
             string Text = "";
             if (DB.FileUniqueList[u].FilesIds != null)
             {
                 foreach (int f in DB.FileUniqueList[u].FilesIds)
                 {
                     Database.FileInfo Info = DB.FileInfoArray[f];
-                    if (Text.Length == 0 && Info.Title != null && Info.Title.Length > 0)
-                        Text = Info.Title + "\n";
-                }
-                foreach (int f in DB.FileUniqueList[u].FilesIds)
-                {
-                    Database.FileInfo Info = DB.FileInfoArray[f];
+                    if (Title.Length == 0 && Info.Title != null && Info.Title.Length > 0)
+                        Title = Info.Title + "\n";
                     Text += Info.Type.ToString() + ": " + Info.Agency.ToString() + " - " + Info.Status.ToString() + " (" + Info.UploadDate.ToString() + ")\n";
                 }
             }
-            Item.ToolTipText = Text.TrimEnd('\n');
+            Item.ToolTipText = (Title + Text).TrimEnd('\n');
         }
 
         /// <summary>
