@@ -49,11 +49,6 @@ namespace CyteVia
             Loader.Start();
         }
 
-        public Image GetThumbnail(long Offset, int ItemIndex, out long RequestId)
-        {
-            throw new NotImplementedException("issue 4");
-        }
-
         public int GetThumbnailSize()
         {
             return ThumbnailSize;
