@@ -3,16 +3,37 @@ using System.Windows.Forms;
 
 namespace CyteVia
 {
+    /// <summary>
+    /// A small window shown while the database is written to the database folder. Errors are left
+    /// in the database's bDatabaseSaveError and DatabaseSaveErrorMsg for the caller.
+    /// </summary>
     public partial class SavingDBForm : Form
     {
-        public void SetLogic(Logic InLogic)
+        Logic logic;
+
+        public SavingDBForm()
         {
-            throw new NotImplementedException("issue 6");
+            InitializeComponent();
+        }
+
+        public void SetLogic(Logic logic)
+        {
+            this.logic = logic;
         }
 
         public void DoSave()
         {
-            throw new NotImplementedException("issue 6");
+            ShowDialog();
+        }
+
+        private void SavingDBForm_Shown(object sender, EventArgs e)
+        {
+            Refresh();
+            if (logic.DB.Save(Logic.GetFolderPath()) == Database.DatabaseSaveResult.Ok && !logic.DB.bDatabaseSaveError)
+            {
+                logic.DB.ClearChangedFlag();
+            }
+            Close();
         }
     }
 }

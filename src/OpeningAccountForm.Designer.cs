@@ -1,0 +1,44 @@
+namespace CyteVia
+{
+    partial class OpeningAccountForm
+    {
+        private System.ComponentModel.IContainer components = null;
+
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing && (components != null))
+            {
+                components.Dispose();
+            }
+            base.Dispose(disposing);
+        }
+
+        private void InitializeComponent()
+        {
+            this.lblInfo = new System.Windows.Forms.Label();
+            this.SuspendLayout();
+            // 
+            // lblInfo
+            // 
+            this.lblInfo.Dock = System.Windows.Forms.DockStyle.Fill;
+            this.lblInfo.Name = "lblInfo";
+            this.lblInfo.Text = "Opening the account page in your web browser...";
+            this.lblInfo.TextAlign = System.Drawing.ContentAlignment.MiddleCenter;
+            // 
+            // OpeningAccountForm
+            // 
+            this.ClientSize = new System.Drawing.Size(320, 70);
+            this.ControlBox = false;
+            this.Controls.Add(this.lblInfo);
+            this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.FixedDialog;
+            this.Name = "OpeningAccountForm";
+            this.ShowInTaskbar = false;
+            this.StartPosition = System.Windows.Forms.FormStartPosition.CenterScreen;
+            this.Text = "Account";
+            this.Shown += new System.EventHandler(this.OpeningAccountForm_Shown);
+            this.ResumeLayout(false);
+        }
+
+        private System.Windows.Forms.Label lblInfo;
+    }
+}
