@@ -47,8 +47,6 @@ namespace CyteVia
             this.ThumbnailSize = ThumbnailSize;
             this.AccountFileLimit = AccountFileLimit;
             this.SortMode = SortMode;
-            lstFiles.LargeImageList = new ImageList();
-            lstFiles.LargeImageList.ImageSize = new Size(ThumbnailSize, ThumbnailSize);
             if (FileSetIndex >= 0)
             {
                 float Decrease;
@@ -66,9 +64,10 @@ namespace CyteVia
         {
             this.SearchText = SearchText;
             SearchResultFiles = null;
-            if (SearchText.Trim().Length > 0)
+            string[] Words = SearchText.Split(new char[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
+            if (Words.Length > 0 && logic.DB.FileInfoArray != null)
             {
-                SearchResultFiles = logic.DB.SearchFiles(SearchText.Split(new char[] { ' ' }, StringSplitOptions.RemoveEmptyEntries));
+                SearchResultFiles = logic.DB.SearchFiles(Words) ?? new int[0];
             }
             MonthFilter = -1;
             YearFilter = -1;
@@ -103,16 +102,23 @@ namespace CyteVia
                 FilesToSelect = new List<int>(GetListSelection());
             }
             // Files are added from the whole portfolio and removed from the set's own files.
+            int[] Files = FilesetFiles;
+            if (IsAddAction())
+            {
+                Files = new int[logic.DB.FileUniqueList == null ? 0 : logic.DB.FileUniqueList.Length];
+                for (int i = 0; i < Files.Length; i++)
+                {
+                    Files[i] = i;
+                }
+            }
             FirstValidThumbnailRequestId = LastRequestThumbnailId;
-            logic.DisplayPortfolio(AccountFileLimit, lstFiles, SortMode, ThumbnailSize, IsAddAction() ? null : FilesetFiles, null, MonthFilter, YearFilter, SearchResultFiles, false, FileTypeFilter, AgencyFilter, SalesFilter, SearchText);
+            logic.DisplayPortfolio(AccountFileLimit, lstFiles, SortMode, ThumbnailSize, Files, null, MonthFilter, YearFilter, SearchResultFiles, false, FileTypeFilter, AgencyFilter, SalesFilter, SearchText);
             ListFiles = new int[logic.ListItemCache == null ? 0 : logic.ListItemCache.Length];
             for (int i = 0; i < ListFiles.Length; i++)
             {
                 ListFiles[i] = (int)logic.ListItemCache[i].Tag;
             }
-            lstFiles.VirtualListSize = ListFiles.Length;
             ApplySelection();
-            lstFiles.Invalidate();
         }
 
         void ApplySelection()
@@ -303,9 +309,12 @@ namespace CyteVia
             {
                 e.Graphics.DrawImage(image, Bounds);
             }
-            else
+            else if (e.ItemIndex < ListFiles.Length)
             {
-                e.Graphics.DrawString(e.Item.Text, Font, SystemBrushes.ControlText, Bounds);
+                // Until its thumbnail is loaded a file is shown by the title of its first copy.
+                Database.FileUnique File = logic.DB.FileUniqueList[ListFiles[e.ItemIndex]];
+                e.Graphics.DrawRectangle(SystemPens.ControlDark, Bounds);
+                e.Graphics.DrawString(logic.DB.FileInfoArray[File.FilesIds[0]].Title, Font, SystemBrushes.ControlText, Bounds);
             }
             if (RequestId != -1)
             {

@@ -133,8 +133,8 @@ namespace CyteVia
         }
 
         /// <summary>
-        /// Only agencies with a login record can be marked for download again, because the caller
-        /// clears the processed flags of that record.
+        /// Lists for download again the agencies with a stored login: only these are fetched, and
+        /// the caller clears the processed flags of their login records.
         /// </summary>
         public void SetDatabase(Database DB)
         {
@@ -142,16 +142,12 @@ namespace CyteVia
             clbForceUpdateSales.Items.Clear();
             if (DB.LoginInfo != null)
             {
-                for (int i = 0; i < (int)Database.AgencyType.AgencyCount; i++)
+                foreach (Database.AgencyLoginInfo Info in DB.LoginInfo)
                 {
-                    foreach (Database.AgencyLoginInfo Info in DB.LoginInfo)
+                    if (Info.Login != null && Info.Login.Length > 0)
                     {
-                        if (Info.Agency == (Database.AgencyType)i)
-                        {
-                            clbForceUpdateFiles.Items.Add(new AgencyItem((Database.AgencyType)i));
-                            clbForceUpdateSales.Items.Add(new AgencyItem((Database.AgencyType)i));
-                            break;
-                        }
+                        clbForceUpdateFiles.Items.Add(new AgencyItem(Info.Agency));
+                        clbForceUpdateSales.Items.Add(new AgencyItem(Info.Agency));
                     }
                 }
             }
