@@ -38,6 +38,7 @@ namespace CyteVia
         private void OpeningAccountForm_Shown(object sender, EventArgs e)
         {
             Refresh();
+            Application.DoEvents();
             try
             {
                 System.Diagnostics.Process.Start(AccountPageUrl);

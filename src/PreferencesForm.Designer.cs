@@ -330,7 +330,7 @@ namespace CyteVia
             this.cbShutterstockUpdateKeywordDownloads.Location = new System.Drawing.Point(10, 44);
             this.cbShutterstockUpdateKeywordDownloads.Name = "cbShutterstockUpdateKeywordDownloads";
             this.cbShutterstockUpdateKeywordDownloads.TabIndex = 19;
-            this.cbShutterstockUpdateKeywordDownloads.Text = "Download Shutterstock keyword statistics";
+            this.cbShutterstockUpdateKeywordDownloads.Text = "Download Shutterstock keyword sales";
             // 
             // lblThreadCount
             // 

@@ -29,6 +29,7 @@ namespace CyteVia
         private void SavingDBForm_Shown(object sender, EventArgs e)
         {
             Refresh();
+            Application.DoEvents();
             if (logic.DB.Save(Logic.GetFolderPath()) == Database.DatabaseSaveResult.Ok && !logic.DB.bDatabaseSaveError)
             {
                 logic.DB.ClearChangedFlag();
