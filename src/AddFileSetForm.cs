@@ -268,7 +268,7 @@ namespace CyteVia
 
         private void AddFileSetForm_FormClosed(object sender, FormClosedEventArgs e)
         {
-            if (Database.ThumbMemCache != null && MainOnLoadDone != null)
+            if (Database.ThumbMemCache != null)
             {
                 Database.ThumbMemCache.OnLoadDone = MainOnLoadDone;
             }
