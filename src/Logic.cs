@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.IO;
+using System.Linq;
 using System.Windows.Forms;
 using Microsoft.Win32;
 
@@ -65,7 +66,7 @@ namespace CyteVia
         }
 
         /// <summary>
-        /// Lists the unique files of FilesetIds (negative ids are skipped) that are in FilterFiles
+        /// Lists the unique files of FilesetIds (all files when null; negative ids are skipped) that are in FilterFiles
         /// and SearchResultFiles when these are given and, with bShowUnassigned, in no file set.
         /// A file is shown when one of its copies is not hidden and passes the agency, type, upload
         /// month (1-12) and year and, when set, sales filters; 0 or less turns month or year off.
@@ -77,7 +78,10 @@ namespace CyteVia
             List<int> Files = new List<int>();
             int UniqueCount = (DB.FileUniqueList != null && DB.FileInfoArray != null) ? DB.FileUniqueList.Length : 0;
 
-            if (FilesetIds != null && UniqueCount > 0)
+            if (FilesetIds == null)
+                FilesetIds = Enumerable.Range(0, UniqueCount).ToArray();
+
+            if (UniqueCount > 0)
             {
                 bool[] bSkip = new bool[UniqueCount];
 

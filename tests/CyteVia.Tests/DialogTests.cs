@@ -27,14 +27,12 @@ namespace CyteVia.Tests
 
         public void Dispose()
         {
-            if (DB != null)
-                DB.DisposeCache();
             if (OldFolder != null)
                 Registry.SetValue(Logic.GetRegistryKeyName(), "DatabaseFolder", OldFolder);
             else
                 using (RegistryKey Key = Registry.CurrentUser.OpenSubKey("Software\\CyteVia", true))
                     Key?.DeleteValue("DatabaseFolder", false);
-            Directory.Delete(Folder, true);
+            TestDatabase.Cleanup();
         }
 
         /// <summary>
