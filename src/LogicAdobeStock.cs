@@ -1,12 +1,12 @@
-using System;
-
 namespace CyteVia
 {
-    public class LogicAdobeStock : LogicBase
+    /// <summary>
+    /// The Adobe Stock (formerly Fotolia) contributor site.
+    /// </summary>
+    public class LogicAdobeStock : AgencyAPI
     {
-        public LogicAdobeStock(Database InDB, ErrorLogger InErrorLogger, ProgressForm InProgressForm)
+        public LogicAdobeStock(Database InDB, ErrorLogger InErrorLogger, ProgressForm InProgressForm) : base(InDB, InErrorLogger, InProgressForm, Database.AgencyType.AdobeStock)
         {
-            throw new NotImplementedException("issue 8");
         }
     }
 }

@@ -409,7 +409,7 @@ namespace CyteVia
             long fileid = DB.FileInfoArray[FileIndex].FileId;
 
             // request a website (sends a GET request to server)
-            string RawHTML = DownloadFile("https://us.fotolia.com/Contributor/Indexing/Content/" + fileid.ToString(), true, true, 180000, 2, true, null);
+            string RawHTML = DownloadFile(BaseUrl + "Contributor/Indexing/Content/" + fileid.ToString(), true, true, 180000, 2, true, null);
 
             if (RawHTML.Length == 0)
             {
@@ -441,7 +441,7 @@ namespace CyteVia
             byte[] PostBytes = ASCIIEncoding.GetBytes(PostData);
 
             // prepare the web page we will be asking for
-            HttpWebRequest Request = (HttpWebRequest)WebRequest.Create("https://us.fotolia.com/Contributor/Indexing/Content/" + fileid.ToString());
+            HttpWebRequest Request = (HttpWebRequest)WebRequest.Create(BaseUrl + "Contributor/Indexing/Content/" + fileid.ToString());
 
             // set the Method property of the request to POST.
             Request.Method = "POST";
