@@ -19,9 +19,6 @@ namespace CyteVia
     {
         public static string[] AgencyUrls = ReadAgencyUrls();
 
-        private static object AgeGraphLock = new object();
-        private static string AgeGraphName;
-
         private ProgressForm Progress;
         protected string BaseUrl;
 
@@ -244,23 +241,15 @@ namespace CyteVia
         /// </summary>
         private DateTime EstimateUploadDate(long Id, Database.FileInfo.FileType Type)
         {
-            string Name = Agency == Database.AgencyType.Shutterstock ? Agency.ToString() + (Type != Database.FileInfo.FileType.Video) : Agency.ToString();
-            lock (AgeGraphLock)
-            {
-                if (Name != AgeGraphName)
-                {
-                    if (Agency == Database.AgencyType.Shutterstock)
-                        IdUtils.InitShutterAgeGraph(Type != Database.FileInfo.FileType.Video);
-                    else if (Agency == Database.AgencyType.AdobeStock)
-                        IdUtils.InitAdobeAgeGraph();
-                    else if (Agency == Database.AgencyType.A123RF)
-                        IdUtils.Init123RFAgeGraph();
-                    else
-                        return DateTime.Now.Date;
-                    AgeGraphName = Name;
-                }
-                return IdUtils.GetFileDateById(Id).Date;
-            }
+            if (Agency == Database.AgencyType.Shutterstock)
+                IdUtils.InitShutterAgeGraph(Type != Database.FileInfo.FileType.Video);
+            else if (Agency == Database.AgencyType.AdobeStock)
+                IdUtils.InitAdobeAgeGraph();
+            else if (Agency == Database.AgencyType.A123RF)
+                IdUtils.Init123RFAgeGraph();
+            else
+                return DateTime.Now.Date;
+            return IdUtils.GetFileDateById(Id).Date;
         }
     }
 }

@@ -4,7 +4,9 @@
 // from the data folder and the request.
 //
 // Data folder: one sub-folder per agency; its name is the first part of the path, e.g. the folder
-// "shutterstock" answers http://127.0.0.1:<port>/shutterstock/... Files in an agency folder
+// "shutterstock" answers http://127.0.0.1:<port>/shutterstock/... The program's default addresses
+// use the agency's name in lower case: shutterstock, adobestock, dreamstime, a123rf, depositphotos,
+// bigstock. Files in an agency folder
 // (UTF-8, one record a line, fields separated by a TAB, lines starting with '#' are skipped):
 //   account.txt  login  password
 //   files.txt    id  upload date (yyyy-MM-dd, left empty where the agency gives none)  type  title

@@ -1,0 +1,243 @@
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Windows.Forms;
+using CyteVia;
+using CyteVia.Stubs;
+using Microsoft.Win32;
+using Xunit;
+using static CyteVia.Database;
+
+namespace CyteVia.Tests
+{
+    /// <summary>
+    /// Job 6 (fetch statistics) and the owner tools 34/35, against the agency stand-in started on a
+    /// free port with data written here for Shutterstock and Dreamstime (and Adobe Stock for 34).
+    /// </summary>
+    [Collection("App")]
+    public class FetchTests : IDisposable
+    {
+        const string RegistryKey = "HKEY_CURRENT_USER\\Software\\CyteVia";
+        readonly string Folder = Path.Combine(Path.GetTempPath(), "CyteViaFetch" + Guid.NewGuid().ToString("N")) + Path.DirectorySeparatorChar;
+        readonly object OldFolder = Registry.GetValue(RegistryKey, "DatabaseFolder", null);
+        readonly string[] OldUrls = (string[])AgencyAPI.AgencyUrls.Clone();
+        readonly DateTime Today = DateTime.Now.Date;
+        readonly AgencyServer Server;
+        readonly Database DB = new Database(false);
+
+        public FetchTests()
+        {
+            Directory.CreateDirectory(Folder);
+            Registry.SetValue(RegistryKey, "DatabaseFolder", Folder);
+            WriteAgency("shutterstock", "ss-pass", new[] { "1653108961\t\tPhoto\tRed apple\tAn apple on a table\tapple,fruit,red", "26745478\t\tVideo\tWaves\tWaves on a beach\twaves,sea" },
+                Sale(-9, 1653108961, 2, 0.50f, "Subscription"), Sale(-9, 26745478, 1, 2.85f, "OnDemand"), Sale(-4, 1653108961, 1, 0.25f, "Subscription"), Sale(-1, 26745478, 1, 2.85f, "OnDemand"));
+            WriteAgency("dreamstime", "dt-pass", new[] { "180112233\t2021-03-14\tPhoto\tMountain lake\tA lake at dawn\tlake,mountain,dawn", "180112240\t2021-03-15\tPhoto\tCoffee cup\tCoffee and laptop\tcoffee,cup" },
+                Sale(-7, 180112233, 1, 1.35f, "OnDemand"), Sale(-3, 180112240, 3, 4.05f, "OnDemand"));
+
+            int Port = FreePort();
+            Server = AgencyServer.Start(Port, Folder + "sites");
+            AgencyAPI.AgencyUrls[(int)AgencyType.Shutterstock] = "http://127.0.0.1:" + Port + "/shutterstock/";
+            AgencyAPI.AgencyUrls[(int)AgencyType.Dreamstime] = "http://127.0.0.1:" + Port + "/dreamstime/";
+            AgencyAPI.AgencyUrls[(int)AgencyType.AdobeStock] = "http://127.0.0.1:" + Port + "/adobestock/";
+            AgencyAPI.AgencyUrls[(int)AgencyType.Bigstock] = "http://127.0.0.1:" + FreePort() + "/bigstock/";
+
+            DB.Initialize(Folder);
+            DB.InitializeCache(Folder);
+            DB.SetLoginPassword(AgencyType.Shutterstock, "contributor@mail.example", "ss-pass");
+            DB.SetLoginPassword(AgencyType.Dreamstime, "contributor", "dt-pass");
+        }
+
+        public void Dispose()
+        {
+            Server.Stop();
+            DB.DisposeCache();
+            OldUrls.CopyTo(AgencyAPI.AgencyUrls, 0);
+            if (OldFolder != null)
+                Registry.SetValue(RegistryKey, "DatabaseFolder", OldFolder);
+            else
+                Registry.CurrentUser.OpenSubKey("Software\\CyteVia", true)?.DeleteValue("DatabaseFolder", false);
+            try { Directory.Delete(Folder, true); } catch (IOException) { }
+        }
+
+        static int FreePort()
+        {
+            TcpListener Listener = new TcpListener(IPAddress.Loopback, 0);
+            Listener.Start();
+            int Port = ((IPEndPoint)Listener.LocalEndpoint).Port;
+            Listener.Stop();
+            return Port;
+        }
+
+        string Sale(int DaysFromToday, long Id, int Count, float Amount, string Type)
+        {
+            return Today.AddDays(DaysFromToday).ToString("yyyy-MM-dd") + "\t" + Id + "\t" + Count + "\t" + Amount.ToString(CultureInfo.InvariantCulture) + "\t" + Type;
+        }
+
+        void WriteAgency(string Agency, string Password, string[] Files, params string[] Sales)
+        {
+            string Site = Folder + "sites" + Path.DirectorySeparatorChar + Agency;
+            Directory.CreateDirectory(Site);
+            File.WriteAllText(Path.Combine(Site, "account.txt"), (Agency == "dreamstime" ? "contributor" : "contributor@mail.example") + "\t" + Password + "\n");
+            File.WriteAllLines(Path.Combine(Site, "files.txt"), Files);
+            File.WriteAllLines(Path.Combine(Site, "sales.txt"), Sales);
+        }
+
+        void AppendSales(string Agency, params string[] Sales)
+        {
+            File.AppendAllLines(Path.Combine(Folder + "sites", Agency, "sales.txt"), Sales);
+        }
+
+        string Fetch()
+        {
+            ErrorLogger Log = new ErrorLogger();
+            AgencyAPI.FetchStats(DB, Log, null);
+            return Log.GetAllMessages();
+        }
+
+        float SalesTotal(AgencyType Agency)
+        {
+            return DB.SaleDays.Where(d => d.Sales != null).SelectMany(d => d.Sales).Where(s => DB.FileInfoArray[s.FileIndex].Agency == Agency).Sum(s => s.TotalPrice);
+        }
+
+        int Index(AgencyType Agency, long Id)
+        {
+            return DB.GetFileIndexById(Id, Agency);
+        }
+
+        [Fact]
+        public void Fetch_FillsFilesSalesAndTotalsFromTheSites()
+        {
+            Assert.Equal("", Fetch());
+
+            Assert.Equal(4, DB.FileInfoArray.Length);
+            int Apple = Index(AgencyType.Shutterstock, 1653108961);
+            Assert.Equal("Red apple", DB.FileInfoArray[Apple].Title);
+            Assert.Equal("An apple on a table", DB.FileInfoArray[Apple].Description);
+            Assert.Equal(new[] { "apple", "fruit", "red" }, DB.FileInfoArray[Apple].KeywordsOrder.Select(k => DB.FileKeywords[k].Word));
+            Assert.Equal(Database.FileInfo.FileType.Video, DB.FileInfoArray[Index(AgencyType.Shutterstock, 26745478)].Type);
+            Assert.Equal(new DateTime(2020, 2, 25), DB.FileInfoArray[Apple].UploadDate);
+            Assert.Equal(new DateTime(2021, 3, 14), DB.FileInfoArray[Index(AgencyType.Dreamstime, 180112233)].UploadDate);
+            Assert.NotNull(DB.GetThumbnailSync(Apple));
+
+            Assert.Equal(6.45f, SalesTotal(AgencyType.Shutterstock), 3);
+            Assert.Equal(5.40f, SalesTotal(AgencyType.Dreamstime), 3);
+            Assert.Equal(11.85f, DB.FileInfoArray.Sum(f => f.Revenue), 3);
+            Assert.Equal(2, DB.SaleDays.Where(d => d.Date == Today.AddDays(-9)).Sum(d => d.Sales.Length));
+            Assert.True(DB.HasCompleteSalesInfo(Today.AddDays(-5), AgencyType.Shutterstock));
+            Assert.True(File.Exists(Folder + DatabaseFileName));
+        }
+
+        [Fact]
+        public void SecondFetch_AddsOnlyNewDays_ClearedSalesFlagRereadsAll()
+        {
+            Fetch();
+            AppendSales("shutterstock", Sale(-8, 1653108961, 1, 0.40f, "Subscription"), Sale(0, 26745478, 1, 2.00f, "OnDemand"));
+
+            Assert.Equal("", Fetch());
+            Assert.Equal(6.45f + 2.00f, SalesTotal(AgencyType.Shutterstock), 3);
+            Assert.Equal(5.40f, SalesTotal(AgencyType.Dreamstime), 3);
+
+            DB.GetAgencyUpdateStatus(AgencyType.Shutterstock).bSalesProcessed = false;
+            Fetch();
+            Assert.Equal(6.45f + 2.00f + 0.40f, SalesTotal(AgencyType.Shutterstock), 3);
+        }
+
+        [Fact]
+        public void WrongPasswordOrSilentSite_IsReported_OtherAgenciesAreFetched()
+        {
+            DB.SetLoginPassword(AgencyType.Dreamstime, "contributor", "wrong");
+            DB.SetLoginPassword(AgencyType.Bigstock, "contributor", "bs-pass");
+
+            string Messages = Fetch();
+
+            Assert.Contains(AgencyNames[(int)AgencyType.Dreamstime] + ": Login refused", Messages);
+            Assert.Contains(AgencyNames[(int)AgencyType.Bigstock] + ": The site", Messages);
+            Assert.Equal(-1, Index(AgencyType.Dreamstime, 180112233));
+            Assert.Equal(6.45f, SalesTotal(AgencyType.Shutterstock), 3);
+        }
+
+        [Fact]
+        public void RedownloadMeta_BringsTitleBack_ClearedFilesFlagRereadsAll()
+        {
+            Fetch();
+            int Lake = Index(AgencyType.Dreamstime, 180112233);
+            int Coffee = Index(AgencyType.Dreamstime, 180112240);
+            // what RedownloadMeta_Click does to each selected file
+            DB.FileInfoArray[Lake].Title = "";
+            DB.FileInfoArray[Lake].Description = "";
+            DB.ClearFileKeywords(Lake);
+            WriteAgency("dreamstime", "dt-pass", new[] { "180112233\t2021-03-14\tPhoto\tMountain lake\tA lake at dawn\tlake,mountain,dawn", "180112240\t2021-03-15\tPhoto\tCoffee mug\tCoffee and laptop\tcoffee,mug" });
+
+            Fetch();
+            Assert.Equal("Mountain lake", DB.FileInfoArray[Lake].Title);
+            Assert.Equal("A lake at dawn", DB.FileInfoArray[Lake].Description);
+            Assert.Contains(DB.FileKeywords, k => k.Word == "mountain" && k.FileIds.Contains(Lake));
+            Assert.Equal("Coffee cup", DB.FileInfoArray[Coffee].Title);
+
+            DB.GetAgencyUpdateStatus(AgencyType.Dreamstime).bFilesProcessed = false;
+            Fetch();
+            Assert.Equal("Coffee mug", DB.FileInfoArray[Coffee].Title);
+        }
+
+        [Fact]
+        public void SyncFotoliaKeywords_SetsThePricesOnTheAdobeSite()
+        {
+            WriteAgency("adobestock", "as-pass", new[] { "16917859\t\tPhoto\tRed apple\tAn apple\tapple,red" });
+            DB.SetLoginPassword(AgencyType.AdobeStock, "contributor@mail.example", "as-pass");
+            Fetch();
+            int Apple = Index(AgencyType.AdobeStock, 16917859);
+
+            using (SyncFTKWForm Form = new SyncFTKWForm { DB = DB, Files = new List<int> { FileIdToUniqueIdIndex[Apple] } })
+            {
+                Form.Show();
+                ((NumericUpDown)Form.Controls["numSmallPrice"]).Value = 7;
+                ((Button)Form.Controls["btnStart"]).PerformClick();
+                Assert.Contains("Changed", Form.Controls["txtLog"].Text);
+            }
+
+            CookieContainer Cookies = new CookieContainer();
+            using (CookieClient Client = new CookieClient(Cookies))
+            {
+                Client.UploadString(AgencyAPI.AgencyUrls[(int)AgencyType.AdobeStock] + "login", "login=contributor%40mail.example&password=as-pass");
+                Assert.Contains(":price:1\" value=\"7\"", Client.DownloadString(AgencyAPI.AgencyUrls[(int)AgencyType.AdobeStock] + "Contributor/Indexing/Content/16917859"));
+            }
+        }
+
+        [Fact]
+        public void SuggestKeywords_RanksTheKeywordThatSoldFirst()
+        {
+            Fetch();
+            int Lake = Index(AgencyType.Dreamstime, 180112233);
+            DB.AddDreamstimeKeywordSale(180112233, "dawn", 1.35f, 1, true);
+
+            using (SuggestKeywordsForm Form = new SuggestKeywordsForm { DB = DB, Files = new List<int> { FileIdToUniqueIdIndex[Lake] } })
+            {
+                Form.Show();
+                string[] Lines = Form.Controls["txtKeywords"].Text.Split(new[] { '\r', '\n' }, StringSplitOptions.RemoveEmptyEntries);
+                Assert.Equal("Mountain lake", Lines[0]);
+                Assert.StartsWith("  dawn ", Lines[1]);
+            }
+        }
+
+        class CookieClient : WebClient
+        {
+            readonly CookieContainer Cookies;
+
+            public CookieClient(CookieContainer InCookies)
+            {
+                Cookies = InCookies;
+            }
+
+            protected override WebRequest GetWebRequest(Uri Address)
+            {
+                HttpWebRequest Request = (HttpWebRequest)base.GetWebRequest(Address);
+                Request.CookieContainer = Cookies;
+                return Request;
+            }
+        }
+    }
+}
