@@ -12,7 +12,7 @@ namespace CyteVia
     public partial class LogicBase
     {
         internal ErrorLogger ErrorLog;
-        public Database.AgencyType Agency;
+        protected Database.AgencyType Agency;
 
         public static string EscapeUrlString(string Text)
         {
