@@ -14,11 +14,6 @@ namespace CyteVia
         internal ErrorLogger ErrorLog;
         protected Database.AgencyType Agency;
 
-        public static string EscapeUrlString(string Text)
-        {
-            return Uri.EscapeDataString(Text ?? "");
-        }
-
         protected void AddLog(string Message)
         {
             if (ErrorLog != null)

@@ -8,5 +8,10 @@ namespace CyteVia
     public partial class LogicBase
     {
         public Database DB;
+
+        public static string EscapeUrlString(string Text)
+        {
+            return Uri.EscapeDataString(Text ?? "");
+        }
     }
 }
