@@ -387,11 +387,11 @@ namespace CyteVia
                     int keywordIndex = (int)lstKeywords.SelectedItems[keyword].Tag;
                     var selectedFilesetFilesIds = new HashSet<int>();
 
-                    if (logic.DB.FileSets[lsbPhotoSet.SelectedIndex].FilesIds != null)
+                    if (logic.DB.FileSets[FileSetList[lsbPhotoSet.SelectedIndex]].FilesIds != null)
                     {
-                        for (int i = 0; i < logic.DB.FileSets[lsbPhotoSet.SelectedIndex].FilesIds.Length; i++)
+                        for (int i = 0; i < logic.DB.FileSets[FileSetList[lsbPhotoSet.SelectedIndex]].FilesIds.Length; i++)
                         {
-                            selectedFilesetFilesIds.Add(logic.DB.FileSets[lsbPhotoSet.SelectedIndex].FilesIds[i]);
+                            selectedFilesetFilesIds.Add(logic.DB.FileSets[FileSetList[lsbPhotoSet.SelectedIndex]].FilesIds[i]);
                         }
                     }
 
@@ -409,7 +409,7 @@ namespace CyteVia
                                     keywordFiles[keywordFiles.Length - 1] = Database.FileIdToUniqueIdIndex[fileId];
                                 }
                             }
-                            else if (logic.DB.FileSets[lsbPhotoSet.SelectedIndex].FilesIds != null)
+                            else if (logic.DB.FileSets[FileSetList[lsbPhotoSet.SelectedIndex]].FilesIds != null)
                             {
                                 int fileIndex = Database.FileIdToUniqueIdIndex[fileId];
                                 // The set holds unique-list indices, so the file id is mapped
@@ -603,7 +603,7 @@ namespace CyteVia
                 DisplayFileSetList();
                 // Select the new fileset in the gui list
                 lsbPhotoSet.SelectedIndices.Clear();
-                lsbPhotoSet.SelectedIndex = FileSetList[fileSetIdx];
+                lsbPhotoSet.SelectedIndex = FileSetList.IndexOf(fileSetIdx);
                 cbShowUnassigned.Checked = false;
             }
             else
@@ -815,7 +815,7 @@ namespace CyteVia
         {
             int index = lsbPhotoSet.SelectedIndex;
             // Rows 0 and 1 are fixed groups, so only row 2 and below can move up.
-            if (index > 1) // Index 0 is the All Files group, index 1 is the Unassigned group
+            if (index > 1 && btnUp.Enabled) // Index 0 is the All Files group, index 1 is the Unassigned group
             {
                 // The selection handler is muted while the list is rebuilt and reselected, so the
                 // move does not trigger a full refresh.

@@ -23,7 +23,7 @@ namespace CyteVia
         private void buttonDown_Click(object sender, EventArgs e)
         {
             int i = lsbPhotoSet.SelectedIndex;
-            if (i > 0)
+            if (i > 0 && btnDown.Enabled)
             {
                 bIgnorePhotoSetIndexChange = true;
                 logic.DB.MoveFileSetDown(i);

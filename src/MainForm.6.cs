@@ -631,7 +631,14 @@ namespace CyteVia
 
         private void btnSaveDB_Click(object sender, EventArgs e)
         {
-
+            SavingDBForm SaveDBForm = new SavingDBForm();
+            SaveDBForm.SetLogic(logic);
+            SaveDBForm.DoSave();
+            if (logic.DB.bDatabaseSaveError)
+            {
+                MessageBox.Show("Error occured while saving the Database. Please check amount of free disk space on system drive.\n\n" +
+                    logic.DB.DatabaseSaveErrorMsg, "Database Save Error", MessageBoxButtons.OK);
+            }
         }
 
         void TimePeriodFillYears(bool bAddYearRanges)

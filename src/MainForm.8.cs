@@ -70,7 +70,6 @@ namespace CyteVia
                 foreach (int i in lstPortfolio.SelectedIndices)
                 {
                     int fi1 = (int)logic.ListItemCache[i].Tag;
-                    logic.DB.FileUniqueList[fi1].bOnline = false;
                     if (logic.DB.FileUniqueList[fi1].FilesIds.Length > 0)
                     {
                         for (int fid = 0; fid < logic.DB.FileUniqueList[fi1].FilesIds.Length; fid++)

@@ -723,7 +723,7 @@ namespace CyteVia
                 if (bOnStartup)
                 {
                     Database.ThumbMemCache.Dispose();
-                    Application.Exit();
+                    Close();
                 }
             }
         }

@@ -55,7 +55,9 @@ ControlAppDomain = true)]
 
                 f.LoadingDone(loading.logic, loading.analytics, loading.LoginResult, loading.LoginResponse);                
 
-                Application.Run(f);
+                // A login refused at start has closed the main window, so the program ends here.
+                if (!f.IsDisposed)
+                    Application.Run(f);
             }
         }
     }
