@@ -1,0 +1,679 @@
+using System;
+using System.ComponentModel;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Runtime.ExceptionServices;
+using System.Threading;
+using System.Windows.Forms;
+using System.Windows.Forms.DataVisualization.Charting;
+using Microsoft.Win32;
+using Xunit;
+using SubType = CyteVia.Database.FileInfo.FileSubType;
+
+namespace CyteVia.Tests
+{
+    /// <summary>
+    /// The main window as the program joins it: started behind the login with LoadingDone on a
+    /// database made here, driven through its wired controls and menus. Each test runs on its own
+    /// UI thread; the window settings file is read from a temp folder.
+    /// </summary>
+    [Collection("App")]
+    public class MainFormTests : IDisposable
+    {
+        readonly string Folder = Path.Combine(Path.GetTempPath(), "CyteViaMainFormTests" + Guid.NewGuid().ToString("N")) + Path.DirectorySeparatorChar;
+        readonly string OldConfigHome = Environment.GetEnvironmentVariable("XDG_CONFIG_HOME");
+        MainForm Form;
+        Logic logic;
+
+        public MainFormTests()
+        {
+            Directory.CreateDirectory(Folder);
+            Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", Folder);
+            Database.SiteBoundInfo.Clear();
+        }
+
+        public void Dispose()
+        {
+            Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", OldConfigHome);
+            Database.SiteBoundInfo.Clear();
+            try { Directory.Delete(Folder, true); } catch (IOException) { }
+        }
+
+        void Ui(Action Body)
+        {
+            Exception Error = null;
+            Thread T = new Thread(() =>
+            {
+                SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
+                try { Body(); }
+                catch (Exception e) { Error = e; }
+                finally
+                {
+                    Form?.Dispose();
+                    logic?.DB?.DisposeCache();
+                }
+            });
+            T.SetApartmentState(ApartmentState.STA);
+            T.Start();
+            Assert.True(T.Join(TimeSpan.FromMinutes(2)), "the test did not finish");
+            if (Error != null)
+                ExceptionDispatchInfo.Capture(Error).Throw();
+        }
+
+        /// <summary>
+        /// Four files in three sets; custom order Sea, Alps, Beach, by name Alps, Beach, Sea.
+        /// Sea: Shutterstock 1001 (10 in 2021, 5 in 2022, subscription) and Dreamstime 30500 (20 in
+        /// 2023, prints). Alps: Shutterstock 1002 (7 in 2022). Beach: Dreamstime 60000 (3 in 2023).
+        /// </summary>
+        Database MakeDatabase()
+        {
+            Database DB = new Database(false);
+            DB.Initialize(Folder);
+            DB.AddSale(Database.AgencyType.Shutterstock, new DateTime(2021, 3, 10), 1001L, 10f, 1, Database.SaleInfo.SaleType.OnDemand);
+            DB.AddSale(Database.AgencyType.Shutterstock, new DateTime(2022, 5, 1), 1001L, 5f, 1, Database.SaleInfo.SaleType.OnDemand);
+            DB.AddSale(Database.AgencyType.Shutterstock, new DateTime(2022, 7, 1), 1002L, 7f, 1, Database.SaleInfo.SaleType.OnDemand);
+            DB.AddSale(Database.AgencyType.Dreamstime, new DateTime(2023, 2, 2), 30500L, 20f, 1, Database.SaleInfo.SaleType.OnDemand);
+            DB.AddSale(Database.AgencyType.Dreamstime, new DateTime(2023, 9, 9), 60000L, 3f, 1, Database.SaleInfo.SaleType.OnDemand);
+            DB.FileInfoArray[0].SubType = SubType.Subscription;
+            DB.FileInfoArray[2].SubType = SubType.Prints;
+            DB.FileInfoArray[0].Title = "Calm sea";
+            DB.FileInfoArray[0].Description = "Waves at dawn";
+            int Sand = DB.AddKeyword("sand");
+            DB.AddKeyword(0, Sand);
+            DB.AddKeyword(1, Sand);
+            DB.FileInfoArray[0].KeywordSales = new[] { new Database.FileKeywordSaleInfo { KeywordIndex = Sand, DreamstimeRevenue = 4f, DreamstimeSalesCount = 2 } };
+            DB.AddIStockKeyword(0, "t1", "shore");
+            DB.AddIStockKeyword(3, "t2", "peak");
+            DB.FileUniqueList = Enumerable.Range(0, 4).Select(i => new Database.FileUnique { FilesIds = new[] { i } }).ToArray();
+            DB.FileSets = new[] { DB.FileSets[0], new Database.FileSet { Name = "Sea", FilesIds = new[] { 0, 2 } },
+                new Database.FileSet { Name = "Alps", FilesIds = new[] { 1 } }, new Database.FileSet { Name = "Beach", FilesIds = new[] { 3 } } };
+            DB.UpdateFileUniqueOnlineStatus();
+            DB.UpdateRevenueTotals();
+            DB.UpdateOldestFileUploadDate();
+            DB.InitializeCache(Folder);
+            return DB;
+        }
+
+        /// <summary>
+        /// What Program.Main does after a login, with the reply of the account server.
+        /// </summary>
+        void Start(string Login = "user@mail.example", string Reply = "Welcome back<br/>Account type: Basic 500<br/>")
+        {
+            Database DB = MakeDatabase();
+            DB.SetBackendLoginPassword(Login, "");
+            DB.ClearChangedFlag();
+            logic = new Logic { DB = DB };
+            Form = new MainForm();
+            Form.UpdateAccountTypeByLoginResponse(Reply, Login);
+            Form.LoadingDone(logic, new Analytics(DB), AutoLoginResult.LoggedIn, Reply);
+            // Its first tick looks for the updater next to the program and opens a notice.
+            Get<System.Windows.Forms.Timer>("timerCheckAccountLimits").Stop();
+            Settle();
+        }
+
+        T Get<T>(string Name)
+        {
+            return (T)typeof(MainForm).GetField(Name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Form);
+        }
+
+        FlickerFreeListView List { get { return Get<FlickerFreeListView>("lstPortfolio"); } }
+        ListBox Sets { get { return Get<ListBox>("lsbPhotoSet"); } }
+
+        /// <summary>
+        /// Lets the stats timer, the stats worker and its completion run out.
+        /// </summary>
+        void Settle()
+        {
+            BackgroundWorker Worker = Get<BackgroundWorker>("workerGraphUpdate");
+            System.Windows.Forms.Timer StatsTimer = Get<System.Windows.Forms.Timer>("timerUpdateStats");
+            Stopwatch Watch = Stopwatch.StartNew();
+            for (int Quiet = 0; Quiet < 5 && Watch.Elapsed < TimeSpan.FromSeconds(60);)
+            {
+                Application.DoEvents();
+                Thread.Sleep(20);
+                Quiet = (Worker.IsBusy || StatsTimer.Enabled) ? 0 : Quiet + 1;
+            }
+        }
+
+        void Click(string Name)
+        {
+            typeof(Control).GetMethod("OnClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(Get<Control>(Name), new object[] { EventArgs.Empty });
+            Settle();
+        }
+
+        void LinkClick(string Name)
+        {
+            LinkLabel Link = Get<LinkLabel>(Name);
+            typeof(LinkLabel).GetMethod("OnLinkClicked", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(Link, new object[] { new LinkLabelLinkClickedEventArgs(Link.Links[0]) });
+            Settle();
+        }
+
+        void Menu(ContextMenu Owner, string Text)
+        {
+            Owner.MenuItems.Cast<MenuItem>().First(m => m.Text == Text).PerformClick();
+            Settle();
+        }
+
+        void ChooseSets(params string[] Names)
+        {
+            Sets.ClearSelected();
+            foreach (string Name in Names)
+                Sets.SetSelected(Sets.Items.IndexOf(Name), true);
+            Settle();
+        }
+
+        void ChooseFiles(params int[] FileUniqueIndexes)
+        {
+            foreach (int u in FileUniqueIndexes)
+                List.SelectedIndices.Add(Array.FindIndex(logic.ListItemCache, i => (int)i.Tag == u));
+            Settle();
+        }
+
+        int[] Listed()
+        {
+            return logic.ListItemCache.Take(List.VirtualListSize).Select(i => (int)i.Tag).OrderBy(u => u).ToArray();
+        }
+
+        /// <summary>
+        /// The set order that a fetch leaves (UpdateFinished displays the list again).
+        /// </summary>
+        void SortSets(FileSetSortMode Mode)
+        {
+            Get<ComboBox>("cmbFileSetSortBy").SelectedIndex = (int)Mode;
+            Form.UpdateFinished();
+            Settle();
+        }
+
+        /// <summary>
+        /// Answers every modal window that opens while it runs.
+        /// </summary>
+        System.Windows.Forms.Timer Answer(Action<Form> Act)
+        {
+            System.Windows.Forms.Timer Timer = new System.Windows.Forms.Timer { Interval = 100 };
+            Timer.Tick += (s, e) =>
+            {
+                foreach (Form Open in Application.OpenForms.Cast<Form>().ToArray())
+                    if (Open != Form && Open.Modal)
+                        Act(Open);
+            };
+            Timer.Start();
+            return Timer;
+        }
+
+        string Stat(string Name)
+        {
+            return Get<DataGridView>("dataGridStats").Rows.Cast<DataGridViewRow>().First(r => (string)r.Cells[0].Value == Name).Cells[1].Value.ToString();
+        }
+
+        string[] SetNames()
+        {
+            return logic.DB.FileSets.Select(s => s.Name).ToArray();
+        }
+
+        [Fact]
+        public void ChoosingASetFillsThePortfolioList()
+        {
+            Ui(() =>
+            {
+                Start();
+                Assert.Equal(new object[] { "All Files", "Sea", "Alps", "Beach" }, Sets.Items.Cast<object>().ToArray());
+
+                ChooseSets("Sea");
+                Assert.Equal(new[] { 0, 2 }, Listed());
+                ChooseSets("Alps", "Beach");
+                Assert.Equal(new[] { 1, 3 }, Listed());
+                ChooseSets("All Files");
+                Assert.Equal(new[] { 0, 1, 2, 3 }, Listed());
+
+                Menu(List.ContextMenu, "Select All Files");
+                Assert.Equal(4, List.SelectedIndices.Count);
+            });
+        }
+
+        [Fact]
+        public void SearchNarrowsTheList()
+        {
+            Ui(() =>
+            {
+                Start();
+                ChooseSets("Sea");
+                TextBox Search = Get<TextBox>("txtSearch");
+
+                Search.Text = "sand";
+                Click("btnSearch");
+                Assert.Equal(new[] { 0 }, Listed());
+
+                Search.Text = "nothing";
+                typeof(Control).GetMethod("OnKeyDown", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(Search, new object[] { new KeyEventArgs(Keys.Return) });
+                Settle();
+                Assert.Equal(0, List.VirtualListSize);
+                Assert.Contains("containing \"nothing\"", Get<Label>("lblSearchMessage").Text);
+
+                Click("btnClearSearch");
+                Assert.Equal(new[] { 0, 2 }, Listed());
+            });
+        }
+
+        /// <summary>
+        /// File 30500 is sold as prints, a sub-type past the first three.
+        /// </summary>
+        [Fact]
+        public void StatisticsTableTotalsTheSelectionWithPrintsSales()
+        {
+            Ui(() =>
+            {
+                Start();
+                ChooseSets("Sea");
+
+                Assert.Equal("2", Stat("Files Selected"));
+                Assert.Equal("35 USD", Stat("Revenue"));
+                Assert.Equal("3", Stat("Downloads"));
+            });
+        }
+
+        [Fact]
+        public void YearlyChartPointsAreTheSalesPerYear()
+        {
+            Ui(() =>
+            {
+                Start();
+                ChooseSets("Sea");
+                LinkClick("lblGraphYearly");
+
+                Series Earnings = Get<Chart>("PrimaryChart").Series[0];
+                double[] PerYear = Enumerable.Range(2021, DateTime.Now.Year - 2021 + 1).Select(y => y == 2021 ? 10.0 : y == 2022 ? 5.0 : y == 2023 ? 20.0 : 0.0).ToArray();
+                Assert.Equal(PerYear, Earnings.Points.Take(PerYear.Length).Select(p => p.YValues[0]).ToArray());
+            });
+        }
+
+        [Fact]
+        public void AgencyChartSlicesAreTheRevenuePerAgency()
+        {
+            Ui(() =>
+            {
+                Start();
+                Get<ComboBox>("cmbAgencyChartType").SelectedIndex = (int)AgencyChartType.AgencyChartEarnings;
+                ChooseSets("Sea");
+
+                DataPointCollection Slices = Get<Chart>("AgencyChart").Series[0].Points;
+                Assert.Equal(7, Slices.Count);
+                Assert.Equal(15.0, Slices[(int)Database.AgencyType.Shutterstock].YValues[0]);
+                Assert.Equal(20.0, Slices[(int)Database.AgencyType.Dreamstime].YValues[0]);
+                Assert.Equal(35.0, Slices.Sum(p => p.YValues[0]));
+                Assert.Equal(Database.AgencyNames[(int)Database.AgencyType.Dreamstime], Slices[(int)Database.AgencyType.Dreamstime].LegendText);
+            });
+        }
+
+        [Fact]
+        public void EarningsSplitSlicesAreTheRevenuePerSubType()
+        {
+            Ui(() =>
+            {
+                Start();
+                Get<ComboBox>("cmbAgencyChartType").SelectedIndex = (int)AgencyChartType.AgencyChartEarningsSplit;
+                ChooseSets("Sea");
+
+                DataPointCollection Slices = Get<Chart>("AgencyChart").Series[0].Points;
+                Assert.Equal(15.0, Slices[(int)SubType.Subscription].YValues[0]);
+                Assert.Equal(20.0, Slices[(int)SubType.Prints].YValues[0]);
+                Assert.Equal("Prints", Slices[(int)SubType.Prints].LegendText);
+                Assert.Equal(35.0, Slices.Sum(p => p.YValues[0]));
+            });
+        }
+
+        [Fact]
+        public void KeywordSalesTableListsTheSelectionsKeywords()
+        {
+            Ui(() =>
+            {
+                Start();
+                Get<TabControl>("tabControl2").SelectedIndex = 1;
+                ChooseSets("Sea");
+
+                DataGridViewRow Row = Get<DataGridView>("dataGridKeywordSales").Rows.Cast<DataGridViewRow>().Single();
+                Assert.Equal(new object[] { "sand", "4", "2" }, Row.Cells.Cast<DataGridViewCell>().Select(c => c.Value).ToArray());
+            });
+        }
+
+        /// <summary>
+        /// Sorted by name, the row of a set is not its index: the keyword view must take the files
+        /// of the chosen set.
+        /// </summary>
+        [Fact]
+        public void ChoosingAKeywordShowsItsFilesInTheChosenSet()
+        {
+            Ui(() =>
+            {
+                Start();
+                SortSets(FileSetSortMode.SortName);
+                ChooseSets("Sea");
+                Get<TabControl>("tabControl1").SelectedIndex = 1;
+                Form.UpdateFinished();
+                Settle();
+
+                ListViewItem Sand = Get<ListView>("lstKeywords").Items.Cast<ListViewItem>().Single(i => i.Text == "sand");
+                Assert.Equal("15", Sand.SubItems[1].Text);
+                Assert.Equal("1", Sand.SubItems[2].Text);
+                Sand.Selected = true;
+                Settle();
+                Assert.Equal(new[] { 0 }, Listed());
+            });
+        }
+
+        /// <summary>
+        /// Sorted by name, the new set's row is not its index.
+        /// </summary>
+        [Fact]
+        public void CreatingASetAddsAndSelectsIt()
+        {
+            Ui(() =>
+            {
+                Start();
+                SortSets(FileSetSortMode.SortName);
+                using (Answer(f => { ((AddFileSetForm)f).SetName("Bay"); f.DialogResult = DialogResult.OK; }))
+                    Click("btnAddNew");
+
+                Assert.Equal("Bay", SetNames().Last());
+                Assert.Equal(new object[] { "All Files", "Alps", "Bay", "Beach", "Sea" }, Sets.Items.Cast<object>().ToArray());
+                Assert.Equal("Bay", Sets.SelectedItem);
+            });
+        }
+
+        [Fact]
+        public void EditingASetRenamesIt()
+        {
+            Ui(() =>
+            {
+                Start();
+                ChooseSets("Alps");
+                Assert.True(Get<Button>("btnFileSetEdit").Enabled);
+                using (Answer(f => { ((AddFileSetForm)f).SetName("Peaks"); f.DialogResult = DialogResult.OK; }))
+                    Click("btnFileSetEdit");
+
+                Assert.Equal(new[] { "All Files", "Sea", "Peaks", "Beach" }, SetNames());
+                Assert.Equal(new[] { 1 }, logic.DB.FileSets[2].FilesIds);
+                Assert.Contains("Peaks", Sets.Items.Cast<string>());
+            });
+        }
+
+        [Fact]
+        public void RemovingSetsAsksAndRemovesThem()
+        {
+            Ui(() =>
+            {
+                Start();
+                ChooseSets("Alps", "Beach");
+                string Question = null;
+                using (Answer(f => { Question = f.Text; f.DialogResult = DialogResult.OK; }))
+                    Click("btnRemove");
+
+                Assert.Equal("Remove confirmation", Question);
+                Assert.Equal(new[] { "All Files", "Sea" }, SetNames());
+                Assert.Equal(new object[] { "All Files", "Sea" }, Sets.Items.Cast<object>().ToArray());
+            });
+        }
+
+        [Fact]
+        public void MovingASetUpAndDownReordersTheSets()
+        {
+            Ui(() =>
+            {
+                Start();
+                SortSets(FileSetSortMode.SortCustomOrder);
+                ChooseSets("Beach");
+                Assert.True(Get<Button>("btnUp").Enabled);
+
+                Click("btnUp");
+                Assert.Equal(new[] { "All Files", "Sea", "Beach", "Alps" }, SetNames());
+                Assert.Equal("Beach", Sets.SelectedItem);
+
+                Click("btnDown");
+                Assert.Equal(new[] { "All Files", "Sea", "Alps", "Beach" }, SetNames());
+                Assert.Equal("Beach", Sets.SelectedItem);
+            });
+        }
+
+        /// <summary>
+        /// Sorted by name, "Move Up" on Beach (row 2, set 3) would move Alps (set 2).
+        /// </summary>
+        [Fact]
+        public void MoveFromTheMenuInASortedListMovesNoOtherSet()
+        {
+            Ui(() =>
+            {
+                Start();
+                SortSets(FileSetSortMode.SortName);
+                ChooseSets("Beach");
+
+                Menu(Sets.ContextMenu, "Move Up");
+                Menu(Sets.ContextMenu, "Move Down");
+                Assert.Equal(new[] { "All Files", "Sea", "Alps", "Beach" }, SetNames());
+            });
+        }
+
+        [Fact]
+        public void AutoCreateSetsGroupsFilesByIdGaps()
+        {
+            Ui(() =>
+            {
+                Start();
+                ChooseSets("Sea");
+                ChooseFiles(0, 2);
+                Menu(List.ContextMenu, "Auto Create Sets");
+
+                Assert.Equal(new[] { "All Files", "Sea", "Alps", "Beach", "A04", "A05" }, SetNames());
+                Assert.Equal(new[] { 0 }, logic.DB.FileSets[4].FilesIds);
+                Assert.Equal(new[] { 2 }, logic.DB.FileSets[5].FilesIds);
+            });
+        }
+
+        [Fact]
+        public void FindFileInSetSelectsItsSetAndTheFile()
+        {
+            Ui(() =>
+            {
+                Start();
+                ChooseSets("Alps", "Beach");
+                ChooseFiles(3);
+                Menu(List.ContextMenu, "Find File In Set");
+
+                Assert.Equal(new object[] { "Beach" }, Sets.SelectedItems.Cast<object>().ToArray());
+                Assert.Equal(new[] { 3 }, List.SelectedIndices.Cast<int>().Select(i => (int)logic.ListItemCache[i].Tag).ToArray());
+            });
+        }
+
+        [Fact]
+        public void JoiningFilesAsksAndMakesOneGroup()
+        {
+            Ui(() =>
+            {
+                Start();
+                logic.DB.bConfirmFilesJoin = true;
+                ChooseSets("Sea");
+                ChooseFiles(0, 2);
+                using (Answer(f => f.DialogResult = DialogResult.Yes))
+                    Menu(List.ContextMenu, "Join Files");
+
+                Assert.Equal(3, logic.DB.FileUniqueList.Length);
+                int Group = Array.FindIndex(logic.DB.FileUniqueList, u => u.FilesIds.Length == 2);
+                Assert.Equal(new[] { 0, 2 }, logic.DB.FileUniqueList[Group].FilesIds.OrderBy(f => f).ToArray());
+                Assert.Equal(new[] { Group }, logic.DB.FileSets[1].FilesIds);
+                Assert.Equal(new[] { Group }, Listed());
+                Assert.Equal("35 USD", Stat("Revenue"));
+            });
+        }
+
+        [Fact]
+        public void DeletingFilesHidesThem()
+        {
+            Ui(() =>
+            {
+                Start();
+                ChooseSets("Sea");
+                ChooseFiles(2);
+                using (Answer(f => f.DialogResult = DialogResult.Yes))
+                    Menu(List.ContextMenu, "Delete Files");
+
+                Assert.Equal(Database.FileInfo.FileStatus.Hidden, logic.DB.FileInfoArray[2].Status);
+                Assert.Equal(new[] { 0 }, Listed());
+            });
+        }
+
+        /// <summary>
+        /// The files exported stay online (they were marked offline as if deleted).
+        /// </summary>
+        [Fact]
+        public void ExportMetadataWritesTheFilesTextsAndKeepsThemOnline()
+        {
+            Ui(() =>
+            {
+                Start();
+                ChooseSets("Sea");
+                ChooseFiles(0);
+                string Csv = Folder + "meta.csv";
+                using (Answer(f => SaveAs(f, Csv)))
+                    Menu(List.ContextMenu, "Export Metadata");
+
+                Assert.Equal(new[] { "ID_0.jpg", "Calm sea", "Waves at dawn", "sand" }, File.ReadAllLines(Csv));
+                Assert.True(logic.DB.FileUniqueList[0].bOnline);
+            });
+        }
+
+        /// <summary>
+        /// Fills the file name of the save dialog and presses Save.
+        /// </summary>
+        static void SaveAs(Form Dialog, string FileName)
+        {
+            Control[] All = Descendants(Dialog).ToArray();
+            All.OfType<ComboBox>().Last(c => c.GetType() == typeof(ComboBox) && c.DropDownStyle == ComboBoxStyle.DropDown).Text = FileName;
+            All.OfType<Button>().First(b => b.Text.Replace("&", "") == "Save").PerformClick();
+        }
+
+        static System.Collections.Generic.IEnumerable<Control> Descendants(Control Parent)
+        {
+            foreach (Control Child in Parent.Controls)
+            {
+                yield return Child;
+                foreach (Control Grandchild in Descendants(Child))
+                    yield return Grandchild;
+            }
+        }
+
+        [Fact]
+        public void SaveButtonAndAutosaveWriteTheDatabase()
+        {
+            Ui(() =>
+            {
+                Start();
+                string DatabaseFile = Folder + Database.DatabaseFileName;
+                Click("btnSaveDatabase");
+                Assert.True(File.Exists(DatabaseFile));
+
+                File.Delete(DatabaseFile);
+                logic.DB.bAutosaveDatabase = true;
+                logic.DB.SetChangedFlag();
+                typeof(System.Windows.Forms.Timer).GetMethod("OnTick", BindingFlags.NonPublic | BindingFlags.Instance)
+                    .Invoke(Get<System.Windows.Forms.Timer>("timerDatabaseAutosave"), new object[] { EventArgs.Empty });
+
+                Database Saved = Database.Load(Folder, true, out string ErrorMsg);
+                Assert.Null(ErrorMsg);
+                Assert.Equal(new[] { "All Files", "Sea", "Alps", "Beach" }, Saved.FileSets.Select(s => s.Name).ToArray());
+                Assert.Equal(4, Saved.FileInfoArray.Length);
+            });
+        }
+
+        [Fact]
+        public void OwnerGetsThemesIStockKeywordsAndComposites()
+        {
+            Ui(() =>
+            {
+                Start("owner@mail.example");
+                Assert.Equal(3, Get<TabControl>("tabControl1").TabCount);
+                Assert.Equal(4, Get<TabControl>("tabControl2").TabCount);
+
+                ChooseSets("Sea");
+                Assert.Equal(new object[] { "shore" }, Get<ListBox>("lsbIStockKeyword").Items.Cast<object>().ToArray());
+
+                ChooseFiles(0);
+                Assert.Equal(new[] { "Calm sea" }, Get<ListView>("lstComposites").Items.Cast<ListViewItem>().Select(i => i.Text).ToArray());
+
+                Get<TextBox>("txtSearch").Text = "sand";
+                Menu(List.ContextMenu, "Create Theme");
+                Assert.Equal(new object[] { "sand" }, Get<ListBox>("lsbThemes").Items.Cast<object>().ToArray());
+            });
+        }
+
+        [Fact]
+        public void BehindTheLoginTheReplySetsTierAndSiteBoundLogins()
+        {
+            Ui(() =>
+            {
+                Start(Reply: "Welcome back<br/>Account type: Pro 1000<br/>Dreamstime=contributor<br/>");
+
+                Assert.Equal(1000, Form.GetAccountFileLimit());
+                logic.DB.GetLoginPassword(Database.AgencyType.Dreamstime, out string Login, out _);
+                Assert.Equal("contributor", Login);
+            });
+        }
+
+        /// <summary>
+        /// The whole start through Program.Main: the stored account login is refused, the login
+        /// dialog is closed without logging in, and Main returns without opening the main window.
+        /// </summary>
+        [Fact]
+        public void RefusedLoginAtStartEndsTheProgram()
+        {
+            object OldFolder = Registry.GetValue(Logic.GetRegistryKeyName(), "DatabaseFolder", null);
+            Registry.SetValue(Logic.GetRegistryKeyName(), "DatabaseFolder", Folder);
+            try
+            {
+                Database DB = MakeDatabase();
+                DB.SetBackendLoginPassword("user@mail.example", "secret");
+                DB.Save(Folder);
+                DB.DisposeCache();
+
+                bool bLoginShown = false;
+                bool bMainShown = false;
+                Ui(() =>
+                {
+                    System.Windows.Forms.Timer Watch = new System.Windows.Forms.Timer { Interval = 200 };
+                    Watch.Tick += (s, e) =>
+                    {
+                        foreach (Form Open in Application.OpenForms.Cast<Form>().ToArray())
+                        {
+                            if (Open is LoginForm)
+                            {
+                                bLoginShown = true;
+                                Open.Close();
+                            }
+                            else if (Open is MainForm)
+                            {
+                                bMainShown = true;
+                                Application.ExitThread();
+                            }
+                            else if (Open.Modal)
+                                Open.DialogResult = DialogResult.Cancel;
+                        }
+                    };
+                    Watch.Start();
+                    typeof(MainForm).Assembly.GetType("CyteVia.Program").GetMethod("Main", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, null);
+                    Watch.Stop();
+                    new Database(false).DisposeCache();
+                });
+
+                Assert.True(bLoginShown);
+                Assert.False(bMainShown);
+            }
+            finally
+            {
+                if (OldFolder != null)
+                    Registry.SetValue(Logic.GetRegistryKeyName(), "DatabaseFolder", OldFolder);
+                else
+                    using (RegistryKey Key = Registry.CurrentUser.OpenSubKey("Software\\CyteVia", true))
+                        Key?.DeleteValue("DatabaseFolder", false);
+            }
+        }
+    }
+}
