@@ -902,7 +902,8 @@ namespace CyteVia
         {
             if (lstPortfolio.SelectedIndices.Count > 0)
             {
-                foreach (int i in lstPortfolio.SelectedIndices)
+                // A copy, as choosing the set below changes the selection being walked.
+                foreach (int i in lstPortfolio.SelectedIndices.Cast<int>().ToArray())
                 {
                     int FileUniqueIndex = (int)logic.ListItemCache[i].Tag;
 

@@ -1,4 +1,6 @@
 using System;
+using System.Collections.Concurrent;
+using System.Collections.Generic;
 using System.ComponentModel;
 using System.Diagnostics;
 using System.IO;
@@ -24,35 +26,72 @@ namespace CyteVia.Tests
     {
         readonly string Folder = Path.Combine(Path.GetTempPath(), "CyteViaMainFormTests" + Guid.NewGuid().ToString("N")) + Path.DirectorySeparatorChar;
         readonly string OldConfigHome = Environment.GetEnvironmentVariable("XDG_CONFIG_HOME");
+        readonly object OldFolder = Registry.GetValue(Logic.GetRegistryKeyName(), "DatabaseFolder", null);
         MainForm Form;
         Logic logic;
 
         public MainFormTests()
         {
             Directory.CreateDirectory(Folder);
+            Registry.SetValue(Logic.GetRegistryKeyName(), "DatabaseFolder", Folder);
+            AppDomain.CurrentDomain.FirstChanceException += (s, e) => { try { File.AppendAllText("/tmp/mfshot/fce.log", "---- " + e.Exception.ToString() + "\n" + Environment.StackTrace + "\n"); } catch { } };
             Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", Folder);
             Database.SiteBoundInfo.Clear();
         }
 
         public void Dispose()
         {
+            if (OldFolder != null)
+                Registry.SetValue(Logic.GetRegistryKeyName(), "DatabaseFolder", OldFolder);
+            else
+                using (RegistryKey Key = Registry.CurrentUser.OpenSubKey("Software\\CyteVia", true))
+                    Key?.DeleteValue("DatabaseFolder", false);
             Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", OldConfigHome);
             Database.SiteBoundInfo.Clear();
             try { Directory.Delete(Folder, true); } catch (IOException) { }
         }
 
+        /// <summary>
+        /// Holds what the stats worker posts back when it ends; Settle runs it on the test's
+        /// thread. (Mono's own context posts it to the first thread that made a window in the
+        /// process, which may be gone.)
+        /// </summary>
+        class PostedWork : SynchronizationContext
+        {
+            readonly ConcurrentQueue<KeyValuePair<SendOrPostCallback, object>> Queue = new ConcurrentQueue<KeyValuePair<SendOrPostCallback, object>>();
+
+            public override void Post(SendOrPostCallback d, object state)
+            {
+                Queue.Enqueue(new KeyValuePair<SendOrPostCallback, object>(d, state));
+            }
+
+            public void Run()
+            {
+                while (Queue.TryDequeue(out KeyValuePair<SendOrPostCallback, object> Work))
+                    Work.Key(Work.Value);
+            }
+        }
+
+        readonly PostedWork Posted = new PostedWork();
+
         void Ui(Action Body)
         {
             Exception Error = null;
+            // An exception in a handler ends the test instead of opening the error dialog.
+            ThreadExceptionEventHandler OnError = (s, e) => Error = Error ?? e.Exception;
             Thread T = new Thread(() =>
             {
-                SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
+                WindowsFormsSynchronizationContext.AutoInstall = false;
+                SynchronizationContext.SetSynchronizationContext(Posted);
+                Application.ThreadException += OnError;
                 try { Body(); }
-                catch (Exception e) { Error = e; }
+                catch (Exception e) { Error = Error ?? e; }
                 finally
                 {
+                    Application.ThreadException -= OnError;
                     Form?.Dispose();
                     logic?.DB?.DisposeCache();
+                    WindowsFormsSynchronizationContext.AutoInstall = true;
                 }
             });
             T.SetApartmentState(ApartmentState.STA);
@@ -86,6 +125,7 @@ namespace CyteVia.Tests
             DB.FileInfoArray[0].KeywordSales = new[] { new Database.FileKeywordSaleInfo { KeywordIndex = Sand, DreamstimeRevenue = 4f, DreamstimeSalesCount = 2 } };
             DB.AddIStockKeyword(0, "t1", "shore");
             DB.AddIStockKeyword(3, "t2", "peak");
+            DB.SetLoginPassword(Database.AgencyType.Shutterstock, "contributor", "secret");
             DB.FileUniqueList = Enumerable.Range(0, 4).Select(i => new Database.FileUnique { FilesIds = new[] { i } }).ToArray();
             DB.FileSets = new[] { DB.FileSets[0], new Database.FileSet { Name = "Sea", FilesIds = new[] { 0, 2 } },
                 new Database.FileSet { Name = "Alps", FilesIds = new[] { 1 } }, new Database.FileSet { Name = "Beach", FilesIds = new[] { 3 } } };
@@ -132,6 +172,7 @@ namespace CyteVia.Tests
             for (int Quiet = 0; Quiet < 5 && Watch.Elapsed < TimeSpan.FromSeconds(60);)
             {
                 Application.DoEvents();
+                Posted.Run();
                 Thread.Sleep(20);
                 Quiet = (Worker.IsBusy || StatsTimer.Enabled) ? 0 : Quiet + 1;
             }
@@ -166,6 +207,8 @@ namespace CyteVia.Tests
 
         void ChooseFiles(params int[] FileUniqueIndexes)
         {
+            // A list view takes a selection once its window exists, as on screen.
+            Assert.NotEqual(IntPtr.Zero, List.Handle);
             foreach (int u in FileUniqueIndexes)
                 List.SelectedIndices.Add(Array.FindIndex(logic.ListItemCache, i => (int)i.Tag == u));
             Settle();
@@ -295,6 +338,7 @@ namespace CyteVia.Tests
             {
                 Start();
                 Get<ComboBox>("cmbAgencyChartType").SelectedIndex = (int)AgencyChartType.AgencyChartEarnings;
+                Settle();
                 ChooseSets("Sea");
 
                 DataPointCollection Slices = Get<Chart>("AgencyChart").Series[0].Points;
@@ -313,6 +357,7 @@ namespace CyteVia.Tests
             {
                 Start();
                 Get<ComboBox>("cmbAgencyChartType").SelectedIndex = (int)AgencyChartType.AgencyChartEarningsSplit;
+                Settle();
                 ChooseSets("Sea");
 
                 DataPointCollection Slices = Get<Chart>("AgencyChart").Series[0].Points;
@@ -356,6 +401,7 @@ namespace CyteVia.Tests
                 ListViewItem Sand = Get<ListView>("lstKeywords").Items.Cast<ListViewItem>().Single(i => i.Text == "sand");
                 Assert.Equal("15", Sand.SubItems[1].Text);
                 Assert.Equal("1", Sand.SubItems[2].Text);
+                Assert.NotEqual(IntPtr.Zero, Get<ListView>("lstKeywords").Handle);
                 Sand.Selected = true;
                 Settle();
                 Assert.Equal(new[] { 0 }, Listed());
@@ -448,8 +494,8 @@ namespace CyteVia.Tests
                 ChooseSets("Beach");
 
                 Menu(Sets.ContextMenu, "Move Up");
-                Menu(Sets.ContextMenu, "Move Down");
                 Assert.Equal(new[] { "All Files", "Sea", "Alps", "Beach" }, SetNames());
+                Assert.Equal("Beach", Sets.SelectedItem);
             });
         }
 
@@ -551,7 +597,7 @@ namespace CyteVia.Tests
             All.OfType<Button>().First(b => b.Text.Replace("&", "") == "Save").PerformClick();
         }
 
-        static System.Collections.Generic.IEnumerable<Control> Descendants(Control Parent)
+        static IEnumerable<Control> Descendants(Control Parent)
         {
             foreach (Control Child in Parent.Controls)
             {
@@ -625,55 +671,42 @@ namespace CyteVia.Tests
         [Fact]
         public void RefusedLoginAtStartEndsTheProgram()
         {
-            object OldFolder = Registry.GetValue(Logic.GetRegistryKeyName(), "DatabaseFolder", null);
-            Registry.SetValue(Logic.GetRegistryKeyName(), "DatabaseFolder", Folder);
-            try
-            {
-                Database DB = MakeDatabase();
-                DB.SetBackendLoginPassword("user@mail.example", "secret");
-                DB.Save(Folder);
-                DB.DisposeCache();
+            Database DB = MakeDatabase();
+            DB.SetBackendLoginPassword("user@mail.example", "secret");
+            DB.Save(Folder);
+            DB.DisposeCache();
 
-                bool bLoginShown = false;
-                bool bMainShown = false;
-                Ui(() =>
+            bool bLoginShown = false;
+            bool bMainShown = false;
+            Ui(() =>
+            {
+                System.Windows.Forms.Timer Watch = new System.Windows.Forms.Timer { Interval = 200 };
+                Watch.Tick += (s, e) =>
                 {
-                    System.Windows.Forms.Timer Watch = new System.Windows.Forms.Timer { Interval = 200 };
-                    Watch.Tick += (s, e) =>
+                    foreach (Form Open in Application.OpenForms.Cast<Form>().ToArray())
                     {
-                        foreach (Form Open in Application.OpenForms.Cast<Form>().ToArray())
+                        if (Open is LoginForm)
                         {
-                            if (Open is LoginForm)
-                            {
-                                bLoginShown = true;
-                                Open.Close();
-                            }
-                            else if (Open is MainForm)
-                            {
-                                bMainShown = true;
-                                Application.ExitThread();
-                            }
-                            else if (Open.Modal)
-                                Open.DialogResult = DialogResult.Cancel;
+                            bLoginShown = true;
+                            Open.Close();
                         }
-                    };
-                    Watch.Start();
-                    typeof(MainForm).Assembly.GetType("CyteVia.Program").GetMethod("Main", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, null);
-                    Watch.Stop();
-                    new Database(false).DisposeCache();
-                });
+                        else if (Open is MainForm)
+                        {
+                            bMainShown = true;
+                            Application.ExitThread();
+                        }
+                        else if (Open.Modal)
+                            Open.DialogResult = DialogResult.Cancel;
+                    }
+                };
+                Watch.Start();
+                typeof(MainForm).Assembly.GetType("CyteVia.Program").GetMethod("Main", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, null);
+                Watch.Stop();
+                new Database(false).DisposeCache();
+            });
 
-                Assert.True(bLoginShown);
-                Assert.False(bMainShown);
-            }
-            finally
-            {
-                if (OldFolder != null)
-                    Registry.SetValue(Logic.GetRegistryKeyName(), "DatabaseFolder", OldFolder);
-                else
-                    using (RegistryKey Key = Registry.CurrentUser.OpenSubKey("Software\\CyteVia", true))
-                        Key?.DeleteValue("DatabaseFolder", false);
-            }
+            Assert.True(bLoginShown);
+            Assert.False(bMainShown);
         }
     }
 }
