@@ -450,7 +450,7 @@ namespace CyteVia
             this.panel4.Controls.Add(this.panel7);
             this.panel4.Controls.Add(this.panel6);
             this.panel4.Dock = System.Windows.Forms.DockStyle.Bottom;
-            this.panel4.Size = new System.Drawing.Size(1280, 280);
+            this.panel4.Size = new System.Drawing.Size(1100, 250);
             this.panel4.Name = "panel4";
             // 
             // panel7
@@ -708,7 +708,7 @@ namespace CyteVia
             // 
             this.panel3.Controls.Add(this.tabControl1);
             this.panel3.Dock = System.Windows.Forms.DockStyle.Left;
-            this.panel3.Size = new System.Drawing.Size(270, 472);
+            this.panel3.Size = new System.Drawing.Size(250, 420);
             this.panel3.Name = "panel3";
             // 
             // tabControl1
@@ -1143,7 +1143,7 @@ namespace CyteVia
             this.panel1.Controls.Add(this.splitter3);
             this.panel1.Controls.Add(this.panel10);
             this.panel1.Dock = System.Windows.Forms.DockStyle.Right;
-            this.panel1.Size = new System.Drawing.Size(360, 472);
+            this.panel1.Size = new System.Drawing.Size(330, 420);
             this.panel1.Name = "panel1";
             this.panel1.Paint += new System.Windows.Forms.PaintEventHandler(this.panel1_Paint);
             // 
@@ -1976,7 +1976,7 @@ namespace CyteVia
             // 
             this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
-            this.ClientSize = new System.Drawing.Size(1280, 800);
+            this.ClientSize = new System.Drawing.Size(1100, 720);
             this.Controls.Add(this.panel5);
             this.Controls.Add(this.splitter4);
             this.Controls.Add(this.panel1);
@@ -1985,7 +1985,7 @@ namespace CyteVia
             this.Controls.Add(this.splitter2);
             this.Controls.Add(this.panel4);
             this.Controls.Add(this.panel2);
-            this.MinimumSize = new System.Drawing.Size(900, 600);
+            this.MinimumSize = new System.Drawing.Size(800, 560);
             this.Name = "MainForm";
             this.StartPosition = System.Windows.Forms.FormStartPosition.CenterScreen;
             this.Text = "CyteVia";
