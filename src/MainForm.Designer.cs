@@ -388,14 +388,12 @@ namespace CyteVia
             // 
             this.panel13.Controls.Add(this.btnAccount);
             this.panel13.Dock = System.Windows.Forms.DockStyle.Right;
-            this.panel13.Size = new System.Drawing.Size(140, 44);
+            this.panel13.Size = new System.Drawing.Size(130, 44);
             this.panel13.Name = "panel13";
             // 
             // btnAccount
             // 
             this.btnAccount.Dock = System.Windows.Forms.DockStyle.Fill;
-            this.btnAccount.Text = "Account";
-            this.btnAccount.TextImageRelation = System.Windows.Forms.TextImageRelation.ImageBeforeText;
             this.btnAccount.UseVisualStyleBackColor = true;
             this.btnAccount.Name = "btnAccount";
             this.btnAccount.Click += new System.EventHandler(this.btnAccount_Click);
@@ -708,7 +706,7 @@ namespace CyteVia
             // 
             this.panel3.Controls.Add(this.tabControl1);
             this.panel3.Dock = System.Windows.Forms.DockStyle.Left;
-            this.panel3.Size = new System.Drawing.Size(250, 420);
+            this.panel3.Size = new System.Drawing.Size(260, 420);
             this.panel3.Name = "panel3";
             // 
             // tabControl1
@@ -759,7 +757,7 @@ namespace CyteVia
             // btnAddNew
             // 
             this.btnAddNew.Location = new System.Drawing.Point(2, 4);
-            this.btnAddNew.Size = new System.Drawing.Size(50, 26);
+            this.btnAddNew.Size = new System.Drawing.Size(46, 26);
             this.btnAddNew.Text = "New";
             this.btnAddNew.UseVisualStyleBackColor = true;
             this.btnAddNew.Name = "btnAddNew";
@@ -768,8 +766,8 @@ namespace CyteVia
             // btnFileSetEdit
             // 
             this.btnFileSetEdit.Enabled = false;
-            this.btnFileSetEdit.Location = new System.Drawing.Point(54, 4);
-            this.btnFileSetEdit.Size = new System.Drawing.Size(50, 26);
+            this.btnFileSetEdit.Location = new System.Drawing.Point(50, 4);
+            this.btnFileSetEdit.Size = new System.Drawing.Size(46, 26);
             this.btnFileSetEdit.Text = "Edit";
             this.btnFileSetEdit.UseVisualStyleBackColor = true;
             this.btnFileSetEdit.Name = "btnFileSetEdit";
@@ -778,8 +776,8 @@ namespace CyteVia
             // btnRemove
             // 
             this.btnRemove.Enabled = false;
-            this.btnRemove.Location = new System.Drawing.Point(106, 4);
-            this.btnRemove.Size = new System.Drawing.Size(60, 26);
+            this.btnRemove.Location = new System.Drawing.Point(98, 4);
+            this.btnRemove.Size = new System.Drawing.Size(58, 26);
             this.btnRemove.Text = "Remove";
             this.btnRemove.UseVisualStyleBackColor = true;
             this.btnRemove.Name = "btnRemove";
@@ -788,8 +786,8 @@ namespace CyteVia
             // btnUp
             // 
             this.btnUp.Enabled = false;
-            this.btnUp.Location = new System.Drawing.Point(168, 4);
-            this.btnUp.Size = new System.Drawing.Size(44, 26);
+            this.btnUp.Location = new System.Drawing.Point(158, 4);
+            this.btnUp.Size = new System.Drawing.Size(40, 26);
             this.btnUp.Text = "Up";
             this.btnUp.UseVisualStyleBackColor = true;
             this.btnUp.Name = "btnUp";
@@ -798,8 +796,8 @@ namespace CyteVia
             // btnDown
             // 
             this.btnDown.Enabled = false;
-            this.btnDown.Location = new System.Drawing.Point(214, 4);
-            this.btnDown.Size = new System.Drawing.Size(46, 26);
+            this.btnDown.Location = new System.Drawing.Point(200, 4);
+            this.btnDown.Size = new System.Drawing.Size(48, 26);
             this.btnDown.Text = "Down";
             this.btnDown.UseVisualStyleBackColor = true;
             this.btnDown.Name = "btnDown";
@@ -817,6 +815,7 @@ namespace CyteVia
             // 
             this.panel52.Controls.Add(this.cmbFileSetSortBy);
             this.panel52.Dock = System.Windows.Forms.DockStyle.Fill;
+            this.panel52.Padding = new System.Windows.Forms.Padding(0, 4, 4, 0);
             this.panel52.Name = "panel52";
             // 
             // cmbFileSetSortBy
@@ -829,7 +828,7 @@ namespace CyteVia
             "RPI",
             "Revenue",
             "Revenue Estimate"});
-            this.cmbFileSetSortBy.Anchor = System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left | System.Windows.Forms.AnchorStyles.Right;
+            this.cmbFileSetSortBy.Dock = System.Windows.Forms.DockStyle.Fill;
             this.cmbFileSetSortBy.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
             this.cmbFileSetSortBy.FormattingEnabled = true;
             this.cmbFileSetSortBy.Location = new System.Drawing.Point(0, 4);
@@ -863,13 +862,12 @@ namespace CyteVia
             // 
             this.panel50.Controls.Add(this.txtSearchFileset);
             this.panel50.Dock = System.Windows.Forms.DockStyle.Fill;
+            this.panel50.Padding = new System.Windows.Forms.Padding(0, 4, 0, 0);
             this.panel50.Name = "panel50";
             // 
             // txtSearchFileset
             // 
-            this.txtSearchFileset.Anchor = System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left | System.Windows.Forms.AnchorStyles.Right;
-            this.txtSearchFileset.Location = new System.Drawing.Point(0, 4);
-            this.txtSearchFileset.Size = new System.Drawing.Size(186, 20);
+            this.txtSearchFileset.Dock = System.Windows.Forms.DockStyle.Fill;
             this.txtSearchFileset.Name = "txtSearchFileset";
             // 
             // panel49
@@ -1053,6 +1051,7 @@ namespace CyteVia
             // 
             this.panel60.Controls.Add(this.cmbSortThemes);
             this.panel60.Dock = System.Windows.Forms.DockStyle.Fill;
+            this.panel60.Padding = new System.Windows.Forms.Padding(0, 4, 0, 0);
             this.panel60.Name = "panel60";
             // 
             // cmbSortThemes
@@ -1061,7 +1060,7 @@ namespace CyteVia
             "Name",
             "Custom Order",
             "Revenue"});
-            this.cmbSortThemes.Anchor = System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left | System.Windows.Forms.AnchorStyles.Right;
+            this.cmbSortThemes.Dock = System.Windows.Forms.DockStyle.Fill;
             this.cmbSortThemes.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
             this.cmbSortThemes.FormattingEnabled = true;
             this.cmbSortThemes.Location = new System.Drawing.Point(0, 4);
@@ -1101,13 +1100,12 @@ namespace CyteVia
             // 
             this.panel63.Controls.Add(this.txtThemeSearch);
             this.panel63.Dock = System.Windows.Forms.DockStyle.Fill;
+            this.panel63.Padding = new System.Windows.Forms.Padding(0, 4, 0, 0);
             this.panel63.Name = "panel63";
             // 
             // txtThemeSearch
             // 
-            this.txtThemeSearch.Anchor = System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left | System.Windows.Forms.AnchorStyles.Right;
-            this.txtThemeSearch.Location = new System.Drawing.Point(0, 4);
-            this.txtThemeSearch.Size = new System.Drawing.Size(210, 20);
+            this.txtThemeSearch.Dock = System.Windows.Forms.DockStyle.Fill;
             this.txtThemeSearch.Name = "txtThemeSearch";
             // 
             // panel64
@@ -1408,13 +1406,12 @@ namespace CyteVia
             // 
             this.panel69.Controls.Add(this.txtIStockKeyword);
             this.panel69.Dock = System.Windows.Forms.DockStyle.Fill;
+            this.panel69.Padding = new System.Windows.Forms.Padding(2, 4, 0, 0);
             this.panel69.Name = "panel69";
             // 
             // txtIStockKeyword
             // 
-            this.txtIStockKeyword.Anchor = System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left | System.Windows.Forms.AnchorStyles.Right;
-            this.txtIStockKeyword.Location = new System.Drawing.Point(2, 4);
-            this.txtIStockKeyword.Size = new System.Drawing.Size(284, 20);
+            this.txtIStockKeyword.Dock = System.Windows.Forms.DockStyle.Fill;
             this.txtIStockKeyword.Name = "txtIStockKeyword";
             // 
             // panel68
@@ -1487,6 +1484,7 @@ namespace CyteVia
             // panel5
             // 
             this.panel5.Controls.Add(this.panel30);
+            this.panel5.Controls.Add(this.panel22);
             this.panel5.Controls.Add(this.panel25);
             this.panel5.Controls.Add(this.panel24);
             this.panel5.Dock = System.Windows.Forms.DockStyle.Fill;
@@ -1527,29 +1525,27 @@ namespace CyteVia
             this.lstPortfolio.MouseDoubleClick += new System.Windows.Forms.MouseEventHandler(this.lstPortfolio_MouseDoubleClick);
             this.lstPortfolio.MouseHover += new System.EventHandler(this.lstPortfolio_MouseHover);
             // 
-            // panel25
-            // 
-            this.panel25.Controls.Add(this.panel22);
-            this.panel25.Controls.Add(this.panel21);
-            this.panel25.Controls.Add(this.panel23);
-            this.panel25.Controls.Add(this.panel32);
-            this.panel25.Controls.Add(this.panel31);
-            this.panel25.Dock = System.Windows.Forms.DockStyle.Top;
-            this.panel25.Size = new System.Drawing.Size(640, 32);
-            this.panel25.Name = "panel25";
-            // 
             // panel22
             // 
-            this.panel22.Controls.Add(this.btn1Star);
-            this.panel22.Controls.Add(this.btn2Star);
-            this.panel22.Controls.Add(this.btn3Star);
-            this.panel22.Controls.Add(this.btnShowPhoto);
-            this.panel22.Controls.Add(this.btnShowVideo);
-            this.panel22.Controls.Add(this.lblSimilarityDiff);
-            this.panel22.Controls.Add(this.btnSimilarityDiffSub);
-            this.panel22.Controls.Add(this.btnSimilarityDiffAdd);
-            this.panel22.Dock = System.Windows.Forms.DockStyle.Fill;
+            this.panel22.Controls.Add(this.panel21);
+            this.panel22.Controls.Add(this.panel29);
+            this.panel22.Dock = System.Windows.Forms.DockStyle.Top;
+            this.panel22.Size = new System.Drawing.Size(640, 32);
             this.panel22.Name = "panel22";
+            // 
+            // panel21
+            // 
+            this.panel21.Controls.Add(this.btn1Star);
+            this.panel21.Controls.Add(this.btn2Star);
+            this.panel21.Controls.Add(this.btn3Star);
+            this.panel21.Controls.Add(this.btnShowPhoto);
+            this.panel21.Controls.Add(this.btnShowVideo);
+            this.panel21.Controls.Add(this.lblSimilarityDiff);
+            this.panel21.Controls.Add(this.btnSimilarityDiffSub);
+            this.panel21.Controls.Add(this.btnSimilarityDiffAdd);
+            this.panel21.Controls.Add(this.lblFiles);
+            this.panel21.Dock = System.Windows.Forms.DockStyle.Fill;
+            this.panel21.Name = "panel21";
             // 
             // btn1Star
             // 
@@ -1619,26 +1615,69 @@ namespace CyteVia
             this.btnSimilarityDiffAdd.UseVisualStyleBackColor = true;
             this.btnSimilarityDiffAdd.Name = "btnSimilarityDiffAdd";
             // 
-            // panel21
-            // 
-            this.panel21.Controls.Add(this.lblFiles);
-            this.panel21.Dock = System.Windows.Forms.DockStyle.Right;
-            this.panel21.Size = new System.Drawing.Size(90, 32);
-            this.panel21.Name = "panel21";
-            // 
             // lblFiles
             // 
             this.lblFiles.AutoSize = true;
-            this.lblFiles.Location = new System.Drawing.Point(4, 8);
+            this.lblFiles.Location = new System.Drawing.Point(346, 8);
             this.lblFiles.Text = "Portfolio";
             this.lblFiles.Name = "lblFiles";
+            // 
+            // panel29
+            // 
+            this.panel29.Controls.Add(this.cbFilterByMonth);
+            this.panel29.Controls.Add(this.btnPrevMonthFilter);
+            this.panel29.Controls.Add(this.cmbMonthFilter);
+            this.panel29.Controls.Add(this.btnNextMonthFilter);
+            this.panel29.Dock = System.Windows.Forms.DockStyle.Left;
+            this.panel29.Size = new System.Drawing.Size(300, 32);
+            this.panel29.Name = "panel29";
+            // 
+            // cbFilterByMonth
+            // 
+            this.cbFilterByMonth.AutoSize = true;
+            this.cbFilterByMonth.Location = new System.Drawing.Point(4, 8);
+            this.cbFilterByMonth.Text = "Uploaded in";
+            this.cbFilterByMonth.UseVisualStyleBackColor = true;
+            this.cbFilterByMonth.Name = "cbFilterByMonth";
+            // 
+            // btnPrevMonthFilter
+            // 
+            this.btnPrevMonthFilter.Location = new System.Drawing.Point(96, 4);
+            this.btnPrevMonthFilter.Size = new System.Drawing.Size(28, 24);
+            this.btnPrevMonthFilter.Text = "<";
+            this.btnPrevMonthFilter.UseVisualStyleBackColor = true;
+            this.btnPrevMonthFilter.Name = "btnPrevMonthFilter";
+            // 
+            // cmbMonthFilter
+            // 
+            this.cmbMonthFilter.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
+            this.cmbMonthFilter.FormattingEnabled = true;
+            this.cmbMonthFilter.Location = new System.Drawing.Point(128, 6);
+            this.cmbMonthFilter.Size = new System.Drawing.Size(130, 21);
+            this.cmbMonthFilter.Name = "cmbMonthFilter";
+            // 
+            // btnNextMonthFilter
+            // 
+            this.btnNextMonthFilter.Location = new System.Drawing.Point(262, 4);
+            this.btnNextMonthFilter.Size = new System.Drawing.Size(28, 24);
+            this.btnNextMonthFilter.Text = ">";
+            this.btnNextMonthFilter.UseVisualStyleBackColor = true;
+            this.btnNextMonthFilter.Name = "btnNextMonthFilter";
+            // 
+            // panel25
+            // 
+            this.panel25.Controls.Add(this.panel23);
+            this.panel25.Controls.Add(this.panel32);
+            this.panel25.Controls.Add(this.panel31);
+            this.panel25.Dock = System.Windows.Forms.DockStyle.Top;
+            this.panel25.Size = new System.Drawing.Size(640, 32);
+            this.panel25.Name = "panel25";
             // 
             // panel23
             // 
             this.panel23.Controls.Add(this.btnFilterByType);
             this.panel23.Controls.Add(this.cbShowUnassigned);
-            this.panel23.Dock = System.Windows.Forms.DockStyle.Left;
-            this.panel23.Size = new System.Drawing.Size(210, 32);
+            this.panel23.Dock = System.Windows.Forms.DockStyle.Fill;
             this.panel23.Name = "panel23";
             // 
             // btnFilterByType
@@ -1755,7 +1794,6 @@ namespace CyteVia
             // 
             this.panel24.Controls.Add(this.panel27);
             this.panel24.Controls.Add(this.panel28);
-            this.panel24.Controls.Add(this.panel29);
             this.panel24.Controls.Add(this.panel26);
             this.panel24.Dock = System.Windows.Forms.DockStyle.Top;
             this.panel24.Size = new System.Drawing.Size(640, 32);
@@ -1765,13 +1803,12 @@ namespace CyteVia
             // 
             this.panel27.Controls.Add(this.txtSearch);
             this.panel27.Dock = System.Windows.Forms.DockStyle.Fill;
+            this.panel27.Padding = new System.Windows.Forms.Padding(0, 6, 4, 0);
             this.panel27.Name = "panel27";
             // 
             // txtSearch
             // 
-            this.txtSearch.Anchor = System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left | System.Windows.Forms.AnchorStyles.Right;
-            this.txtSearch.Location = new System.Drawing.Point(0, 6);
-            this.txtSearch.Size = new System.Drawing.Size(140, 20);
+            this.txtSearch.Dock = System.Windows.Forms.DockStyle.Fill;
             this.txtSearch.Name = "txtSearch";
             this.txtSearch.KeyDown += new System.Windows.Forms.KeyEventHandler(this.txtSearch_KeyDown);
             // 
@@ -1800,48 +1837,6 @@ namespace CyteVia
             this.btnClearSearch.UseVisualStyleBackColor = true;
             this.btnClearSearch.Name = "btnClearSearch";
             this.btnClearSearch.Click += new System.EventHandler(this.btnClearSearch_Click);
-            // 
-            // panel29
-            // 
-            this.panel29.Controls.Add(this.cbFilterByMonth);
-            this.panel29.Controls.Add(this.btnPrevMonthFilter);
-            this.panel29.Controls.Add(this.cmbMonthFilter);
-            this.panel29.Controls.Add(this.btnNextMonthFilter);
-            this.panel29.Dock = System.Windows.Forms.DockStyle.Right;
-            this.panel29.Size = new System.Drawing.Size(300, 32);
-            this.panel29.Name = "panel29";
-            // 
-            // cbFilterByMonth
-            // 
-            this.cbFilterByMonth.AutoSize = true;
-            this.cbFilterByMonth.Location = new System.Drawing.Point(4, 8);
-            this.cbFilterByMonth.Text = "Uploaded in";
-            this.cbFilterByMonth.UseVisualStyleBackColor = true;
-            this.cbFilterByMonth.Name = "cbFilterByMonth";
-            // 
-            // btnPrevMonthFilter
-            // 
-            this.btnPrevMonthFilter.Location = new System.Drawing.Point(96, 4);
-            this.btnPrevMonthFilter.Size = new System.Drawing.Size(28, 24);
-            this.btnPrevMonthFilter.Text = "<";
-            this.btnPrevMonthFilter.UseVisualStyleBackColor = true;
-            this.btnPrevMonthFilter.Name = "btnPrevMonthFilter";
-            // 
-            // cmbMonthFilter
-            // 
-            this.cmbMonthFilter.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
-            this.cmbMonthFilter.FormattingEnabled = true;
-            this.cmbMonthFilter.Location = new System.Drawing.Point(128, 6);
-            this.cmbMonthFilter.Size = new System.Drawing.Size(130, 21);
-            this.cmbMonthFilter.Name = "cmbMonthFilter";
-            // 
-            // btnNextMonthFilter
-            // 
-            this.btnNextMonthFilter.Location = new System.Drawing.Point(262, 4);
-            this.btnNextMonthFilter.Size = new System.Drawing.Size(28, 24);
-            this.btnNextMonthFilter.Text = ">";
-            this.btnNextMonthFilter.UseVisualStyleBackColor = true;
-            this.btnNextMonthFilter.Name = "btnNextMonthFilter";
             // 
             // panel26
             // 
@@ -2060,7 +2055,6 @@ namespace CyteVia
             this.panel28.ResumeLayout(false);
             this.panel24.ResumeLayout(false);
             this.panel22.ResumeLayout(false);
-            this.panel22.PerformLayout();
             this.panel17.ResumeLayout(false);
             this.panel17.PerformLayout();
             this.panel18.ResumeLayout(false);
