@@ -716,6 +716,7 @@ namespace CyteVia
             this.tabControl1.Controls.Add(this.tabThemes);
             this.tabControl1.Dock = System.Windows.Forms.DockStyle.Fill;
             this.tabControl1.SelectedIndex = 0;
+            this.tabControl1.Size = new System.Drawing.Size(260, 420);
             this.tabControl1.Name = "tabControl1";
             // 
             // tabFilesets
@@ -724,6 +725,8 @@ namespace CyteVia
             this.tabFilesets.Controls.Add(this.panel35);
             this.tabFilesets.Controls.Add(this.panel34);
             this.tabFilesets.Controls.Add(this.panel33);
+            this.tabFilesets.Location = new System.Drawing.Point(4, 22);
+            this.tabFilesets.Size = new System.Drawing.Size(252, 394);
             this.tabFilesets.Text = "File Sets";
             this.tabFilesets.UseVisualStyleBackColor = true;
             this.tabFilesets.Name = "tabFilesets";
@@ -732,6 +735,7 @@ namespace CyteVia
             // 
             this.panel36.Controls.Add(this.lsbPhotoSet);
             this.panel36.Dock = System.Windows.Forms.DockStyle.Fill;
+            this.panel36.Size = new System.Drawing.Size(252, 304);
             this.panel36.Name = "panel36";
             // 
             // lsbPhotoSet
@@ -740,6 +744,7 @@ namespace CyteVia
             this.lsbPhotoSet.FormattingEnabled = true;
             this.lsbPhotoSet.IntegralHeight = false;
             this.lsbPhotoSet.SelectionMode = System.Windows.Forms.SelectionMode.MultiExtended;
+            this.lsbPhotoSet.Size = new System.Drawing.Size(252, 304);
             this.lsbPhotoSet.Name = "lsbPhotoSet";
             this.lsbPhotoSet.SelectedIndexChanged += new System.EventHandler(this.cmbPhotoSet_SelectedIndexChanged);
             // 
@@ -903,6 +908,8 @@ namespace CyteVia
             // 
             this.tabKeywords.Controls.Add(this.panel40);
             this.tabKeywords.Controls.Add(this.panel37);
+            this.tabKeywords.Location = new System.Drawing.Point(4, 22);
+            this.tabKeywords.Size = new System.Drawing.Size(252, 394);
             this.tabKeywords.Text = "Keywords";
             this.tabKeywords.UseVisualStyleBackColor = true;
             this.tabKeywords.Name = "tabKeywords";
@@ -964,6 +971,8 @@ namespace CyteVia
             this.tabThemes.Controls.Add(this.panel55);
             this.tabThemes.Controls.Add(this.panel54);
             this.tabThemes.Controls.Add(this.panel53);
+            this.tabThemes.Location = new System.Drawing.Point(4, 22);
+            this.tabThemes.Size = new System.Drawing.Size(252, 394);
             this.tabThemes.Text = "Themes";
             this.tabThemes.UseVisualStyleBackColor = true;
             this.tabThemes.Name = "tabThemes";
@@ -1628,8 +1637,9 @@ namespace CyteVia
             this.panel29.Controls.Add(this.btnPrevMonthFilter);
             this.panel29.Controls.Add(this.cmbMonthFilter);
             this.panel29.Controls.Add(this.btnNextMonthFilter);
+            this.panel29.Controls.Add(this.cbShowUnassigned);
             this.panel29.Dock = System.Windows.Forms.DockStyle.Left;
-            this.panel29.Size = new System.Drawing.Size(300, 32);
+            this.panel29.Size = new System.Drawing.Size(420, 32);
             this.panel29.Name = "panel29";
             // 
             // cbFilterByMonth
@@ -1664,6 +1674,14 @@ namespace CyteVia
             this.btnNextMonthFilter.UseVisualStyleBackColor = true;
             this.btnNextMonthFilter.Name = "btnNextMonthFilter";
             // 
+            // cbShowUnassigned
+            // 
+            this.cbShowUnassigned.AutoSize = true;
+            this.cbShowUnassigned.Location = new System.Drawing.Point(300, 8);
+            this.cbShowUnassigned.Text = "Unassigned only";
+            this.cbShowUnassigned.UseVisualStyleBackColor = true;
+            this.cbShowUnassigned.Name = "cbShowUnassigned";
+            // 
             // panel25
             // 
             this.panel25.Controls.Add(this.panel23);
@@ -1676,7 +1694,6 @@ namespace CyteVia
             // panel23
             // 
             this.panel23.Controls.Add(this.btnFilterByType);
-            this.panel23.Controls.Add(this.cbShowUnassigned);
             this.panel23.Dock = System.Windows.Forms.DockStyle.Fill;
             this.panel23.Name = "panel23";
             // 
@@ -1688,14 +1705,6 @@ namespace CyteVia
             this.btnFilterByType.TextImageRelation = System.Windows.Forms.TextImageRelation.ImageBeforeText;
             this.btnFilterByType.UseVisualStyleBackColor = true;
             this.btnFilterByType.Name = "btnFilterByType";
-            // 
-            // cbShowUnassigned
-            // 
-            this.cbShowUnassigned.AutoSize = true;
-            this.cbShowUnassigned.Location = new System.Drawing.Point(80, 8);
-            this.cbShowUnassigned.Text = "Unassigned only";
-            this.cbShowUnassigned.UseVisualStyleBackColor = true;
-            this.cbShowUnassigned.Name = "cbShowUnassigned";
             // 
             // panel32
             // 
@@ -2043,7 +2052,6 @@ namespace CyteVia
             this.panel31.ResumeLayout(false);
             this.panel31.PerformLayout();
             this.panel23.ResumeLayout(false);
-            this.panel23.PerformLayout();
             this.panel25.ResumeLayout(false);
             this.panel26.ResumeLayout(false);
             this.panel26.PerformLayout();
