@@ -95,6 +95,7 @@ namespace CyteVia.Tests
                 }
             });
             T.SetApartmentState(ApartmentState.STA);
+            T.IsBackground = true;
             T.Start();
             Assert.True(T.Join(TimeSpan.FromMinutes(2)), "the test did not finish");
             if (Error != null)
