@@ -34,7 +34,6 @@ namespace CyteVia.Tests
         {
             Directory.CreateDirectory(Folder);
             Registry.SetValue(Logic.GetRegistryKeyName(), "DatabaseFolder", Folder);
-            AppDomain.CurrentDomain.FirstChanceException += (s, e) => { try { File.AppendAllText("/tmp/mfshot/fce.log", "---- " + e.Exception.ToString() + "\n" + Environment.StackTrace + "\n"); } catch { } };
             Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", Folder);
             Database.SiteBoundInfo.Clear();
         }
