@@ -161,7 +161,7 @@ namespace CyteVia
             ListViewItem[] Items = new ListViewItem[Rows.Length];
             for (int i = 0; i < Rows.Length; i++)
             {
-                Items[i] = new ListViewItem();
+                Items[i] = new ListViewItem(" ");
                 Items[i].Tag = Rows[i].FileUniqueIndex;
             }
 

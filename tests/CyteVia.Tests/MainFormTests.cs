@@ -270,6 +270,8 @@ namespace CyteVia.Tests
                 ChooseSets("All Files");
                 Assert.Equal(new[] { 0, 1, 2, 3 }, Listed());
 
+                // A shown window has the list's handle, which selection in a virtual list needs.
+                Assert.NotEqual(IntPtr.Zero, List.Handle);
                 Menu(List.ContextMenu, "Select All Files");
                 Assert.Equal(4, List.SelectedIndices.Count);
             });
