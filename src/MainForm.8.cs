@@ -360,7 +360,7 @@ namespace CyteVia
                     }
                     // Sort each group so files that belong to the most sets come first; JoinFiles
                     // gets the indexes in this order, so the set-heaviest file leads the group.
-                    Array.Sort(tempList, (f1, f2) => BelongsToFileSet[f2].CompareTo(BelongsToFileSet[f1]));
+                    Array.Sort(tempList, (f1, f2) => BelongsToFileSet[logic.DB.FileUniqueList[f2].OldIndexTemp].CompareTo(BelongsToFileSet[logic.DB.FileUniqueList[f1].OldIndexTemp]));
                     logic.DB.JoinFiles(tempList);
                 }
 
@@ -660,6 +660,7 @@ namespace CyteVia
                     GC.Collect();
                     GC.WaitForPendingFinalizers();
                 }
+                logic.DB.CreateSaleDaysByFileIndex();
             }
         }
 
@@ -702,6 +703,7 @@ namespace CyteVia
                         // it shows the new type.
                         logic.UpdateItemTooltip(i, true);
                     }
+                    logic.DB.SetChangedFlag();
                     lstPortfolio.Invalidate();
                 }
                 else
@@ -861,6 +863,7 @@ namespace CyteVia
                             logic.DB.FileInfoArray[FileId].Filename = logic.DB.FileInfoArray[FileId].Filename.Replace(".mov.jpg", ".mov");
                             logic.DB.FileInfoArray[FileId].Filename = logic.DB.FileInfoArray[FileId].Filename.Replace("\\PortfolioThumbs\\", "\\Portfolio\\");
                         }
+                        logic.DB.SetChangedFlag();
                     }
                 }
             }

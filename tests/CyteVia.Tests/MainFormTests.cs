@@ -3,6 +3,8 @@ using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Diagnostics;
+using System.Drawing;
+using System.Drawing.Imaging;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -581,7 +583,7 @@ namespace CyteVia.Tests
                 ChooseSets("Sea");
                 ChooseFiles(0);
                 string Csv = Folder + "meta.csv";
-                using (Answer(f => SaveAs(f, Csv)))
+                using (Answer(f => PickFile(f, Csv)))
                     Menu(List.ContextMenu, "Export Metadata");
 
                 Assert.Equal(new[] { "ID_0.jpg", "Calm sea", "Waves at dawn", "sand" }, File.ReadAllLines(Csv));
@@ -590,13 +592,13 @@ namespace CyteVia.Tests
         }
 
         /// <summary>
-        /// Fills the file name of the save dialog and presses Save.
+        /// Fills the file name of the save or open dialog and presses Save or Open.
         /// </summary>
-        static void SaveAs(Form Dialog, string FileName)
+        static void PickFile(Form Dialog, string FileName)
         {
             Control[] All = Descendants(Dialog).ToArray();
             All.OfType<ComboBox>().Last(c => c.GetType() == typeof(ComboBox) && c.DropDownStyle == ComboBoxStyle.DropDown).Text = FileName;
-            All.OfType<Button>().First(b => b.Text.Replace("&", "") == "Save").PerformClick();
+            All.OfType<Button>().First(b => b.Text.Replace("&", "") == "Save" || b.Text.Replace("&", "") == "Open").PerformClick();
         }
 
         static IEnumerable<Control> Descendants(Control Parent)
@@ -663,6 +665,150 @@ namespace CyteVia.Tests
                 Assert.Equal(1000, Form.GetAccountFileLimit());
                 logic.DB.GetLoginPassword(Database.AgencyType.Dreamstime, out string Login, out _);
                 Assert.Equal("contributor", Login);
+            });
+        }
+
+        /// <summary>
+        /// Files 0 and 3 share a name, and so do 1 and 2. Listed newest first, 3 and 0 are joined
+        /// first and the groups of 1 and 2 move down; file 1, in two sets, must still lead their
+        /// join so that the group stays in both.
+        /// </summary>
+        [Fact]
+        public void JoinSameFilenamesKeepsTheGroupInTheMostSets()
+        {
+            Ui(() =>
+            {
+                Start("owner@mail.example");
+                logic.DB.FileSets[2].FilesIds = new[] { 1, 3 };
+                logic.DB.FileSets[3].FilesIds = new[] { 3, 1 };
+                logic.DB.FileInfoArray[0].Filename = Folder + "a/sea.jpg";
+                logic.DB.FileInfoArray[3].Filename = Folder + "b/sea.jpg";
+                logic.DB.FileInfoArray[1].Filename = Folder + "a/alps.jpg";
+                logic.DB.FileInfoArray[2].Filename = Folder + "b/alps.jpg";
+                ChooseFiles(0, 1, 2, 3);
+                Menu(List.ContextMenu, "Join Same Filesnames");
+
+                Assert.Equal(2, logic.DB.FileUniqueList.Length);
+                int Alps = Array.FindIndex(logic.DB.FileUniqueList, u => u.FilesIds.Contains(1));
+                Assert.Equal(new[] { 1, 2 }, logic.DB.FileUniqueList[Alps].FilesIds.OrderBy(f => f).ToArray());
+                Assert.Contains(Alps, logic.DB.FileSets[2].FilesIds);
+                Assert.Contains(Alps, logic.DB.FileSets[3].FilesIds);
+                Assert.Equal(new[] { 0, 1 }, Listed());
+            });
+        }
+
+        /// <summary>
+        /// The picked name is stored, and the change is one to save.
+        /// </summary>
+        [Fact]
+        public void ManualMatchStoresThePickedFile()
+        {
+            Ui(() =>
+            {
+                Start("owner@mail.example");
+                string Picked = Folder + "sea.jpg";
+                File.WriteAllBytes(Picked, new byte[1]);
+                ChooseSets("Sea");
+                ChooseFiles(0);
+                using (Answer(f => PickFile(f, Picked)))
+                    Menu(List.ContextMenu, "Manual Match Filenames");
+
+                Assert.Equal(Picked, logic.DB.FileInfoArray[0].Filename);
+                Assert.True(logic.DB.IsDatabaseChanged());
+            });
+        }
+
+        /// <summary>
+        /// One 150-pixel row of the two thumbnails (300x200 become 225 wide) on a white page.
+        /// </summary>
+        [Fact]
+        public void ExportIdeasPageDrawsTheSelectedThumbnails()
+        {
+            Ui(() =>
+            {
+                Start("owner@mail.example");
+                using (Bitmap Red = TestDatabase.Picture(300, 200, Color.Red))
+                {
+                    logic.DB.SetThumbnailsImage(0, Red);
+                    logic.DB.SetThumbnailsImage(2, Red);
+                }
+                ChooseSets("Sea");
+                ChooseFiles(0, 2);
+                string Page = Folder + "page.jpg";
+                using (Answer(f => PickFile(f, Page)))
+                    Menu(List.ContextMenu, "Export Ideas Page");
+
+                using (Bitmap Saved = new Bitmap(Page))
+                {
+                    Assert.Equal(new Size(2316, 165), Saved.Size);
+                    Assert.InRange(Saved.GetPixel(400, 80).G, 0, 20);
+                    Assert.InRange(Saved.GetPixel(500, 80).G, 235, 255);
+                }
+            });
+        }
+
+        /// <summary>
+        /// The new entry shows from the next refresh of the list.
+        /// </summary>
+        [Fact]
+        public void ImportFilesMakesAnEntryWithAThumbnail()
+        {
+            Ui(() =>
+            {
+                Start("owner@mail.example");
+                string Picked = Folder + "new.jpg";
+                using (Bitmap Photo = TestDatabase.Picture(400, 200, Color.Red))
+                    Photo.Save(Picked, ImageFormat.Jpeg);
+                using (Answer(f => PickFile(f, Picked)))
+                    Menu(List.ContextMenu, "Import Files");
+
+                Assert.Equal(5, logic.DB.FileInfoArray.Length);
+                Assert.Equal(Database.AgencyType.Bigstock, logic.DB.FileInfoArray[4].Agency);
+                using (Image Thumbnail = logic.DB.GetThumbnailSync(4))
+                    Assert.Equal(new Size(256, 256), Thumbnail.Size);
+                Click("btnClearSearch");
+                Assert.Equal(new[] { 0, 1, 2, 3, 4 }, Listed());
+            });
+        }
+
+        [Fact]
+        public void ChangeFileTypeChangesTheSelectedFiles()
+        {
+            Ui(() =>
+            {
+                Start("owner@mail.example");
+                ChooseSets("Sea");
+                ChooseFiles(0, 2);
+                using (Answer(f => { ((ComboBox)f.Controls.Find("cmbNewType", true)[0]).SelectedItem = "Video"; f.DialogResult = DialogResult.OK; }))
+                    Menu(List.ContextMenu, "Change File Type");
+
+                Assert.Equal(new[] { "Video", "Photo", "Video", "Photo" }, logic.DB.FileInfoArray.Select(f => f.Type.ToString()).ToArray());
+                Assert.Contains("Video: Shutterstock", logic.ListItemCache.First(i => (int)i.Tag == 0).ToolTipText);
+                Assert.True(logic.DB.IsDatabaseChanged());
+            });
+        }
+
+        /// <summary>
+        /// The set is named by the first all-digit folder and the one after it ("_Video" dropped);
+        /// a name with no set is reported.
+        /// </summary>
+        [Fact]
+        public void AddFilesToFilesetsAddsByFolderName()
+        {
+            Ui(() =>
+            {
+                Start("owner@mail.example");
+                logic.DB.FileSets[3].Name = "2021 Beach";
+                logic.DB.FileInfoArray[1].Filename = @"e:\Stock\Portfolio\2021\Beach_Video\a.mov";
+                logic.DB.FileInfoArray[2].Filename = @"e:\Stock\Portfolio\2022\Snow\c.jpg";
+                ChooseFiles(1, 2);
+                bool bReported = false;
+                using (Answer(f => { bReported = true; f.DialogResult = DialogResult.OK; }))
+                    Menu(List.ContextMenu, "Add Files To Filesets");
+
+                Assert.True(bReported);
+                Assert.Equal(new[] { 3, 1 }, logic.DB.FileSets[3].FilesIds);
+                Assert.Equal(10f, logic.DB.FileSets[3].Revenue);
             });
         }
 
