@@ -149,7 +149,7 @@ namespace CyteVia
                     Enum.TryParse(ExtractValue(Entry, "<type>", "</type>", 0, true), out Database.FileInfo.FileType Type);
                     string Date = ExtractValue(Entry, "<date>", "</date>", 0, true);
                     DateTime UploadDate = Date.Length > 0 ? ParseDate(Date) : EstimateUploadDate(Id, Type);
-                    Index = DB.UpdateUploadDate(Id, UploadDate, Index != -1 ? DB.FileInfoArray[Index].Filename : null, Agency, Database.FileInfo.FileStatus.Online, Type, Database.FileInfo.FileSubType.General);
+                    Index = DB.UpdateUploadDate(Id, UploadDate, BaseUrl + "thumb?id=" + Id, Agency, Database.FileInfo.FileStatus.Online, Type, Database.FileInfo.FileSubType.General);
 
                     DB.FileInfoArray[Index].Title = ExtractValue(Entry, "<title>", "</title>", 0, true);
                     DB.FileInfoArray[Index].Description = ExtractValue(Entry, "<description>", "</description>", 0, true);
