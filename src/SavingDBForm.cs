@@ -30,10 +30,7 @@ namespace CyteVia
         {
             Refresh();
             Application.DoEvents();
-            if (logic.DB.Save(Logic.GetFolderPath()) == Database.DatabaseSaveResult.Ok && !logic.DB.bDatabaseSaveError)
-            {
-                logic.DB.ClearChangedFlag();
-            }
+            logic.DB.Save(Logic.GetFolderPath());
             Close();
         }
     }
