@@ -267,10 +267,6 @@ namespace CyteVia
             public bool bFilesProcessed;
             public bool bSalesProcessed;
 
-            public AgencyUpdateStatus()
-            {
-            }
-
             public void Save(BinaryWriter binWriter)
             {
                 binWriter.Write(bFilesProcessed);

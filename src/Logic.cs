@@ -66,8 +66,8 @@ namespace CyteVia
         }
 
         /// <summary>
-        /// Lists the unique files of FilesetIds (all files when null; negative ids are skipped) that are in FilterFiles
-        /// and SearchResultFiles when these are given and, with bShowUnassigned, in no file set.
+        /// Lists the unique files of FilesetIds (all files when null; negative ids are skipped) that are in
+        /// SearchResultFiles when it is given and, with bShowUnassigned, in no file set.
         /// A file is shown when one of its copies is not hidden and passes the agency, type, upload
         /// month (1-12) and year and, when set, sales filters; 0 or less turns month or year off.
         /// With more files online than the account allows, only the online files ranking highest
@@ -85,7 +85,6 @@ namespace CyteVia
             {
                 bool[] bSkip = new bool[UniqueCount];
 
-                SkipAllBut(bSkip, FilterFiles);
                 SkipAllBut(bSkip, SearchResultFiles);
 
                 if (bShowUnassigned && DB.FileSets != null)

@@ -118,17 +118,12 @@ namespace System.Windows.Forms.DataVisualization.Charting
     {
         public string Name = "";
         public bool Enabled = true;
-
-        public Legend() { }
-        public Legend(string name) { Name = name; }
     }
 
     public class Title
     {
-        public string Name = "";
         public string Text = "";
 
-        public Title() { }
         public Title(string text) { Text = text; }
     }
 

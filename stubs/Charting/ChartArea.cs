@@ -16,7 +16,6 @@ namespace System.Windows.Forms.DataVisualization.Charting
         internal Chart Chart;
 
         public ChartArea() { Axes = new[] { AxisX, AxisY }; }
-        public ChartArea(string name) : this() { Name = name; }
 
         public void RecalculateAxesScale()
         {

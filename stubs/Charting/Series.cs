@@ -43,7 +43,6 @@ namespace System.Windows.Forms.DataVisualization.Charting
         bool? bValueShownAsLabel;
         readonly Dictionary<string, string> customProperties = new Dictionary<string, string>();
 
-        public DataPoint() { }
         public DataPoint(double xValue, double yValue) { XValue = xValue; YValues = new[] { yValue }; }
 
         /// <summary>Label format; unset, it is the series' Label.</summary>
