@@ -101,50 +101,20 @@ namespace CyteVia
             SaveRecords(binWriter, LoginInfo);
             binWriter.Write(AdobeStockCreditPriceUSD);
             binWriter.Write((int)AdobeStockCredit);
-            binWriter.Write(AdobeStockCreditRate != null ? AdobeStockCreditRate.Length : -1);
-            if (AdobeStockCreditRate != null)
-            {
-                foreach (ExchangeRate Rate in AdobeStockCreditRate)
-                {
-                    binWriter.Write(Rate.Year);
-                    binWriter.Write(Rate.Rate);
-                }
-            }
+            WriteArray(binWriter, AdobeStockCreditRate, Rate => { binWriter.Write(Rate.Year); binWriter.Write(Rate.Rate); });
             SaveRecords(binWriter, SaleDays);
             SaveRecords(binWriter, FileInfoArray);
-            WriteInts(binWriter, ProcessedBatches);
+            WriteArray(binWriter, ProcessedBatches, binWriter.Write);
             SaveRecords(binWriter, FileSets);
             SaveRecords(binWriter, FileUniqueList);
             SaveRecords(binWriter, FileKeywords);
             SaveRecords(binWriter, iStockKeywords);
             SaveRecords(binWriter, ReleaseList);
-            binWriter.Write(Themes != null ? Themes.Length : -1);
-            if (Themes != null)
-            {
-                foreach (Theme T in Themes)
-                {
-                    T.Save(binWriter);
-                }
-            }
+            WriteArray(binWriter, Themes, T => T.Save(binWriter));
             binWriter.Write(NextUniqueId);
-            binWriter.Write(Tags != null ? Tags.Count : -1);
-            if (Tags != null)
-            {
-                foreach (Tag T in Tags)
-                {
-                    WriteString(binWriter, T.Name);
-                    WriteStrings(binWriter, T.Values);
-                }
-            }
-            binWriter.Write(DailyDynamics != null ? DailyDynamics.Length : -1);
-            if (DailyDynamics != null)
-            {
-                foreach (float[] Curve in DailyDynamics)
-                {
-                    WriteFloats(binWriter, Curve);
-                }
-            }
-            WriteFloats(binWriter, RevenueEstimateCurves);
+            WriteArray(binWriter, Tags?.ToArray(), T => { WriteString(binWriter, T.Name); WriteStrings(binWriter, T.Values); });
+            WriteArray(binWriter, DailyDynamics, Curve => WriteArray(binWriter, Curve, binWriter.Write));
+            WriteArray(binWriter, RevenueEstimateCurves, binWriter.Write);
             ExchangeFlags(b => { binWriter.Write(b); return b; });
             binWriter.Write(DreamstimeSalesPagesProcessed);
             WriteStrings(binWriter, StringList);
@@ -152,14 +122,7 @@ namespace CyteVia
             binWriter.Write(LastIStockPartnerSalesUpdate.Ticks);
             binWriter.Write(ThreadCount);
             binWriter.Write(AgeUpdateDate.Ticks);
-            binWriter.Write(ThumbnailHash != null ? ThumbnailHash.Length : -1);
-            if (ThumbnailHash != null)
-            {
-                foreach (uint Hash in ThumbnailHash)
-                {
-                    binWriter.Write(Hash);
-                }
-            }
+            WriteArray(binWriter, ThumbnailHash, binWriter.Write);
             WriteString(binWriter, ProxyAddress);
             binWriter.Write(ProxyPort);
             WriteString(binWriter, BackendLogin);
@@ -178,55 +141,21 @@ namespace CyteVia
             LoginInfo = LoadRecords<AgencyLoginInfo>(binReader, FormatVersion);
             AdobeStockCreditPriceUSD = binReader.ReadSingle();
             AdobeStockCredit = (AdobeStockCreditType)binReader.ReadInt32();
-            int Count = ReadCount(binReader);
-            if (Count >= 0)
-            {
-                AdobeStockCreditRate = new ExchangeRate[Count];
-                for (int i = 0; i < Count; i++)
-                {
-                    AdobeStockCreditRate[i].Year = binReader.ReadInt32();
-                    AdobeStockCreditRate[i].Rate = binReader.ReadSingle();
-                }
-            }
+            AdobeStockCreditRate = ReadArray(binReader, () => new ExchangeRate { Year = binReader.ReadInt32(), Rate = binReader.ReadSingle() });
             SaleDays = LoadRecords<SaleDayInfo>(binReader, FormatVersion);
             FileInfoArray = LoadRecords<FileInfo>(binReader, FormatVersion);
-            ProcessedBatches = ReadInts(binReader);
+            ProcessedBatches = ReadArray(binReader, binReader.ReadInt32);
             FileSets = LoadRecords<FileSet>(binReader, FormatVersion);
             FileUniqueList = LoadRecords<FileUnique>(binReader, FormatVersion);
             FileKeywords = LoadRecords<Keyword>(binReader, FormatVersion);
             iStockKeywords = LoadRecords<iStockKeyword>(binReader, FormatVersion);
             ReleaseList = LoadRecords<ReleaseInfo>(binReader, FormatVersion);
-            Count = ReadCount(binReader);
-            if (Count >= 0)
-            {
-                Themes = new Theme[Count];
-                for (int i = 0; i < Count; i++)
-                {
-                    Themes[i].Load(binReader, FormatVersion);
-                }
-            }
+            Themes = ReadArray(binReader, () => { Theme T = new Theme(); T.Load(binReader, FormatVersion); return T; });
             NextUniqueId = binReader.ReadInt32();
-            Count = ReadCount(binReader);
-            if (Count >= 0)
-            {
-                Tags = new List<Tag>(Count);
-                for (int i = 0; i < Count; i++)
-                {
-                    Tag T = new Tag(ReadString(binReader));
-                    T.Values = ReadStrings(binReader);
-                    Tags.Add(T);
-                }
-            }
-            Count = ReadCount(binReader);
-            if (Count >= 0)
-            {
-                DailyDynamics = new float[Count][];
-                for (int i = 0; i < Count; i++)
-                {
-                    DailyDynamics[i] = ReadFloats(binReader);
-                }
-            }
-            RevenueEstimateCurves = ReadFloats(binReader);
+            Tag[] LoadedTags = ReadArray(binReader, () => new Tag(ReadString(binReader)) { Values = ReadStrings(binReader) });
+            Tags = LoadedTags != null ? new List<Tag>(LoadedTags) : null;
+            DailyDynamics = ReadArray(binReader, () => ReadArray(binReader, binReader.ReadSingle));
+            RevenueEstimateCurves = ReadArray(binReader, binReader.ReadSingle);
             ExchangeFlags(b => binReader.ReadBoolean());
             DreamstimeSalesPagesProcessed = binReader.ReadInt32();
             StringList = ReadStrings(binReader);
@@ -243,15 +172,7 @@ namespace CyteVia
             LastIStockPartnerSalesUpdate = new DateTime(binReader.ReadInt64());
             ThreadCount = binReader.ReadInt32();
             AgeUpdateDate = new DateTime(binReader.ReadInt64());
-            Count = ReadCount(binReader);
-            if (Count >= 0)
-            {
-                ThumbnailHash = new uint[Count];
-                for (int i = 0; i < Count; i++)
-                {
-                    ThumbnailHash[i] = binReader.ReadUInt32();
-                }
-            }
+            ThumbnailHash = ReadArray(binReader, binReader.ReadUInt32);
             ProxyAddress = ReadString(binReader);
             ProxyPort = binReader.ReadInt32();
             BackendLogin = ReadString(binReader);
@@ -347,29 +268,42 @@ namespace CyteVia
 
         private static void SaveRecords<T>(BinaryWriter binWriter, T[] Records) where T : IBinaryRecord
         {
-            binWriter.Write(Records != null ? Records.Length : -1);
-            if (Records != null)
+            WriteArray(binWriter, Records, Record => Record.Save(binWriter));
+        }
+
+        private static T[] LoadRecords<T>(BinaryReader binReader, int FormatVersion) where T : struct, IBinaryRecord
+        {
+            return ReadArray(binReader, () => { T Record = new T(); Record.Load(binReader, FormatVersion); return Record; });
+        }
+
+        /// <summary>
+        /// The length, -1 for null, then each element as Write writes it.
+        /// </summary>
+        private static void WriteArray<T>(BinaryWriter binWriter, T[] Values, Action<T> Write)
+        {
+            binWriter.Write(Values != null ? Values.Length : -1);
+            if (Values != null)
             {
-                foreach (T Record in Records)
+                foreach (T Value in Values)
                 {
-                    Record.Save(binWriter);
+                    Write(Value);
                 }
             }
         }
 
-        private static T[] LoadRecords<T>(BinaryReader binReader, int FormatVersion) where T : struct, IBinaryRecord
+        private static T[] ReadArray<T>(BinaryReader binReader, Func<T> Read)
         {
             int Count = ReadCount(binReader);
             if (Count < 0)
             {
                 return null;
             }
-            T[] Records = new T[Count];
+            T[] Values = new T[Count];
             for (int i = 0; i < Count; i++)
             {
-                Records[i].Load(binReader, FormatVersion);
+                Values[i] = Read();
             }
-            return Records;
+            return Values;
         }
 
         /// <summary>
@@ -402,110 +336,12 @@ namespace CyteVia
 
         private static void WriteStrings(BinaryWriter binWriter, string[] Values)
         {
-            binWriter.Write(Values != null ? Values.Length : -1);
-            if (Values != null)
-            {
-                foreach (string Value in Values)
-                {
-                    WriteString(binWriter, Value);
-                }
-            }
+            WriteArray(binWriter, Values, Value => WriteString(binWriter, Value));
         }
 
         private static string[] ReadStrings(BinaryReader binReader)
         {
-            int Count = ReadCount(binReader);
-            if (Count < 0)
-            {
-                return null;
-            }
-            string[] Values = new string[Count];
-            for (int i = 0; i < Count; i++)
-            {
-                Values[i] = ReadString(binReader);
-            }
-            return Values;
-        }
-
-        private static void WriteInts(BinaryWriter binWriter, int[] Values)
-        {
-            binWriter.Write(Values != null ? Values.Length : -1);
-            if (Values != null)
-            {
-                foreach (int Value in Values)
-                {
-                    binWriter.Write(Value);
-                }
-            }
-        }
-
-        private static int[] ReadInts(BinaryReader binReader)
-        {
-            int Count = ReadCount(binReader);
-            if (Count < 0)
-            {
-                return null;
-            }
-            int[] Values = new int[Count];
-            for (int i = 0; i < Count; i++)
-            {
-                Values[i] = binReader.ReadInt32();
-            }
-            return Values;
-        }
-
-        private static void WriteFloats(BinaryWriter binWriter, float[] Values)
-        {
-            binWriter.Write(Values != null ? Values.Length : -1);
-            if (Values != null)
-            {
-                foreach (float Value in Values)
-                {
-                    binWriter.Write(Value);
-                }
-            }
-        }
-
-        private static float[] ReadFloats(BinaryReader binReader)
-        {
-            int Count = ReadCount(binReader);
-            if (Count < 0)
-            {
-                return null;
-            }
-            float[] Values = new float[Count];
-            for (int i = 0; i < Count; i++)
-            {
-                Values[i] = binReader.ReadSingle();
-            }
-            return Values;
-        }
-
-        private static void WriteBools(BinaryWriter binWriter, bool[] Values)
-        {
-            binWriter.Write(Values != null ? Values.Length : -1);
-            if (Values != null)
-            {
-                foreach (bool Value in Values)
-                {
-                    binWriter.Write(Value);
-                }
-            }
-        }
-
-        private static bool[] ReadBools(BinaryReader binReader)
-        {
-            int Count = ReadCount(binReader);
-            if (Count < 0)
-            {
-                return null;
-            }
-            bool[] Values = new bool[Count];
-            for (int i = 0; i < Count; i++)
-            {
-                Values[i] = binReader.ReadBoolean();
-            }
-            return Values;
+            return ReadArray(binReader, () => ReadString(binReader));
         }
 
         private static void WriteBytes(BinaryWriter binWriter, byte[] Values)
@@ -564,16 +400,16 @@ namespace CyteVia
             {
                 binWriter.Write(Date.Ticks);
                 SaveRecords(binWriter, Sales);
-                WriteBools(binWriter, bComplete);
-                WriteBools(binWriter, bValidated);
+                WriteArray(binWriter, bComplete, binWriter.Write);
+                WriteArray(binWriter, bValidated, binWriter.Write);
             }
 
             public void Load(BinaryReader binReader, int FormatVersion)
             {
                 Date = new DateTime(binReader.ReadInt64());
                 Sales = LoadRecords<SaleInfo>(binReader, FormatVersion);
-                bComplete = ReadBools(binReader);
-                bValidated = ReadBools(binReader);
+                bComplete = ReadArray(binReader, binReader.ReadBoolean);
+                bValidated = ReadArray(binReader, binReader.ReadBoolean);
             }
         }
 
@@ -598,13 +434,13 @@ namespace CyteVia
                 binWriter.Write(FileWidth);
                 binWriter.Write(FileHeight);
                 SaveRecords(binWriter, KeywordSales);
-                WriteInts(binWriter, KeywordsOrder);
-                WriteInts(binWriter, Releases);
+                WriteArray(binWriter, KeywordsOrder, binWriter.Write);
+                WriteArray(binWriter, Releases, binWriter.Write);
                 binWriter.Write(Revenue);
                 binWriter.Write(RevenueLastMonth);
                 binWriter.Write(RevenueFirst90Days);
                 binWriter.Write(RevenueMultiplier);
-                WriteInts(binWriter, SalesCount);
+                WriteArray(binWriter, SalesCount, binWriter.Write);
                 binWriter.Write(TotalShutterstockSales);
                 binWriter.Write(TotalShutterstockRevenue);
                 binWriter.Write(ShotSeconds);
@@ -644,13 +480,13 @@ namespace CyteVia
                 FileWidth = binReader.ReadInt32();
                 FileHeight = binReader.ReadInt32();
                 KeywordSales = LoadRecords<FileKeywordSaleInfo>(binReader, FormatVersion);
-                KeywordsOrder = ReadInts(binReader);
-                Releases = ReadInts(binReader);
+                KeywordsOrder = ReadArray(binReader, binReader.ReadInt32);
+                Releases = ReadArray(binReader, binReader.ReadInt32);
                 Revenue = binReader.ReadSingle();
                 RevenueLastMonth = binReader.ReadSingle();
                 RevenueFirst90Days = binReader.ReadSingle();
                 RevenueMultiplier = binReader.ReadSingle();
-                SalesCount = ReadInts(binReader);
+                SalesCount = ReadArray(binReader, binReader.ReadInt32);
                 TotalShutterstockSales = binReader.ReadInt32();
                 TotalShutterstockRevenue = binReader.ReadSingle();
                 ShotSeconds = binReader.ReadInt32();
@@ -700,7 +536,7 @@ namespace CyteVia
                 WriteString(binWriter, Name);
                 WriteString(binWriter, Keywords);
                 binWriter.Write(KeywordsFileCountStamp);
-                WriteInts(binWriter, FilesIds);
+                WriteArray(binWriter, FilesIds, binWriter.Write);
                 binWriter.Write(Budget);
                 binWriter.Write(HoursSpent);
                 binWriter.Write(CalculatedBudget);
@@ -716,7 +552,7 @@ namespace CyteVia
                 Name = ReadString(binReader);
                 Keywords = ReadString(binReader);
                 KeywordsFileCountStamp = binReader.ReadInt32();
-                FilesIds = ReadInts(binReader);
+                FilesIds = ReadArray(binReader, binReader.ReadInt32);
                 Budget = binReader.ReadSingle();
                 HoursSpent = binReader.ReadSingle();
                 CalculatedBudget = binReader.ReadSingle();
@@ -735,7 +571,7 @@ namespace CyteVia
         {
             public void Save(BinaryWriter binWriter)
             {
-                WriteInts(binWriter, FilesIds);
+                WriteArray(binWriter, FilesIds, binWriter.Write);
                 binWriter.Write(bOnline);
                 binWriter.Write(Revenue);
                 binWriter.Write(RevenueLastMonth);
@@ -746,12 +582,12 @@ namespace CyteVia
                 binWriter.Write(HoursSpent);
                 binWriter.Write(SubsetHourlyRate);
                 binWriter.Write(NextFileInGroup);
-                WriteInts(binWriter, Tags);
+                WriteArray(binWriter, Tags, binWriter.Write);
             }
 
             public void Load(BinaryReader binReader, int FormatVersion)
             {
-                FilesIds = ReadInts(binReader);
+                FilesIds = ReadArray(binReader, binReader.ReadInt32);
                 bOnline = binReader.ReadBoolean();
                 Revenue = binReader.ReadSingle();
                 RevenueLastMonth = binReader.ReadSingle();
@@ -762,7 +598,7 @@ namespace CyteVia
                 HoursSpent = binReader.ReadSingle();
                 SubsetHourlyRate = binReader.ReadSingle();
                 NextFileInGroup = binReader.ReadInt32();
-                Tags = ReadInts(binReader);
+                Tags = ReadArray(binReader, binReader.ReadInt32);
             }
         }
 
@@ -771,7 +607,7 @@ namespace CyteVia
             public void Save(BinaryWriter binWriter)
             {
                 WriteString(binWriter, Word);
-                WriteInts(binWriter, FileIds);
+                WriteArray(binWriter, FileIds, binWriter.Write);
                 binWriter.Write(Revenue);
                 binWriter.Write(RevenueLastMonth);
                 binWriter.Write(FileCount);
@@ -782,7 +618,7 @@ namespace CyteVia
             public void Load(BinaryReader binReader, int FormatVersion)
             {
                 Word = ReadString(binReader);
-                FileIds = ReadInts(binReader);
+                FileIds = ReadArray(binReader, binReader.ReadInt32);
                 Revenue = binReader.ReadSingle();
                 RevenueLastMonth = binReader.ReadSingle();
                 FileCount = binReader.ReadInt32();
@@ -797,7 +633,7 @@ namespace CyteVia
             {
                 WriteString(binWriter, Word);
                 WriteString(binWriter, TagId);
-                WriteInts(binWriter, FileIds);
+                WriteArray(binWriter, FileIds, binWriter.Write);
                 SaveRecords(binWriter, Terms);
             }
 
@@ -805,7 +641,7 @@ namespace CyteVia
             {
                 Word = ReadString(binReader);
                 TagId = ReadString(binReader);
-                FileIds = ReadInts(binReader);
+                FileIds = ReadArray(binReader, binReader.ReadInt32);
                 Terms = LoadRecords<iStockTerm>(binReader, FormatVersion);
             }
         }
@@ -816,14 +652,14 @@ namespace CyteVia
             {
                 WriteString(binWriter, TermId);
                 WriteString(binWriter, FullWord);
-                WriteInts(binWriter, FileIds);
+                WriteArray(binWriter, FileIds, binWriter.Write);
             }
 
             public void Load(BinaryReader binReader, int FormatVersion)
             {
                 TermId = ReadString(binReader);
                 FullWord = ReadString(binReader);
-                FileIds = ReadInts(binReader);
+                FileIds = ReadArray(binReader, binReader.ReadInt32);
             }
         }
 
