@@ -40,6 +40,7 @@ namespace CyteVia.Tests
             DB.SetThumbnailsImage(0, TestDatabase.Picture(256, 192, Color.Red));
             Assert.Equal(Database.DatabaseSaveResult.Ok, DB.Save(Folder));
             Assert.False(DB.bDatabaseSaveError);
+            Assert.False(DB.IsDatabaseChanged());
             DB.DisposeCache();
 
             string ErrorMsg;
@@ -163,7 +164,8 @@ namespace CyteVia.Tests
             Assert.Equal(new[] { 0, 1 }, Search(DB, "beach or #Video"));
             Assert.Empty(Search(DB, "beach #Video"));
         }
-            [Fact]
+
+        [Fact]
         public void SplitGroupTotalsItsOwnFiles()
         {
             Database DB = TestDatabase.CreateSample(TestDatabase.NewFolder());

@@ -1,37 +1,23 @@
 using System;
 using System.Drawing;
-using System.IO;
 using System.Linq;
 using System.Windows.Forms;
-using Microsoft.Win32;
 using Xunit;
 
 namespace CyteVia.Tests
 {
     /// <summary>
     /// The dialogs driven through their own members in the order MainForm uses them (jobs 3, 4, 5,
-    /// 7, 16, 17, 22), on the sample database in a temp folder that the DatabaseFolder registry
-    /// value points at for the time of each test.
+    /// 16, 17, 22), on the sample database in a temp folder.
     /// </summary>
     [Collection("App")]
     public class DialogTests : IDisposable
     {
         readonly string Folder = TestDatabase.NewFolder();
-        readonly object OldFolder = Registry.GetValue(Logic.GetRegistryKeyName(), "DatabaseFolder", null);
         Database DB;
-
-        public DialogTests()
-        {
-            Registry.SetValue(Logic.GetRegistryKeyName(), "DatabaseFolder", Folder);
-        }
 
         public void Dispose()
         {
-            if (OldFolder != null)
-                Registry.SetValue(Logic.GetRegistryKeyName(), "DatabaseFolder", OldFolder);
-            else
-                using (RegistryKey Key = Registry.CurrentUser.OpenSubKey("Software\\CyteVia", true))
-                    Key?.DeleteValue("DatabaseFolder", false);
             TestDatabase.Cleanup();
         }
 
@@ -350,27 +336,6 @@ namespace CyteVia.Tests
             Assert.Equal(ShutterstockRevenue, DB.FileUniqueList[0].Revenue, 3);
             Assert.Equal(DreamstimeRevenue, DB.FileUniqueList[NewGroup].Revenue, 3);
             Assert.Equal(ShutterstockRevenue, DB.FileSets[1].Revenue, 3);
-        }
-
-        [Fact]
-        public void SavingWritesADatabaseThatLoadsBack()
-        {
-            Logic logic = NewLogic();
-            DB.FileSets[1].Name = "Saved set";
-            DB.SetChangedFlag();
-            SavingDBForm SaveDBForm = new SavingDBForm();
-            SaveDBForm.SetLogic(logic);
-
-            SaveDBForm.DoSave();
-
-            Assert.False(DB.bDatabaseSaveError, DB.DatabaseSaveErrorMsg);
-            Assert.False(DB.IsDatabaseChanged());
-            Assert.True(File.Exists(Folder + Database.DatabaseFileName));
-            string ErrorMsg;
-            Database Loaded = Database.Load(Folder, false, out ErrorMsg);
-            Assert.Null(ErrorMsg);
-            Assert.Equal(DB.FileSets.Select(s => s.Name), Loaded.FileSets.Select(s => s.Name));
-            Assert.Equal(DB.FileInfoArray.Length, Loaded.FileInfoArray.Length);
         }
 
         [Fact]

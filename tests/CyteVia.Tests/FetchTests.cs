@@ -8,7 +8,6 @@ using System.Net.Sockets;
 using System.Windows.Forms;
 using CyteVia;
 using CyteVia.Stubs;
-using Microsoft.Win32;
 using Xunit;
 using static CyteVia.Database;
 
@@ -21,9 +20,7 @@ namespace CyteVia.Tests
     [Collection("App")]
     public class FetchTests : IDisposable
     {
-        const string RegistryKey = "HKEY_CURRENT_USER\\Software\\CyteVia";
-        readonly string Folder = Path.Combine(Path.GetTempPath(), "CyteViaFetch" + Guid.NewGuid().ToString("N")) + Path.DirectorySeparatorChar;
-        readonly object OldFolder = Registry.GetValue(RegistryKey, "DatabaseFolder", null);
+        readonly string Folder = TestDatabase.NewFolder();
         readonly string[] OldUrls = (string[])AgencyAPI.AgencyUrls.Clone();
         readonly DateTime Today = DateTime.Now.Date;
         readonly AgencyServer Server;
@@ -31,8 +28,7 @@ namespace CyteVia.Tests
 
         public FetchTests()
         {
-            Directory.CreateDirectory(Folder);
-            Registry.SetValue(RegistryKey, "DatabaseFolder", Folder);
+            TestDatabase.SetDatabaseFolder(Folder);
             WriteAgency("shutterstock", "ss-pass", new[] { "1653108961\t\tPhoto\tRed apple\tAn apple on a table\tapple,fruit,red", "26745478\t\tVideo\tWaves\tWaves on a beach\twaves,sea" },
                 Sale(-9, 1653108961, 2, 0.50f, "Subscription"), Sale(-9, 26745478, 1, 2.85f, "OnDemand"), Sale(-4, 1653108961, 1, 0.25f, "Subscription"), Sale(-1, 26745478, 1, 2.85f, "OnDemand"));
             WriteAgency("dreamstime", "dt-pass", new[] { "180112233\t2021-03-14\tPhoto\tMountain lake\tA lake at dawn\tlake,mountain,dawn", "180112240\t2021-03-15\tPhoto\tCoffee cup\tCoffee and laptop\tcoffee,cup" },
@@ -54,13 +50,8 @@ namespace CyteVia.Tests
         public void Dispose()
         {
             Server.Stop();
-            DB.DisposeCache();
             OldUrls.CopyTo(AgencyAPI.AgencyUrls, 0);
-            if (OldFolder != null)
-                Registry.SetValue(RegistryKey, "DatabaseFolder", OldFolder);
-            else
-                Registry.CurrentUser.OpenSubKey("Software\\CyteVia", true)?.DeleteValue("DatabaseFolder", false);
-            try { Directory.Delete(Folder, true); } catch (IOException) { }
+            TestDatabase.Cleanup();
         }
 
         static int FreePort()

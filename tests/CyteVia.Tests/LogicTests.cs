@@ -2,7 +2,6 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
-using Microsoft.Win32;
 using Xunit;
 
 namespace CyteVia.Tests
@@ -14,26 +13,17 @@ namespace CyteVia.Tests
     [Collection("App")]
     public class LogicTests : IDisposable
     {
-        readonly string Folder = Path.Combine(Path.GetTempPath(), "CyteViaLogicTests" + Guid.NewGuid().ToString("N")) + Path.DirectorySeparatorChar;
-        readonly object OldFolder = Registry.GetValue(Logic.GetRegistryKeyName(), "DatabaseFolder", null);
+        readonly string Folder = TestDatabase.NewFolder();
         LoadingForm Loading;
 
         public LogicTests()
         {
-            Registry.SetValue(Logic.GetRegistryKeyName(), "DatabaseFolder", Folder);
+            TestDatabase.SetDatabaseFolder(Folder);
         }
 
         public void Dispose()
         {
-            if (Loading != null && Loading.logic != null && Loading.logic.DB != null)
-                Loading.logic.DB.DisposeCache();
-            if (OldFolder != null)
-                Registry.SetValue(Logic.GetRegistryKeyName(), "DatabaseFolder", OldFolder);
-            else
-                using (RegistryKey Key = Registry.CurrentUser.OpenSubKey("Software\\CyteVia", true))
-                    Key?.DeleteValue("DatabaseFolder", false);
-            if (Directory.Exists(Folder))
-                Directory.Delete(Folder, true);
+            TestDatabase.Cleanup();
         }
 
         [Fact]
@@ -53,7 +43,6 @@ namespace CyteVia.Tests
         [Fact]
         public void LoadingWithAStoredAccountLoginIsRefused()
         {
-            Directory.CreateDirectory(Folder);
             Database DB = new Database(false);
             DB.Initialize(Folder);
             DB.SetBackendLoginPassword("user@mail.example", "secret");

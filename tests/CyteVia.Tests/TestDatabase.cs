@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.IO;
+using Microsoft.Win32;
 
 namespace CyteVia.Tests
 {
@@ -12,6 +13,8 @@ namespace CyteVia.Tests
     public static class TestDatabase
     {
         static List<string> Folders = new List<string>();
+        static bool bDatabaseFolderSet;
+        static object OldDatabaseFolder;
 
         public static string NewFolder()
         {
@@ -22,11 +25,33 @@ namespace CyteVia.Tests
         }
 
         /// <summary>
-        /// Closes the caches and deletes every folder made so far.
+        /// Points the DatabaseFolder registry value, which Logic.GetFolderPath reads, at Folder until
+        /// Cleanup.
+        /// </summary>
+        public static void SetDatabaseFolder(string Folder)
+        {
+            if (!bDatabaseFolderSet)
+                OldDatabaseFolder = Registry.GetValue(Logic.GetRegistryKeyName(), "DatabaseFolder", null);
+            bDatabaseFolderSet = true;
+            Registry.SetValue(Logic.GetRegistryKeyName(), "DatabaseFolder", Folder);
+        }
+
+        /// <summary>
+        /// Closes the caches, puts the DatabaseFolder registry value back and deletes every folder
+        /// made so far.
         /// </summary>
         public static void Cleanup()
         {
             new Database(false).DisposeCache();
+            if (bDatabaseFolderSet)
+            {
+                if (OldDatabaseFolder != null)
+                    Registry.SetValue(Logic.GetRegistryKeyName(), "DatabaseFolder", OldDatabaseFolder);
+                else
+                    using (RegistryKey Key = Registry.CurrentUser.OpenSubKey("Software\\CyteVia", true))
+                        Key?.DeleteValue("DatabaseFolder", false);
+                bDatabaseFolderSet = false;
+            }
             foreach (string Folder in Folders)
             {
                 Directory.Delete(Folder, true);
