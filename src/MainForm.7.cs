@@ -663,8 +663,39 @@ namespace CyteVia
             {
                 KeyValuePair<string, string> login_password = (KeyValuePair<string, string>)e.Argument;
 
-                string HtmlContent;
-                if (LogicBase.PostAccountLogin(login_password.Key, login_password.Value, logic.DB, out HtmlContent) == AutoLoginResult.LoggedIn)
+                ASCIIEncoding encoding = new ASCIIEncoding();
+                string Parameters = "login="+LogicBase.EscapeUrlString(login_password.Key);
+                Parameters += "&pass=" + LogicBase.EscapeUrlString(login_password.Value);
+                Parameters += "&version=" + System.Reflection.Assembly.GetExecutingAssembly().GetName().Version.ToString();
+
+                byte[] data = encoding.GetBytes(Parameters);
+                HttpWebRequest httpRequest = (HttpWebRequest)WebRequest.Create("https://www.vendor.example/login.php");
+
+                if (logic.DB.ProxyAddress != null && logic.DB.ProxyAddress.Length > 0)
+                {
+                    httpRequest.Proxy = new WebProxy(logic.DB.ProxyAddress, logic.DB.ProxyPort);
+                }
+
+                httpRequest.Method = "POST";
+                httpRequest.ContentType = "application/x-www-form-urlencoded";
+                httpRequest.ContentLength = data.Length;
+
+                Stream stream = httpRequest.GetRequestStream();
+                stream.Write(data, 0, data.Length);
+                stream.Close();
+
+                HttpWebResponse httpResponse = (HttpWebResponse)httpRequest.GetResponse();
+
+                if (httpResponse.StatusCode != HttpStatusCode.OK)
+                {
+                    return;
+                }
+
+                Stream answerStream = httpResponse.GetResponseStream();
+                StreamReader answerReader = new StreamReader(answerStream);
+                string HtmlContent = answerReader.ReadToEnd();
+
+                if (HtmlContent.IndexOf("Welcome back") != -1)
                 {
                     e.Result = GetAccountTypeByLoginResponse(HtmlContent);
                 }
