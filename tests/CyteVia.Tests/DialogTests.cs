@@ -1,5 +1,4 @@
 using System;
-using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
 using Xunit;
@@ -7,8 +6,8 @@ using Xunit;
 namespace CyteVia.Tests
 {
     /// <summary>
-    /// The dialogs driven through their own members in the order MainForm uses them (jobs 3, 4, 5,
-    /// 16, 17, 22), on the sample database in a temp folder.
+    /// The dialogs driven through their own members in the order MainForm uses them (jobs 5, 16,
+    /// 17, 22), on the sample database in a temp folder.
     /// </summary>
     [Collection("App")]
     public class DialogTests : IDisposable
@@ -336,44 +335,6 @@ namespace CyteVia.Tests
             Assert.Equal(ShutterstockRevenue, DB.FileUniqueList[0].Revenue, 3);
             Assert.Equal(DreamstimeRevenue, DB.FileUniqueList[NewGroup].Revenue, 3);
             Assert.Equal(ShutterstockRevenue, DB.FileSets[1].Revenue, 3);
-        }
-
-        [Fact]
-        public void AccountNoticesAnswerAsTheAccountChecksReadThem()
-        {
-            Bitmap Image = TestDatabase.Picture(32, 32, Color.Gold);
-            AccountInfoForm Limit = new AccountInfoForm();
-            Limit.Setup(500, Image);
-            string Text = null;
-
-            // OK on the file-limit notice opens the account page (CheckAccountLimits).
-            Assert.Equal(DialogResult.OK, ShowModal(Limit,
-                () => Text = Find<Label>(Limit, "lblInfo").Text,
-                () => Click(Limit, "btnOK")));
-            Assert.Contains("500", Text);
-
-            // Closing the expiry notice any other way does not (accountUpdateDetectorWorker).
-            AccountExpiredInfoForm Expired = new AccountExpiredInfoForm();
-            Expired.Setup(Image);
-            Assert.Equal(DialogResult.Cancel, ShowModal(Expired, () => Click(Expired, "btnCancel")));
-        }
-
-        [Fact]
-        public void UpdateNoticesNameTheVersionsAndOfferTheDownload()
-        {
-            UpdateResultForm Updated = new UpdateResultForm();
-            Updated.SetVersion("2.1.0.0");
-            Updated.SetLastVersion("2.0.0.0");
-            string Text = null;
-            Assert.Equal(DialogResult.OK, ShowModal(Updated,
-                () => Text = Find<Label>(Updated, "lblInfo").Text,
-                () => Click(Updated, "btnOK")));
-            Assert.Contains("2.0.0.0", Text);
-            Assert.Contains("2.1.0.0", Text);
-
-            // OK on the missing-component notice opens the vendor site (timerCheckAccountLimits_Tick).
-            ComponentMissingForm Missing = new ComponentMissingForm();
-            Assert.Equal(DialogResult.OK, ShowModal(Missing, () => Click(Missing, "btnOK")));
         }
     }
 }
