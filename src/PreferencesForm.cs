@@ -187,12 +187,22 @@ namespace CyteVia
         {
             cmbCreditType.SelectedIndex = (int)CreditType;
             gridCreditRate.Rows.Clear();
-            if (CreditRate != null)
+            // The rates are indexed by year from the first Adobe Stock year, so every year up to
+            // this one gets a row; a new year starts with the rate of the year before.
+            int Years = DateTime.Now.Year - Database.FirstAdobeStockYear + 1;
+            if (CreditRate == null || CreditRate.Length < Years)
             {
-                foreach (Database.ExchangeRate Rate in CreditRate)
+                int Known = CreditRate == null ? 0 : CreditRate.Length;
+                Array.Resize(ref CreditRate, Years);
+                for (int i = Known; i < Years; i++)
                 {
-                    gridCreditRate.Rows.Add(Rate.Year.ToString(), Rate.Rate.ToString());
+                    CreditRate[i].Year = Database.FirstAdobeStockYear + i;
+                    CreditRate[i].Rate = i > 0 ? CreditRate[i - 1].Rate : 1;
                 }
+            }
+            foreach (Database.ExchangeRate Rate in CreditRate)
+            {
+                gridCreditRate.Rows.Add(Rate.Year.ToString(), Rate.Rate.ToString());
             }
         }
 

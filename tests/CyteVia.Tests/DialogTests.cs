@@ -142,7 +142,9 @@ namespace CyteVia.Tests
             Assert.Equal(new[] { false, false, false, true, false, false, false }, Form.bForceUpdateFiles);
             Assert.DoesNotContain(true, Form.bForceUpdateSales);
             Assert.Equal(Database.AdobeStockCreditType.CreditCustom, Form.CreditType);
-            Assert.Equal(new[] { 1f, 0.75f }, Form.CreditRate.Select(r => r.Rate));
+            // Every year up to this one has a rate; a new year starts with the one before.
+            Assert.Equal(DateTime.Now.Year - Database.FirstAdobeStockYear + 1, Form.CreditRate.Length);
+            Assert.Equal(new[] { 1f, 0.75f, 0.5f }, Form.CreditRate.Take(3).Select(r => r.Rate));
             Assert.True(Form.GetIStockUpdateKeywords());
             Assert.False(Form.GetShutterstockUpdateKeywordDownloads());
             Assert.Equal(8, Form.GetThreadCount());
