@@ -2,6 +2,7 @@ using System;
 using System.Linq;
 using System.Windows.Forms;
 using Xunit;
+using static CyteVia.Tests.TestUi;
 
 namespace CyteVia.Tests
 {
@@ -25,38 +26,10 @@ namespace CyteVia.Tests
         /// when the steps are done, whatever is still open is closed, so nothing waits for a
         /// person. Returns what ShowDialog returned.
         /// </summary>
-        public static DialogResult ShowModal(Form Dialog, params Action[] Steps)
+        static DialogResult ShowModal(Form Dialog, params Action[] Steps)
         {
-            Exception Failure = null;
-            int Step = 0;
-            using (Timer Ticker = new Timer { Interval = 50 })
-            {
-                Ticker.Tick += (s, e) =>
-                {
-                    if (Step < Steps.Length && Failure == null)
-                    {
-                        Action Next = Steps[Step++];
-                        // Run outside the tick, so that a message box the step opens does not
-                        // stop the timer.
-                        Dialog.BeginInvoke((MethodInvoker)delegate
-                        {
-                            try { Next(); }
-                            catch (Exception ex) { Failure = ex; }
-                        });
-                    }
-                    else
-                    {
-                        CloseMessageBox();
-                        Dialog.Close();
-                    }
-                };
-                Ticker.Start();
-                DialogResult Result = Dialog.ShowDialog();
-                Ticker.Stop();
-                if (Failure != null)
-                    throw new Exception("A step of the dialog failed", Failure);
-                return Result;
-            }
+            using (Answer(Steps.Select(Step => (Action<Form>)(f => Step())).Append(f => f.Close()).ToArray()))
+                return Dialog.ShowDialog();
         }
 
         /// <summary>
@@ -72,14 +45,9 @@ namespace CyteVia.Tests
             return Caption;
         }
 
-        static T Find<T>(Form Dialog, string Name) where T : Control
-        {
-            return (T)Dialog.Controls.Find(Name, true).Single();
-        }
-
         static void Click(Form Dialog, string Name)
         {
-            Find<Button>(Dialog, Name).PerformClick();
+            Get<Button>(Dialog, Name).PerformClick();
         }
 
         Logic NewLogic()
@@ -116,14 +84,14 @@ namespace CyteVia.Tests
             DialogResult Result = ShowModal(Form,
                 () =>
                 {
-                    Assert.True(Find<TextBox>(Form, "txtDreamstimeLogin").ReadOnly);
-                    Assert.False(Find<TextBox>(Form, "txtShutterstockLogin").ReadOnly);
-                    Find<TextBox>(Form, "txtShutterstockLogin").Text = "ssuser2";
-                    Find<TextBox>(Form, "txtBigstockLogin").Text = "bsuser";
-                    Find<TextBox>(Form, "txtBigstockPassword").Text = "bspass";
-                    Find<DataGridView>(Form, "gridCreditRate").Rows[1].Cells[1].Value = "0.75";
+                    Assert.True(Get<TextBox>(Form, "txtDreamstimeLogin").ReadOnly);
+                    Assert.False(Get<TextBox>(Form, "txtShutterstockLogin").ReadOnly);
+                    Get<TextBox>(Form, "txtShutterstockLogin").Text = "ssuser2";
+                    Get<TextBox>(Form, "txtBigstockLogin").Text = "bsuser";
+                    Get<TextBox>(Form, "txtBigstockPassword").Text = "bspass";
+                    Get<DataGridView>(Form, "gridCreditRate").Rows[1].Cells[1].Value = "0.75";
                     // Only the agencies with a stored login can be fetched again.
-                    ForceFiles = Find<CheckedListBox>(Form, "clbForceUpdateFiles");
+                    ForceFiles = Get<CheckedListBox>(Form, "clbForceUpdateFiles");
                     Assert.Equal(new[] { "Shutterstock", "Dreamstime" }, ForceFiles.Items.Cast<object>().Select(i => i.ToString()));
                     ForceFiles.SetItemChecked(1, true);
                 },
@@ -163,7 +131,7 @@ namespace CyteVia.Tests
             DialogResult Result = ShowModal(Form,
                 () =>
                 {
-                    Find<TextBox>(Form, "txtShutterstockLogin").Text = " ";
+                    Get<TextBox>(Form, "txtShutterstockLogin").Text = " ";
                     Click(Form, "btnOK");
                 },
                 () => Caption = CloseMessageBox(),
@@ -198,17 +166,17 @@ namespace CyteVia.Tests
             DialogResult Result = ShowModal(Dialog,
                 () =>
                 {
-                    ListView Files = Find<ListView>(Dialog, "lstFiles");
+                    ListView Files = Get<ListView>(Dialog, "lstFiles");
                     ListedFiles = Files.VirtualListSize;
                     Assert.Equal(new[] { 2 }, Files.SelectedIndices.Cast<int>().Select(i => (int)logic.ListItemCache[i].Tag));
                     Files.SelectedIndices.Add(Enumerable.Range(0, ListedFiles).Single(i => (int)logic.ListItemCache[i].Tag == 1));
-                    Find<TextBox>(Dialog, "txtName").Text = "Sea";
-                    Find<TextBox>(Dialog, "txtKeywords").Text = "sea, waves";
-                    Find<CheckBox>(Dialog, "cbOverrideBudget").Checked = true;
-                    Find<NumericUpDown>(Dialog, "numBudget").Value = 120.5m;
-                    Find<NumericUpDown>(Dialog, "numHoursSpent").Value = 3.5m;
-                    Find<CheckBox>(Dialog, "cbEstimateRevenue").Checked = true;
-                    Find<NumericUpDown>(Dialog, "numRevenueEstimate").Value = 12m;
+                    Get<TextBox>(Dialog, "txtName").Text = "Sea";
+                    Get<TextBox>(Dialog, "txtKeywords").Text = "sea, waves";
+                    Get<CheckBox>(Dialog, "cbOverrideBudget").Checked = true;
+                    Get<NumericUpDown>(Dialog, "numBudget").Value = 120.5m;
+                    Get<NumericUpDown>(Dialog, "numHoursSpent").Value = 3.5m;
+                    Get<CheckBox>(Dialog, "cbEstimateRevenue").Checked = true;
+                    Get<NumericUpDown>(Dialog, "numRevenueEstimate").Value = 12m;
                 },
                 () => Click(Dialog, "btnOK"));
             logic.RestoreFiles();
@@ -260,11 +228,11 @@ namespace CyteVia.Tests
             int[] Listed = null;
 
             DialogResult Result = ShowModal(Dialog,
-                () => Find<RadioButton>(Dialog, "rbRemoveFiles").Checked = true,
+                () => Get<RadioButton>(Dialog, "rbRemoveFiles").Checked = true,
                 () =>
                 {
                     Listed = logic.ListItemCache.Select(i => (int)i.Tag).OrderBy(f => f).ToArray();
-                    Find<TextBox>(Dialog, "txtName").Text = "Beach only";
+                    Get<TextBox>(Dialog, "txtName").Text = "Beach only";
                     Click(Dialog, "btnOK");
                 });
 
@@ -318,14 +286,14 @@ namespace CyteVia.Tests
             ShowModal(Editor,
                 () =>
                 {
-                    ListView Copies = Find<ListView>(Editor, "lstCopies");
+                    ListView Copies = Get<ListView>(Editor, "lstCopies");
                     Assert.Equal(2, Copies.Items.Count);
                     Copies.SelectedItems.Clear();
                     Copies.Items.Cast<ListViewItem>().Single(i => (int)i.Tag == Dreamstime).Selected = true;
-                    Assert.Equal(DB.GetFileLink(Dreamstime), Find<LinkLabel>(Editor, "lnkFile").Text);
+                    Assert.Equal(DB.GetFileLink(Dreamstime), Get<LinkLabel>(Editor, "lnkFile").Text);
                     Click(Editor, "btnSplit");
                     CopiesLeft = Copies.Items.Count;
-                    Assert.False(Find<Button>(Editor, "btnSplit").Enabled);
+                    Assert.False(Get<Button>(Editor, "btnSplit").Enabled);
                 },
                 () => Click(Editor, "btnClose"));
 

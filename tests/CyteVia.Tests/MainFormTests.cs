@@ -12,8 +12,8 @@ using System.Runtime.ExceptionServices;
 using System.Threading;
 using System.Windows.Forms;
 using System.Windows.Forms.DataVisualization.Charting;
-using Microsoft.Win32;
 using Xunit;
+using static CyteVia.Tests.TestUi;
 using SubType = CyteVia.Database.FileInfo.FileSubType;
 
 namespace CyteVia.Tests
@@ -26,30 +26,28 @@ namespace CyteVia.Tests
     [Collection("App")]
     public class MainFormTests : IDisposable
     {
-        readonly string Folder = Path.Combine(Path.GetTempPath(), "CyteViaMainFormTests" + Guid.NewGuid().ToString("N")) + Path.DirectorySeparatorChar;
+        readonly string Folder = TestDatabase.NewFolder();
         readonly string OldConfigHome = Environment.GetEnvironmentVariable("XDG_CONFIG_HOME");
-        readonly object OldFolder = Registry.GetValue(Logic.GetRegistryKeyName(), "DatabaseFolder", null);
+        readonly string OldDesktop = Environment.GetEnvironmentVariable("XDG_DESKTOP_DIR");
         MainForm Form;
         Logic logic;
 
         public MainFormTests()
         {
-            Directory.CreateDirectory(Folder);
-            Registry.SetValue(Logic.GetRegistryKeyName(), "DatabaseFolder", Folder);
+            TestDatabase.SetDatabaseFolder(Folder);
             Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", Folder);
+            // Mono's file dialog starts in the desktop folder when the folder that it kept from
+            // its last use (in the user's home) is gone; Save and Open need it to exist.
+            Environment.SetEnvironmentVariable("XDG_DESKTOP_DIR", Path.GetTempPath());
             Database.SiteBoundInfo.Clear();
         }
 
         public void Dispose()
         {
-            if (OldFolder != null)
-                Registry.SetValue(Logic.GetRegistryKeyName(), "DatabaseFolder", OldFolder);
-            else
-                using (RegistryKey Key = Registry.CurrentUser.OpenSubKey("Software\\CyteVia", true))
-                    Key?.DeleteValue("DatabaseFolder", false);
             Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", OldConfigHome);
+            Environment.SetEnvironmentVariable("XDG_DESKTOP_DIR", OldDesktop);
             Database.SiteBoundInfo.Clear();
-            try { Directory.Delete(Folder, true); } catch (IOException) { }
+            TestDatabase.Cleanup();
         }
 
         /// <summary>
@@ -151,25 +149,20 @@ namespace CyteVia.Tests
             Form.UpdateAccountTypeByLoginResponse(Reply, Login);
             Form.LoadingDone(logic, new Analytics(DB), AutoLoginResult.LoggedIn, Reply);
             // Its first tick looks for the updater next to the program and opens a notice.
-            Get<System.Windows.Forms.Timer>("timerCheckAccountLimits").Stop();
+            Get<System.Windows.Forms.Timer>(Form, "timerCheckAccountLimits").Stop();
             Settle();
         }
 
-        T Get<T>(string Name)
-        {
-            return (T)typeof(MainForm).GetField(Name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Form);
-        }
-
-        FlickerFreeListView List { get { return Get<FlickerFreeListView>("lstPortfolio"); } }
-        ListBox Sets { get { return Get<ListBox>("lsbPhotoSet"); } }
+        FlickerFreeListView List { get { return Get<FlickerFreeListView>(Form, "lstPortfolio"); } }
+        ListBox Sets { get { return Get<ListBox>(Form, "lsbPhotoSet"); } }
 
         /// <summary>
         /// Lets the stats timer, the stats worker and its completion run out.
         /// </summary>
         void Settle()
         {
-            BackgroundWorker Worker = Get<BackgroundWorker>("workerGraphUpdate");
-            System.Windows.Forms.Timer StatsTimer = Get<System.Windows.Forms.Timer>("timerUpdateStats");
+            BackgroundWorker Worker = Get<BackgroundWorker>(Form, "workerGraphUpdate");
+            System.Windows.Forms.Timer StatsTimer = Get<System.Windows.Forms.Timer>(Form, "timerUpdateStats");
             Stopwatch Watch = Stopwatch.StartNew();
             for (int Quiet = 0; Quiet < 5 && Watch.Elapsed < TimeSpan.FromSeconds(60);)
             {
@@ -182,13 +175,13 @@ namespace CyteVia.Tests
 
         void Click(string Name)
         {
-            typeof(Control).GetMethod("OnClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(Get<Control>(Name), new object[] { EventArgs.Empty });
+            typeof(Control).GetMethod("OnClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(Get<Control>(Form, Name), new object[] { EventArgs.Empty });
             Settle();
         }
 
         void LinkClick(string Name)
         {
-            LinkLabel Link = Get<LinkLabel>(Name);
+            LinkLabel Link = Get<LinkLabel>(Form, Name);
             typeof(LinkLabel).GetMethod("OnLinkClicked", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(Link, new object[] { new LinkLabelLinkClickedEventArgs(Link.Links[0]) });
             Settle();
         }
@@ -226,30 +219,14 @@ namespace CyteVia.Tests
         /// </summary>
         void SortSets(FileSetSortMode Mode)
         {
-            Get<ComboBox>("cmbFileSetSortBy").SelectedIndex = (int)Mode;
+            Get<ComboBox>(Form, "cmbFileSetSortBy").SelectedIndex = (int)Mode;
             Form.UpdateFinished();
             Settle();
         }
 
-        /// <summary>
-        /// Answers every modal window that opens while it runs.
-        /// </summary>
-        System.Windows.Forms.Timer Answer(Action<Form> Act)
-        {
-            System.Windows.Forms.Timer Timer = new System.Windows.Forms.Timer { Interval = 100 };
-            Timer.Tick += (s, e) =>
-            {
-                foreach (Form Open in Application.OpenForms.Cast<Form>().ToArray())
-                    if (Open != Form && Open.Modal)
-                        Act(Open);
-            };
-            Timer.Start();
-            return Timer;
-        }
-
         string Stat(string Name)
         {
-            return Get<DataGridView>("dataGridStats").Rows.Cast<DataGridViewRow>().First(r => (string)r.Cells[0].Value == Name).Cells[1].Value.ToString();
+            return Get<DataGridView>(Form, "dataGridStats").Rows.Cast<DataGridViewRow>().First(r => (string)r.Cells[0].Value == Name).Cells[1].Value.ToString();
         }
 
         string[] SetNames()
@@ -286,7 +263,7 @@ namespace CyteVia.Tests
             {
                 Start();
                 ChooseSets("Sea");
-                TextBox Search = Get<TextBox>("txtSearch");
+                TextBox Search = Get<TextBox>(Form, "txtSearch");
 
                 Search.Text = "sand";
                 Click("btnSearch");
@@ -296,7 +273,7 @@ namespace CyteVia.Tests
                 typeof(Control).GetMethod("OnKeyDown", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(Search, new object[] { new KeyEventArgs(Keys.Return) });
                 Settle();
                 Assert.Equal(0, List.VirtualListSize);
-                Assert.Contains("containing \"nothing\"", Get<Label>("lblSearchMessage").Text);
+                Assert.Contains("containing \"nothing\"", Get<Label>(Form, "lblSearchMessage").Text);
 
                 Click("btnClearSearch");
                 Assert.Equal(new[] { 0, 2 }, Listed());
@@ -329,7 +306,7 @@ namespace CyteVia.Tests
                 ChooseSets("Sea");
                 LinkClick("lblGraphYearly");
 
-                Series Earnings = Get<Chart>("PrimaryChart").Series[0];
+                Series Earnings = Get<Chart>(Form, "PrimaryChart").Series[0];
                 double[] PerYear = Enumerable.Range(2021, DateTime.Now.Year - 2021 + 1).Select(y => y == 2021 ? 10.0 : y == 2022 ? 5.0 : y == 2023 ? 20.0 : 0.0).ToArray();
                 Assert.Equal(PerYear, Earnings.Points.Take(PerYear.Length).Select(p => p.YValues[0]).ToArray());
             });
@@ -341,11 +318,11 @@ namespace CyteVia.Tests
             Ui(() =>
             {
                 Start();
-                Get<ComboBox>("cmbAgencyChartType").SelectedIndex = (int)AgencyChartType.AgencyChartEarnings;
+                Get<ComboBox>(Form, "cmbAgencyChartType").SelectedIndex = (int)AgencyChartType.AgencyChartEarnings;
                 Settle();
                 ChooseSets("Sea");
 
-                DataPointCollection Slices = Get<Chart>("AgencyChart").Series[0].Points;
+                DataPointCollection Slices = Get<Chart>(Form, "AgencyChart").Series[0].Points;
                 Assert.Equal(7, Slices.Count);
                 Assert.Equal(15.0, Slices[(int)Database.AgencyType.Shutterstock].YValues[0]);
                 Assert.Equal(20.0, Slices[(int)Database.AgencyType.Dreamstime].YValues[0]);
@@ -360,11 +337,11 @@ namespace CyteVia.Tests
             Ui(() =>
             {
                 Start();
-                Get<ComboBox>("cmbAgencyChartType").SelectedIndex = (int)AgencyChartType.AgencyChartEarningsSplit;
+                Get<ComboBox>(Form, "cmbAgencyChartType").SelectedIndex = (int)AgencyChartType.AgencyChartEarningsSplit;
                 Settle();
                 ChooseSets("Sea");
 
-                DataPointCollection Slices = Get<Chart>("AgencyChart").Series[0].Points;
+                DataPointCollection Slices = Get<Chart>(Form, "AgencyChart").Series[0].Points;
                 Assert.Equal(15.0, Slices[(int)SubType.Subscription].YValues[0]);
                 Assert.Equal(20.0, Slices[(int)SubType.Prints].YValues[0]);
                 Assert.Equal("Prints", Slices[(int)SubType.Prints].LegendText);
@@ -378,10 +355,10 @@ namespace CyteVia.Tests
             Ui(() =>
             {
                 Start();
-                Get<TabControl>("tabControl2").SelectedIndex = 1;
+                Get<TabControl>(Form, "tabControl2").SelectedIndex = 1;
                 ChooseSets("Sea");
 
-                DataGridViewRow Row = Get<DataGridView>("dataGridKeywordSales").Rows.Cast<DataGridViewRow>().Single();
+                DataGridViewRow Row = Get<DataGridView>(Form, "dataGridKeywordSales").Rows.Cast<DataGridViewRow>().Single();
                 Assert.Equal(new object[] { "sand", "4", "2" }, Row.Cells.Cast<DataGridViewCell>().Select(c => c.Value).ToArray());
             });
         }
@@ -398,14 +375,14 @@ namespace CyteVia.Tests
                 Start();
                 SortSets(FileSetSortMode.SortName);
                 ChooseSets("Sea");
-                Get<TabControl>("tabControl1").SelectedIndex = 1;
+                Get<TabControl>(Form, "tabControl1").SelectedIndex = 1;
                 Form.UpdateFinished();
                 Settle();
 
-                ListViewItem Sand = Get<ListView>("lstKeywords").Items.Cast<ListViewItem>().Single(i => i.Text == "sand");
+                ListViewItem Sand = Get<ListView>(Form, "lstKeywords").Items.Cast<ListViewItem>().Single(i => i.Text == "sand");
                 Assert.Equal("15", Sand.SubItems[1].Text);
                 Assert.Equal("1", Sand.SubItems[2].Text);
-                Assert.NotEqual(IntPtr.Zero, Get<ListView>("lstKeywords").Handle);
+                Assert.NotEqual(IntPtr.Zero, Get<ListView>(Form, "lstKeywords").Handle);
                 Sand.Selected = true;
                 Settle();
                 Assert.Equal(new[] { 0 }, Listed());
@@ -438,7 +415,7 @@ namespace CyteVia.Tests
             {
                 Start();
                 ChooseSets("Alps");
-                Assert.True(Get<Button>("btnFileSetEdit").Enabled);
+                Assert.True(Get<Button>(Form, "btnFileSetEdit").Enabled);
                 using (Answer(f => { ((AddFileSetForm)f).SetName("Peaks"); f.DialogResult = DialogResult.OK; }))
                     Click("btnFileSetEdit");
 
@@ -473,7 +450,7 @@ namespace CyteVia.Tests
                 Start();
                 SortSets(FileSetSortMode.SortCustomOrder);
                 ChooseSets("Beach");
-                Assert.True(Get<Button>("btnUp").Enabled);
+                Assert.True(Get<Button>(Form, "btnUp").Enabled);
 
                 Click("btnUp");
                 Assert.Equal(new[] { "All Files", "Sea", "Beach", "Alps" }, SetNames());
@@ -625,7 +602,7 @@ namespace CyteVia.Tests
                 logic.DB.bAutosaveDatabase = true;
                 logic.DB.SetChangedFlag();
                 typeof(System.Windows.Forms.Timer).GetMethod("OnTick", BindingFlags.NonPublic | BindingFlags.Instance)
-                    .Invoke(Get<System.Windows.Forms.Timer>("timerDatabaseAutosave"), new object[] { EventArgs.Empty });
+                    .Invoke(Get<System.Windows.Forms.Timer>(Form, "timerDatabaseAutosave"), new object[] { EventArgs.Empty });
 
                 Database Saved = Database.Load(Folder, true, out string ErrorMsg);
                 Assert.Null(ErrorMsg);
@@ -640,18 +617,18 @@ namespace CyteVia.Tests
             Ui(() =>
             {
                 Start("owner@mail.example");
-                Assert.Equal(3, Get<TabControl>("tabControl1").TabCount);
-                Assert.Equal(4, Get<TabControl>("tabControl2").TabCount);
+                Assert.Equal(3, Get<TabControl>(Form, "tabControl1").TabCount);
+                Assert.Equal(4, Get<TabControl>(Form, "tabControl2").TabCount);
 
                 ChooseSets("Sea");
-                Assert.Equal(new object[] { "shore" }, Get<ListBox>("lsbIStockKeyword").Items.Cast<object>().ToArray());
+                Assert.Equal(new object[] { "shore" }, Get<ListBox>(Form, "lsbIStockKeyword").Items.Cast<object>().ToArray());
 
                 ChooseFiles(0);
-                Assert.Equal(new[] { "Calm sea" }, Get<ListView>("lstComposites").Items.Cast<ListViewItem>().Select(i => i.Text).ToArray());
+                Assert.Equal(new[] { "Calm sea" }, Get<ListView>(Form, "lstComposites").Items.Cast<ListViewItem>().Select(i => i.Text).ToArray());
 
-                Get<TextBox>("txtSearch").Text = "sand";
+                Get<TextBox>(Form, "txtSearch").Text = "sand";
                 Menu(List.ContextMenu, "Create Theme");
-                Assert.Equal(new object[] { "sand" }, Get<ListBox>("lsbThemes").Items.Cast<object>().ToArray());
+                Assert.Equal(new object[] { "sand" }, Get<ListBox>(Form, "lsbThemes").Items.Cast<object>().ToArray());
             });
         }
 
@@ -666,6 +643,133 @@ namespace CyteVia.Tests
                 logic.DB.GetLoginPassword(Database.AgencyType.Dreamstime, out string Login, out _);
                 Assert.Equal("contributor", Login);
             });
+        }
+
+        /// <summary>
+        /// The account re-check ends with the tier that its worker read from the reply, none when
+        /// the server refused.
+        /// </summary>
+        void Recheck(AccountType? Tier)
+        {
+            typeof(BackgroundWorker).GetMethod("OnRunWorkerCompleted", BindingFlags.NonPublic | BindingFlags.Instance)
+                .Invoke(Get<BackgroundWorker>(Form, "accountUpdateDetectorWorker"), new object[] { new RunWorkerCompletedEventArgs(Tier, null, false) });
+            Settle();
+        }
+
+        /// <summary>
+        /// Job 3 with 501 files online on the Basic 500 tier: a refused re-check changes nothing;
+        /// OK on the limit notice opens the account page of the stored login (with no browser
+        /// here, Process.Start of its address fails and the page says so); a higher tier from the
+        /// re-check lists every file, a lower one the limit again; btnAccount opens the page.
+        /// </summary>
+        [Fact]
+        public void AccountChecksTellOfTheLimitAndTierChangesAndOpenTheAccountPage()
+        {
+            Ui(() =>
+            {
+                Start();
+                for (int i = 0; i < 497; i++)
+                    TestDatabase.AddFile(logic.DB, 5000 + i, Database.AgencyType.Shutterstock, new DateTime(2021, 1, 1), Database.FileInfo.FileType.Photo, 0, 0);
+                // As a fetch leaves them.
+                logic.DB.CreateSaleDaysByFileIndex();
+                Form.UpdateFinished();
+                Settle();
+                Assert.Equal(500, List.VirtualListSize);
+
+                List<string> Opened = new List<string>();
+                List<string> Texts = new List<string>();
+                using (Answer(f =>
+                {
+                    if (f is OpeningAccountForm || Opened.Contains(f.GetType().Name))
+                        return;
+                    Opened.Add(f.GetType().Name);
+                    if (f is AccountInfoForm)
+                        Texts.Add(Get<Label>(f, "lblInfo").Text);
+                    if (f is AccountInfoForm || f is AccountUpgradeInfoForm)
+                        Get<Button>(f, "btnOK").PerformClick();
+                    else if (f is AccountExpiredInfoForm)
+                        Get<Button>(f, "btnCancel").PerformClick();
+                    else
+                    {
+                        Texts.Add(Get<Label>(Application.OpenForms.OfType<OpeningAccountForm>().Single(), "lblInfo").Text);
+                        Texts.Add(f.Text);
+                        f.Close();
+                    }
+                }))
+                {
+                    Recheck(null);
+                    Form.CheckAccountLimits();
+                    Assert.Equal(new[] { "AccountInfoForm", "MessageBoxForm" }, Opened);
+                    Assert.Contains("(500 files)", Texts[0]);
+                    Assert.Contains("account page of user@mail.example", Texts[1]);
+                    Assert.Equal("Account Page", Texts[2]);
+
+                    Opened.Clear();
+                    Recheck(AccountType.Pro1000);
+                    Form.CheckAccountLimits();
+                    Assert.Equal(new[] { "AccountUpgradeInfoForm" }, Opened);
+                    Assert.Equal(501, List.VirtualListSize);
+
+                    Opened.Clear();
+                    Recheck(AccountType.Basic500);
+                    Assert.Equal(new[] { "AccountExpiredInfoForm" }, Opened);
+                    Assert.Equal(500, List.VirtualListSize);
+                    Assert.Equal(500, Form.GetAccountFileLimit());
+
+                    Opened.Clear();
+                    Click("btnAccount");
+                    Assert.Equal(new[] { "MessageBoxForm" }, Opened);
+                }
+            });
+        }
+
+        /// <summary>
+        /// Job 4. The updater is looked for in the working folder. UpdateResultForm opens only
+        /// with "update_success" on the command line, which a test cannot set: here the tick must
+        /// not open it, and the last version that it would show is the one that the settings
+        /// hold from the last run, where the closing window writes the running version.
+        /// </summary>
+        [Fact]
+        public void FirstTickAsksForAMissingOrOldUpdaterAndKeepsTheLastVersion()
+        {
+            string ProgramFolder = Environment.CurrentDirectory;
+            Directory.CreateDirectory(Folder + "CyteVia");
+            File.WriteAllText(Folder + "CyteVia/Settings.xml", "<SettingsStorage><LastVersion>1.0.0.0</LastVersion></SettingsStorage>");
+            try
+            {
+                Ui(() =>
+                {
+                    Start();
+                    Environment.CurrentDirectory = Folder;
+                    Assert.Equal("1.0.0.0", Get<string>(Form, "LastVersion"));
+                    List<string> Opened = new List<string>();
+                    Action Tick = () =>
+                    {
+                        typeof(System.Windows.Forms.Timer).GetMethod("OnTick", BindingFlags.NonPublic | BindingFlags.Instance)
+                            .Invoke(Get<System.Windows.Forms.Timer>(Form, "timerCheckAccountLimits"), new object[] { EventArgs.Empty });
+                        Settle();
+                    };
+                    using (Answer(f => { Opened.Add(f.GetType().Name); Get<Button>(f, "btnCancel").PerformClick(); }))
+                    {
+                        Tick();
+                        Assert.Equal(new[] { "ComponentMissingForm" }, Opened);
+                        File.WriteAllBytes(Folder + "CyteViaDownloader.exe", new byte[1]);
+                        Tick();
+                        Assert.Single(Opened);
+                        File.SetLastWriteTime(Folder + "CyteViaDownloader.exe", new DateTime(2018, 8, 31));
+                        Tick();
+                        Assert.Equal(2, Opened.Count);
+                    }
+                    // Closing a window that has its handle, as on screen.
+                    Assert.NotEqual(IntPtr.Zero, Form.Handle);
+                    Form.Close();
+                });
+            }
+            finally
+            {
+                Environment.CurrentDirectory = ProgramFolder;
+            }
+            Assert.Contains("<LastVersion>" + typeof(MainForm).Assembly.GetName().Version + "</LastVersion>", File.ReadAllText(Folder + "CyteVia/Settings.xml"));
         }
 
         /// <summary>
@@ -779,7 +883,7 @@ namespace CyteVia.Tests
                 Start("owner@mail.example");
                 ChooseSets("Sea");
                 ChooseFiles(0, 2);
-                using (Answer(f => { ((ComboBox)f.Controls.Find("cmbNewType", true)[0]).SelectedItem = "Video"; f.DialogResult = DialogResult.OK; }))
+                using (Answer(f => { Get<ComboBox>(f, "cmbNewType").SelectedItem = "Video"; f.DialogResult = DialogResult.OK; }))
                     Menu(List.ContextMenu, "Change File Type");
 
                 Assert.Equal(new[] { "Video", "Photo", "Video", "Photo" }, logic.DB.FileInfoArray.Select(f => f.Type.ToString()).ToArray());

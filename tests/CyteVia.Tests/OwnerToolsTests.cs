@@ -5,8 +5,8 @@ using System.Drawing.Imaging;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
-using Microsoft.Win32;
 using Xunit;
+using static CyteVia.Tests.TestUi;
 
 namespace CyteVia.Tests
 {
@@ -20,7 +20,6 @@ namespace CyteVia.Tests
     public class OwnerToolsTests : IDisposable
     {
         readonly string Folder = TestDatabase.NewFolder();
-        readonly object OldFolder = Registry.GetValue(Logic.GetRegistryKeyName(), "DatabaseFolder", null);
         readonly List<Form> Forms = new List<Form>();
         readonly string Portfolio;
         readonly string Beach;
@@ -32,7 +31,7 @@ namespace CyteVia.Tests
 
         public OwnerToolsTests()
         {
-            Registry.SetValue(Logic.GetRegistryKeyName(), "DatabaseFolder", Folder);
+            TestDatabase.SetDatabaseFolder(Folder);
             Portfolio = Folder + "Portfolio";
             Beach = Path.Combine(Portfolio, "2021", "Beach");
             Directory.CreateDirectory(Beach);
@@ -47,11 +46,6 @@ namespace CyteVia.Tests
         {
             foreach (Form f in Forms)
                 f.Dispose();
-            if (OldFolder != null)
-                Registry.SetValue(Logic.GetRegistryKeyName(), "DatabaseFolder", OldFolder);
-            else
-                using (RegistryKey Key = Registry.CurrentUser.OpenSubKey("Software\\CyteVia", true))
-                    Key?.DeleteValue("DatabaseFolder", false);
             TestDatabase.Cleanup();
         }
 
@@ -82,29 +76,6 @@ namespace CyteVia.Tests
             Forms.Add(f);
             f.Show();
             return f;
-        }
-
-        static T Get<T>(Form f, string Name) where T : Control
-        {
-            return (T)f.Controls.Find(Name, true)[0];
-        }
-
-        /// <summary>
-        /// Answers the first dialog of type T that the code opens, from inside its message loop.
-        /// </summary>
-        static void Answer<T>(Action<T> Act) where T : Form
-        {
-            Timer Ticker = new Timer { Interval = 50 };
-            Ticker.Tick += (s, e) =>
-            {
-                T Dialog = Application.OpenForms.OfType<T>().FirstOrDefault(d => d.Visible);
-                if (Dialog != null)
-                {
-                    Ticker.Dispose();
-                    Act(Dialog);
-                }
-            };
-            Ticker.Start();
         }
 
         CopyFilesForm OpenCopyFiles(params int[] FileIndexes)
@@ -192,15 +163,16 @@ namespace CyteVia.Tests
 
             int Candidates = 0;
             Image Shown = null;
-            Answer<MatchForm>(m =>
+            using (Answer(m =>
             {
+                Assert.IsType<MatchForm>(m);
                 ListView List = Get<ListView>(m, "lstCandidates");
                 Candidates = List.Items.Count;
                 Shown = Get<PictureBox>(m, "picImage1").Image;
                 List.Items[0].Selected = true;
                 Get<Button>(m, "btnOK").PerformClick();
-            });
-            Get<Button>(f, "btnMatch").PerformClick();
+            }))
+                Get<Button>(f, "btnMatch").PerformClick();
 
             Assert.NotNull(Shown);
             Assert.InRange(Candidates, 1, 3);
@@ -227,14 +199,15 @@ namespace CyteVia.Tests
 
             string ShownFolder = null;
             Image Thumbnail = null, Original = null;
-            Answer<MatchFileForm>(m =>
+            using (Answer(m =>
             {
+                Assert.IsType<MatchFileForm>(m);
                 ShownFolder = Get<Label>(m, "lblFolder").Text;
                 Thumbnail = Get<PictureBox>(m, "picThumbnail").Image;
                 Original = Get<PictureBox>(m, "picFile").Image;
                 Get<Button>(m, "btnYes").PerformClick();
-            });
-            Get<Button>(f, "btnCheckFilesets").PerformClick();
+            }))
+                Get<Button>(f, "btnCheckFilesets").PerformClick();
 
             Assert.Equal(Beach, ShownFolder);
             Assert.NotNull(Thumbnail);
