@@ -44,6 +44,66 @@ namespace CyteVia
             }
         }
 
+        private void txtSearchFileset_TextChanged(object sender, EventArgs e)
+        {
+            timerUpdateFilesets.Stop();
+            timerUpdateFilesets.Start();
+        }
+
+        private void timerUpdateFilesets_Tick(object sender, EventArgs e)
+        {
+            timerUpdateFilesets.Stop();
+            cmbFileSetSortBy_SelectedIndexChanged(sender, e);
+        }
+
+        private void btnClearSearchFileset_Click(object sender, EventArgs e)
+        {
+            txtSearchFileset.Text = "";
+        }
+
+        private void cmbFileSetSortBy_SelectedIndexChanged(object sender, EventArgs e)
+        {
+            DisplayFileSetList();
+            UpdateFilesetOrderButtons();
+        }
+
+        private void tabControl1_SelectedIndexChanged(object sender, EventArgs e)
+        {
+            if (tabControl1.SelectedIndex == 1)
+            {
+                DisplayKeywordsList();
+            }
+            else if (tabControl1.SelectedIndex == 2)
+            {
+                DisplayTagsList();
+            }
+            else
+            {
+                DisplayFileSetList();
+            }
+        }
+
+        private void txtThemeSearch_TextChanged(object sender, EventArgs e)
+        {
+            DisplayThemes();
+        }
+
+        private void btnPrevMonthFilter_Click(object sender, EventArgs e)
+        {
+            if (cmbMonthFilter.SelectedIndex > 0)
+            {
+                cmbMonthFilter.SelectedIndex--;
+            }
+        }
+
+        private void btnNextMonthFilter_Click(object sender, EventArgs e)
+        {
+            if (cmbMonthFilter.SelectedIndex < cmbMonthFilter.Items.Count - 1)
+            {
+                cmbMonthFilter.SelectedIndex++;
+            }
+        }
+
         /// <summary>
         /// The upload month (1-12) chosen in cmbMonthFilter ("Mar 2021"), or -1 when the filter
         /// is off.

@@ -718,6 +718,7 @@ namespace CyteVia
             this.tabControl1.SelectedIndex = 0;
             this.tabControl1.Size = new System.Drawing.Size(260, 420);
             this.tabControl1.Name = "tabControl1";
+            this.tabControl1.SelectedIndexChanged += new System.EventHandler(this.tabControl1_SelectedIndexChanged);
             // 
             // tabFilesets
             // 
@@ -839,6 +840,7 @@ namespace CyteVia
             this.cmbFileSetSortBy.Location = new System.Drawing.Point(0, 4);
             this.cmbFileSetSortBy.Size = new System.Drawing.Size(214, 21);
             this.cmbFileSetSortBy.Name = "cmbFileSetSortBy";
+            this.cmbFileSetSortBy.SelectedIndexChanged += new System.EventHandler(this.cmbFileSetSortBy_SelectedIndexChanged);
             // 
             // panel51
             // 
@@ -874,6 +876,7 @@ namespace CyteVia
             // 
             this.txtSearchFileset.Dock = System.Windows.Forms.DockStyle.Fill;
             this.txtSearchFileset.Name = "txtSearchFileset";
+            this.txtSearchFileset.TextChanged += new System.EventHandler(this.txtSearchFileset_TextChanged);
             // 
             // panel49
             // 
@@ -889,6 +892,7 @@ namespace CyteVia
             this.btnClearSearchFileset.Text = "x";
             this.btnClearSearchFileset.UseVisualStyleBackColor = true;
             this.btnClearSearchFileset.Name = "btnClearSearchFileset";
+            this.btnClearSearchFileset.Click += new System.EventHandler(this.btnClearSearchFileset_Click);
             // 
             // panel48
             // 
@@ -1075,6 +1079,8 @@ namespace CyteVia
             this.cmbSortThemes.Location = new System.Drawing.Point(0, 4);
             this.cmbSortThemes.Size = new System.Drawing.Size(210, 21);
             this.cmbSortThemes.Name = "cmbSortThemes";
+            this.cmbSortThemes.SelectedIndex = 0;
+            this.cmbSortThemes.SelectedIndexChanged += new System.EventHandler(this.txtThemeSearch_TextChanged);
             // 
             // panel61
             // 
@@ -1116,6 +1122,7 @@ namespace CyteVia
             // 
             this.txtThemeSearch.Dock = System.Windows.Forms.DockStyle.Fill;
             this.txtThemeSearch.Name = "txtThemeSearch";
+            this.txtThemeSearch.TextChanged += new System.EventHandler(this.txtThemeSearch_TextChanged);
             // 
             // panel64
             // 
@@ -1520,6 +1527,7 @@ namespace CyteVia
             this.lstPortfolio.Dock = System.Windows.Forms.DockStyle.Fill;
             this.lstPortfolio.HideSelection = false;
             this.lstPortfolio.OwnerDraw = true;
+            this.lstPortfolio.ShowItemToolTips = true;
             this.lstPortfolio.UseCompatibleStateImageBehavior = false;
             this.lstPortfolio.View = System.Windows.Forms.View.LargeIcon;
             this.lstPortfolio.VirtualMode = true;
@@ -1649,6 +1657,7 @@ namespace CyteVia
             this.cbFilterByMonth.Text = "Uploaded in";
             this.cbFilterByMonth.UseVisualStyleBackColor = true;
             this.cbFilterByMonth.Name = "cbFilterByMonth";
+            this.cbFilterByMonth.CheckedChanged += new System.EventHandler(this.cmbSortBy_SelectedIndexChanged);
             // 
             // btnPrevMonthFilter
             // 
@@ -1657,6 +1666,7 @@ namespace CyteVia
             this.btnPrevMonthFilter.Text = "<";
             this.btnPrevMonthFilter.UseVisualStyleBackColor = true;
             this.btnPrevMonthFilter.Name = "btnPrevMonthFilter";
+            this.btnPrevMonthFilter.Click += new System.EventHandler(this.btnPrevMonthFilter_Click);
             // 
             // cmbMonthFilter
             // 
@@ -1665,6 +1675,7 @@ namespace CyteVia
             this.cmbMonthFilter.Location = new System.Drawing.Point(128, 6);
             this.cmbMonthFilter.Size = new System.Drawing.Size(130, 21);
             this.cmbMonthFilter.Name = "cmbMonthFilter";
+            this.cmbMonthFilter.SelectedIndexChanged += new System.EventHandler(this.cmbSortBy_SelectedIndexChanged);
             // 
             // btnNextMonthFilter
             // 
@@ -1673,6 +1684,7 @@ namespace CyteVia
             this.btnNextMonthFilter.Text = ">";
             this.btnNextMonthFilter.UseVisualStyleBackColor = true;
             this.btnNextMonthFilter.Name = "btnNextMonthFilter";
+            this.btnNextMonthFilter.Click += new System.EventHandler(this.btnNextMonthFilter_Click);
             // 
             // cbShowUnassigned
             // 
@@ -1681,6 +1693,7 @@ namespace CyteVia
             this.cbShowUnassigned.Text = "Unassigned only";
             this.cbShowUnassigned.UseVisualStyleBackColor = true;
             this.cbShowUnassigned.Name = "cbShowUnassigned";
+            this.cbShowUnassigned.CheckedChanged += new System.EventHandler(this.cmbSortBy_SelectedIndexChanged);
             // 
             // panel25
             // 
@@ -1955,6 +1968,7 @@ namespace CyteVia
             // timerUpdateFilesets
             // 
             this.timerUpdateFilesets.Interval = 500;
+            this.timerUpdateFilesets.Tick += new System.EventHandler(this.timerUpdateFilesets_Tick);
             // 
             // timerUpdateThemes
             // 

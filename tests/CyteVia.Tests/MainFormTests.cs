@@ -214,13 +214,9 @@ namespace CyteVia.Tests
             return logic.ListItemCache.Take(List.VirtualListSize).Select(i => (int)i.Tag).OrderBy(u => u).ToArray();
         }
 
-        /// <summary>
-        /// The set order that a fetch leaves (UpdateFinished displays the list again).
-        /// </summary>
         void SortSets(FileSetSortMode Mode)
         {
             Get<ComboBox>(Form, "cmbFileSetSortBy").SelectedIndex = (int)Mode;
-            Form.UpdateFinished();
             Settle();
         }
 
@@ -240,7 +236,7 @@ namespace CyteVia.Tests
             Ui(() =>
             {
                 Start();
-                Assert.Equal(new object[] { "All Files", "Sea", "Alps", "Beach" }, Sets.Items.Cast<object>().ToArray());
+                Assert.Equal(new object[] { "All Files", "Alps", "Beach", "Sea" }, Sets.Items.Cast<object>().ToArray());
 
                 ChooseSets("Sea");
                 Assert.Equal(new[] { 0, 2 }, Listed());
@@ -277,6 +273,49 @@ namespace CyteVia.Tests
 
                 Click("btnClearSearch");
                 Assert.Equal(new[] { 0, 2 }, Listed());
+            });
+        }
+
+        /// <summary>
+        /// The set Find box re-lists the sets when its timer runs out; the sort and the month
+        /// filter re-list at once.
+        /// </summary>
+        [Fact]
+        public void SetFindBoxSortAndMonthFilterRelistAsTheyChange()
+        {
+            Ui(() =>
+            {
+                Start();
+                System.Windows.Forms.Timer FindTimer = Get<System.Windows.Forms.Timer>(Form, "timerUpdateFilesets");
+                Get<TextBox>(Form, "txtSearchFileset").Text = "alp";
+                while (FindTimer.Enabled)
+                    Settle();
+                Assert.Equal(new object[] { "All Files", "Alps" }, Sets.Items.Cast<object>().ToArray());
+                Click("btnClearSearchFileset");
+                while (FindTimer.Enabled)
+                    Settle();
+                SortSets(FileSetSortMode.SortCustomOrder);
+                ChooseSets("Sea");
+                Assert.True(Get<Button>(Form, "btnUp").Enabled);
+
+                SortSets(FileSetSortMode.SortName);
+                Assert.Equal(new object[] { "All Files", "Alps", "Beach", "Sea" }, Sets.Items.Cast<object>().ToArray());
+                Assert.False(Get<Button>(Form, "btnUp").Enabled);
+
+                ChooseSets("All Files");
+                logic.DB.FileInfoArray[0].UploadDate = new DateTime(2021, 3, 1);
+                logic.DB.FileInfoArray[1].UploadDate = new DateTime(2021, 4, 1);
+                logic.DB.UpdateOldestFileUploadDate();
+                ComboBox Months = Get<ComboBox>(Form, "cmbMonthFilter");
+                MainForm.TimePeriodFillYearMonth(logic.DB, Months);
+                Months.SelectedIndex = 0;
+                Get<CheckBox>(Form, "cbFilterByMonth").Checked = true;
+                Settle();
+                Assert.Equal(new[] { 0 }, Listed());
+                Click("btnNextMonthFilter");
+                Assert.Equal(new[] { 1 }, Listed());
+                Click("btnPrevMonthFilter");
+                Assert.Equal(new[] { 0 }, Listed());
             });
         }
 
@@ -375,8 +414,9 @@ namespace CyteVia.Tests
                 Start();
                 SortSets(FileSetSortMode.SortName);
                 ChooseSets("Sea");
+                // A tab control changes tabs once its window exists, as on screen.
+                Assert.NotEqual(IntPtr.Zero, Get<TabControl>(Form, "tabControl1").Handle);
                 Get<TabControl>(Form, "tabControl1").SelectedIndex = 1;
-                Form.UpdateFinished();
                 Settle();
 
                 ListViewItem Sand = Get<ListView>(Form, "lstKeywords").Items.Cast<ListViewItem>().Single(i => i.Text == "sand");
