@@ -78,7 +78,7 @@ namespace CyteVia
             DB.CreateSaleDaysByFileIndex();
 
             Progress?.ProgressEvent("Saving the database");
-            DB.Save(Logic.GetFolderPath());
+            DB.Save(Database.CurFolderPath);
         }
 
         private void Report(string Text)

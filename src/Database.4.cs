@@ -1072,6 +1072,7 @@ namespace CyteVia
                                 List = new int[FileUniqueList.Length];
                                 for (int i = 0; i < List.Length; i++) List[i] = i;
                                 List = SubstractSortedArrays(List, FilesTemp);
+                                bSearchNot = false;
                             }
                         }
                         else if (bSearchNot)

@@ -203,7 +203,7 @@ namespace CyteVia
         static public string										PasswordTemp;
 
         [XmlIgnore]
-        private static string CurFolderPath;
+        public static string CurFolderPath;
 
         static private bool bDatabaseChanged;
 

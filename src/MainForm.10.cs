@@ -130,7 +130,8 @@ namespace CyteVia
         }
 
         /// <summary>
-        /// Lists the iStock keywords carried by the files of the selected sets.
+        /// Lists the iStock keywords carried by the files selected in the portfolio, or with none
+        /// selected by the files of the selected sets.
         /// </summary>
         private void UpdateIStockKeywordsListbox()
         {
@@ -139,7 +140,8 @@ namespace CyteVia
             if (logic.DB.iStockKeywords != null && logic.DB.FileUniqueList != null && lsbPhotoSet.SelectedIndex != -1)
             {
                 // A null list stands for the "All Files" set.
-                int[] UniqueFiles = BuildSelectedFilesetIds() ?? Enumerable.Range(0, logic.DB.FileUniqueList.Length).ToArray();
+                int[] UniqueFiles = lstPortfolio.SelectedIndices.Count > 0 ? lstPortfolio.SelectedIndices.Cast<int>().Select(i => (int)logic.ListItemCache[i].Tag).ToArray()
+                    : BuildSelectedFilesetIds() ?? Enumerable.Range(0, logic.DB.FileUniqueList.Length).ToArray();
                 HashSet<int> Files = new HashSet<int>();
                 foreach (int UniqueIndex in UniqueFiles)
                 {
@@ -181,7 +183,7 @@ namespace CyteVia
 
         private void timerDatabaseAutosave_Tick(object sender, EventArgs e)
         {
-            if (logic != null && logic.DB != null && logic.DB.bAutosaveDatabase && logic.DB.IsDatabaseChanged())
+            if (logic != null && logic.DB != null && logic.DB.IsDatabaseChanged())
             {
                 btnSaveDB_Click(null, null);
             }

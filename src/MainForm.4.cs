@@ -583,6 +583,7 @@ namespace CyteVia
                 logic.DB.FileSets[fileSetIdx].bOverrideBudget = addFilesDlg.OverrideBudgeting();
                 logic.DB.FileSets[fileSetIdx].Budget = addFilesDlg.GetBudget();
                 logic.DB.FileSets[fileSetIdx].HoursSpent = addFilesDlg.GetHoursSpent();
+                logic.DB.UpdateFileSetRevenueTotals(fileSetIdx);
                 if (logic.DB.FileSets[fileSetIdx].bOverrideBudget)
                 {
                     // Budget figures are recalculated only when the set overrides the budget.
@@ -794,7 +795,8 @@ namespace CyteVia
             // in case the 'Search All files' toggle button is activated.
             selectedFilesets.Sort();
 
-            if (MessageBox.Show(text, "Remove confirmation", MessageBoxButtons.OKCancel) == DialogResult.OK)
+            // The menu item reaches here too, so a disabled button (All Files) removes nothing.
+            if (btnRemove.Enabled && MessageBox.Show(text, "Remove confirmation", MessageBoxButtons.OKCancel) == DialogResult.OK)
             {
                 for (int index = selectedFilesets.Count - 1; index >= 0 ; index--)
                 {
@@ -807,8 +809,10 @@ namespace CyteVia
                     logic.DB.RemoveFileSet(fileSetIdx);
 
                 }
-                // The list is rebuilt once, after all removals are done.
+                // The list is rebuilt once, after all removals are done, and shows All Files.
                 DisplayFileSetList();
+                lsbPhotoSet.SelectedIndices.Clear();
+                lsbPhotoSet.SelectedIndex = 0;
             }
         }
         private void buttonUp_Click(object sender, EventArgs e)

@@ -30,7 +30,7 @@ namespace CyteVia
         {
             Refresh();
             Application.DoEvents();
-            logic.DB.Save(Logic.GetFolderPath());
+            logic.DB.Save(Database.CurFolderPath);
             Close();
         }
     }

@@ -179,6 +179,7 @@ namespace CyteVia.Tests
         {
             Database DB = TestDatabase.CreateSample(TestDatabase.NewFolder());
             Assert.Equal(new[] { 2 }, Search(DB, "not sea"));
+            Assert.Equal(new[] { 1 }, Search(DB, "not beach sea"));
         }
 
         [Fact]

@@ -399,10 +399,13 @@ namespace CyteVia.Tests
             {
                 Start();
                 SortSets(FileSetSortMode.SortName);
-                using (Answer(f => { ((AddFileSetForm)f).SetName("Bay"); f.DialogResult = DialogResult.OK; }))
+                ChooseFiles(1);
+                using (Answer(f => { ((AddFileSetForm)f).SetName("Bay"); Get<Button>(f, "btnOK").PerformClick(); }))
                     Click("btnAddNew");
 
                 Assert.Equal("Bay", SetNames().Last());
+                // Totalled without "Override budget".
+                Assert.Equal(7f, logic.DB.FileSets.Last().Revenue);
                 Assert.Equal(new object[] { "All Files", "Alps", "Bay", "Beach", "Sea" }, Sets.Items.Cast<object>().ToArray());
                 Assert.Equal("Bay", Sets.SelectedItem);
             });
@@ -431,14 +434,20 @@ namespace CyteVia.Tests
             Ui(() =>
             {
                 Start();
-                ChooseSets("Alps", "Beach");
-                string Question = null;
-                using (Answer(f => { Question = f.Text; f.DialogResult = DialogResult.OK; }))
+                List<string> Questions = new List<string>();
+                using (Answer(f => { Questions.Add(f.Text); f.DialogResult = DialogResult.OK; }))
+                {
+                    // The menu item on All Files, whose Remove button is disabled.
+                    Menu(Sets.ContextMenu, "Remove");
+                    ChooseSets("Alps", "Beach");
                     Click("btnRemove");
+                }
 
-                Assert.Equal("Remove confirmation", Question);
+                Assert.Equal(new[] { "Remove confirmation" }, Questions);
                 Assert.Equal(new[] { "All Files", "Sea" }, SetNames());
                 Assert.Equal(new object[] { "All Files", "Sea" }, Sets.Items.Cast<object>().ToArray());
+                Assert.Equal("All Files", Sets.SelectedItem);
+                Assert.Equal(new[] { 0, 1, 2, 3 }, Listed());
             });
         }
 
@@ -594,12 +603,13 @@ namespace CyteVia.Tests
             Ui(() =>
             {
                 Start();
+                // A folder chosen in Preferences is used from the next start.
+                TestDatabase.SetDatabaseFolder(TestDatabase.NewFolder());
                 string DatabaseFile = Folder + Database.DatabaseFileName;
                 Click("btnSaveDatabase");
                 Assert.True(File.Exists(DatabaseFile));
 
                 File.Delete(DatabaseFile);
-                logic.DB.bAutosaveDatabase = true;
                 logic.DB.SetChangedFlag();
                 typeof(System.Windows.Forms.Timer).GetMethod("OnTick", BindingFlags.NonPublic | BindingFlags.Instance)
                     .Invoke(Get<System.Windows.Forms.Timer>(Form, "timerDatabaseAutosave"), new object[] { EventArgs.Empty });
@@ -620,10 +630,11 @@ namespace CyteVia.Tests
                 Assert.Equal(3, Get<TabControl>(Form, "tabControl1").TabCount);
                 Assert.Equal(4, Get<TabControl>(Form, "tabControl2").TabCount);
 
-                ChooseSets("Sea");
-                Assert.Equal(new object[] { "shore" }, Get<ListBox>(Form, "lsbIStockKeyword").Items.Cast<object>().ToArray());
+                ChooseSets("Sea", "Beach");
+                Assert.Equal(new object[] { "shore", "peak" }, Get<ListBox>(Form, "lsbIStockKeyword").Items.Cast<object>().ToArray());
 
                 ChooseFiles(0);
+                Assert.Equal(new object[] { "shore" }, Get<ListBox>(Form, "lsbIStockKeyword").Items.Cast<object>().ToArray());
                 Assert.Equal(new[] { "Calm sea" }, Get<ListView>(Form, "lstComposites").Items.Cast<ListViewItem>().Select(i => i.Text).ToArray());
 
                 Get<TextBox>(Form, "txtSearch").Text = "sand";
