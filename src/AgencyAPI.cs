@@ -12,8 +12,8 @@ namespace CyteVia
 {
     /// <summary>
     /// One agency's contributor site (address from the setting AgencyUrl.&lt;agency&gt;): login, file
-    /// list, sales by day and thumbnails, read into the database. FetchStats runs it for every agency
-    /// whose login is stored and whose updates are on.
+    /// list, sales by day, thumbnails and keywords, read into the database. FetchStats runs it for
+    /// every agency whose login is stored and whose updates are on.
     /// </summary>
     public class AgencyAPI : LogicBase
     {
@@ -55,7 +55,7 @@ namespace CyteVia
 
             for (int i = 0; DB.LoginInfo != null && i < DB.LoginInfo.Length; i++)
             {
-                if (DB.LoginInfo[i].Login != null && DB.LoginInfo[i].Login.Length > 0 && DB.LoginInfo[i].Password != null && DB.LoginInfo[i].bEnableUpdates)
+                if (DB.LoginInfo[i].Login != null && DB.LoginInfo[i].Login.Length > 0 && DB.LoginInfo[i].bEnableUpdates)
                 {
                     AgencyAPI Site = new AgencyAPI(DB, Log, Progress, DB.LoginInfo[i].Agency);
                     try
@@ -97,6 +97,8 @@ namespace CyteVia
             if (!ReadSales(!Status.bSalesProcessed))
                 return false;
             Status.bSalesProcessed = true;
+            if (!ReadKeywords())
+                return false;
             DB.UpdateLastUpdateDate(Agency);
             Report("done");
             return true;
@@ -147,9 +149,11 @@ namespace CyteVia
                         continue;
 
                     Enum.TryParse(ExtractValue(Entry, "<type>", "</type>", 0, true), out Database.FileInfo.FileType Type);
+                    if (!Enum.TryParse(ExtractValue(Entry, "<subtype>", "</subtype>", 0, true), out Database.FileInfo.FileSubType SubType))
+                        SubType = Database.FileInfo.FileSubType.General;
                     string Date = ExtractValue(Entry, "<date>", "</date>", 0, true);
                     DateTime UploadDate = Date.Length > 0 ? ParseDate(Date) : EstimateUploadDate(Id, Type);
-                    Index = DB.UpdateUploadDate(Id, UploadDate, BaseUrl + "thumb?id=" + Id, Agency, Database.FileInfo.FileStatus.Online, Type, Database.FileInfo.FileSubType.General);
+                    Index = DB.UpdateUploadDate(Id, UploadDate, BaseUrl + "thumb?id=" + Id, Agency, Database.FileInfo.FileStatus.Online, Type, SubType);
 
                     DB.FileInfoArray[Index].Title = ExtractValue(Entry, "<title>", "</title>", 0, true);
                     DB.FileInfoArray[Index].Description = ExtractValue(Entry, "<description>", "</description>", 0, true);
@@ -191,6 +195,7 @@ namespace CyteVia
         /// <summary>
         /// Reads the sales by day from the day of the last update (everything when bAll), replacing
         /// what the database holds for those days; the days before today are marked complete.
+        /// Dreamstime sales also count for the keyword the buyer searched.
         /// </summary>
         private bool ReadSales(bool bAll)
         {
@@ -208,8 +213,7 @@ namespace CyteVia
             if (bAll)
                 DB.ClearSales(Agency);
             else
-                for (DateTime Day = From; Day <= Today; Day = Day.AddDays(1))
-                    DB.ClearSales(Day, Agency);
+                DB.ClearIncompleteSales(Agency);
 
             DateTime First = bAll ? Today : From;
             foreach (string Entry in Html.Split(new[] { "<sale>" }, StringSplitOptions.None).Skip(1))
@@ -220,14 +224,56 @@ namespace CyteVia
                     AddErrorMessage("Unknown sale type on " + Day.ToShortDateString());
                     continue;
                 }
-                DB.AddSale(Agency, Day, long.Parse(ExtractValue(Entry, "<id>", "</id>", 0, true)),
-                    float.Parse(ExtractValue(Entry, "<amount>", "</amount>", 0, true), CultureInfo.InvariantCulture),
-                    int.Parse(ExtractValue(Entry, "<count>", "</count>", 0, true)), Type);
+                long Id = long.Parse(ExtractValue(Entry, "<id>", "</id>", 0, true));
+                float Amount = float.Parse(ExtractValue(Entry, "<amount>", "</amount>", 0, true), CultureInfo.InvariantCulture);
+                int Count = int.Parse(ExtractValue(Entry, "<count>", "</count>", 0, true));
+                DB.AddSale(Agency, Day, Id, Amount, Count, Type);
+                if (Agency == Database.AgencyType.Dreamstime)
+                    DB.AddDreamstimeKeywordSale(Id, ExtractValue(Entry, "<keyword>", "</keyword>", 0, true), Amount, Count, Day < Today);
                 if (Day < First)
                     First = Day;
             }
             for (DateTime Day = First; Day < Today; Day = Day.AddDays(1))
                 DB.MarkAsCompleteSalesDay(Day, Agency);
+            return true;
+        }
+
+        /// <summary>
+        /// With its Preferences option on, the keywords of each of the agency's files: Shutterstock's
+        /// share of the file's downloads per keyword, with the file's download and revenue totals
+        /// that the shares apply to; iStock's keywords with their tag ids.
+        /// </summary>
+        private bool ReadKeywords()
+        {
+            bool bShutterstock = Agency == Database.AgencyType.Shutterstock && DB.bShutterstockUpdateKeywordDownloads;
+            if (!bShutterstock && !(Agency == Database.AgencyType.iStockphoto && DB.bIStockUpdateKeywords))
+                return true;
+            for (int Index = 0; Index < DB.FileInfoArray.Length; Index++)
+            {
+                if (DB.FileInfoArray[Index].Agency != Agency)
+                    continue;
+                long Id = DB.FileInfoArray[Index].FileId;
+                Report("reading keywords of file " + Id);
+                string Html = DownloadFile(BaseUrl + "keywords?id=" + Id, true, true, 60000, 2, true, null);
+                if (Html.Length == 0)
+                    return false;
+                if (bShutterstock)
+                {
+                    DB.ClearShutterstockFileSalesKeywords(Id);
+                    DB.FileInfoArray[Index].TotalShutterstockSales = int.Parse(ExtractValue(Html, "<downloads>", "</downloads>", 0, true));
+                    DB.FileInfoArray[Index].TotalShutterstockRevenue = float.Parse(ExtractValue(Html, "<revenue>", "</revenue>", 0, true), CultureInfo.InvariantCulture);
+                }
+                foreach (string Entry in Html.Split(new[] { "<keyword>" }, StringSplitOptions.None).Skip(1))
+                {
+                    string Word = ExtractValue(Entry, "<word>", "</word>", 0, true);
+                    if (bShutterstock)
+                        DB.AddShutterstockKeywordPercent(Id, Word, float.Parse(ExtractValue(Entry, "<share>", "</share>", 0, true), CultureInfo.InvariantCulture));
+                    else
+                        DB.AddIStockKeyword(Index, ExtractValue(Entry, "<tag>", "</tag>", 0, true), Word);
+                }
+            }
+            if (bShutterstock)
+                DB.LastShutterstockKeywordSalesUpdate = DateTime.Now;
             return true;
         }
 

@@ -1,27 +1,33 @@
-// Stand-in for the contributor web sites of the stock agencies (Shutterstock, Dreamstime, 123RF,
-// Depositphotos, Bigstock, and the Adobe Stock / Fotolia contributor pages) that CyteVia's
+// Stand-in for the contributor web sites of the stock agencies (Shutterstock, iStock, Dreamstime,
+// 123RF, Depositphotos, Bigstock, and the Adobe Stock / Fotolia contributor pages) that CyteVia's
 // statistics fetch and keyword tools talk to. One HTTP server on 127.0.0.1; every reply is computed
 // from the data folder and the request.
 //
 // Data folder: one sub-folder per agency; its name is the first part of the path, e.g. the folder
 // "shutterstock" answers http://127.0.0.1:<port>/shutterstock/... The program's default addresses
-// use the agency's name in lower case: shutterstock, adobestock, dreamstime, a123rf, depositphotos,
-// bigstock. Files in an agency folder
+// use the agency's name in lower case: shutterstock, istockphoto, adobestock, dreamstime, a123rf,
+// depositphotos, bigstock. Files in an agency folder
 // (UTF-8, one record a line, fields separated by a TAB, lines starting with '#' are skipped):
-//   account.txt  login  password
+//   account.txt  login  password (none for iStock: the program logs in there with the login that the
+//                account server binds, which it stores with an empty password)
 //   files.txt    id  upload date (yyyy-MM-dd, left empty where the agency gives none)  type  title
-//                description  keywords (comma-separated)
+//                description  keywords (comma-separated)  [sub-type (Database.FileInfo.FileSubType)]
 //   sales.txt    date (yyyy-MM-dd)  file id  count  amount (USD)  sale type
+//                [keyword the buyer searched (Dreamstime)]
+//   keywords.txt file id  keyword  tag id (iStock)  share of the file's downloads, 0 to 1 (Shutterstock)
 //   prices.txt   id  small price  extended price   (Adobe Stock; prices set through the edit page are kept
 //                in memory until the server stops)
-//   thumbs/<id>.jpg   thumbnail; when missing, one is drawn from the id
+//   thumbs/<id>.jpg   thumbnail; when missing, one of 400x300 is drawn from the id
 //
 // Pages (paths under /<agency>/; values HTML-encoded, one record a line):
 //   POST login (login=..&password=..)  200 "<login>ok</login>" and cookie "sid"; 403 "<login>refused</login>"
 //   GET files?page=N   "<pages>M</pages>" then <file><id>..</id>[<date>..</date>]<type>..</type><title>..</title>
-//                      <description>..</description><keywords>..</keywords></file>, PageSize files a page
+//                      <description>..</description><keywords>..</keywords><subtype>..</subtype></file>,
+//                      PageSize files a page
 //   GET sales?from=yyyy-MM-dd&to=yyyy-MM-dd   <sale><date>..</date><id>..</id><count>..</count><amount>..</amount>
-//                      <type>..</type></sale> for each sale in the days from..to
+//                      <type>..</type><keyword>..</keyword></sale> for each sale in the days from..to
+//   GET keywords?id=N  "<downloads>..</downloads><revenue>..</revenue>" (the file's sales) then
+//                      <keyword><word>..</word><tag>..</tag><share>..</share></keyword> for each of its keywords
 //   GET thumb?id=N     image/jpeg
 //   GET|POST Contributor/Indexing/Content/<id>   edit page with the nonce and the two prices
 // Every page except login answers 401 "<login>required</login>" without the cookie of a login.
@@ -131,7 +137,7 @@ namespace CyteVia.Stubs
             if (Page == "login")
             {
                 string[] Account = ReadRecords(Folder, "account.txt").FirstOrDefault();
-                if (Account != null && Account.Length > 1 && Get(Form, "login") == Account[0] && Get(Form, "password") == Account[1])
+                if (Account != null && Get(Form, "login") == Account[0] && Get(Form, "password") == (Account.ElementAtOrDefault(1) ?? ""))
                 {
                     string Token = Guid.NewGuid().ToString("N");
                     lock (Sessions)
@@ -162,7 +168,7 @@ namespace CyteVia.Stubs
                     if (Field(File, 1).Length > 0)
                         Html.Append("<date>" + Field(File, 1) + "</date>");
                     Html.AppendLine("<type>" + Field(File, 2) + "</type><title>" + Field(File, 3) + "</title><description>" + Field(File, 4) +
-                        "</description><keywords>" + Field(File, 5) + "</keywords></file>");
+                        "</description><keywords>" + Field(File, 5) + "</keywords><subtype>" + Field(File, 6) + "</subtype></file>");
                 }
                 return Text(Html.ToString());
             }
@@ -177,8 +183,20 @@ namespace CyteVia.Stubs
                     DateTime Day = ToDate(Field(Sale, 0));
                     if (Day >= From && Day <= To)
                         Html.AppendLine("<sale><date>" + Field(Sale, 0) + "</date><id>" + Field(Sale, 1) + "</id><count>" + Field(Sale, 2) +
-                            "</count><amount>" + Field(Sale, 3) + "</amount><type>" + Field(Sale, 4) + "</type></sale>");
+                            "</count><amount>" + Field(Sale, 3) + "</amount><type>" + Field(Sale, 4) + "</type><keyword>" + Field(Sale, 5) + "</keyword></sale>");
                 }
+                return Text(Html.ToString());
+            }
+
+            if (Page == "keywords")
+            {
+                string Id = Get(Query, "id");
+                List<string[]> Sales = ReadRecords(Folder, "sales.txt").Where(s => s[1] == Id).ToList();
+                StringBuilder Html = new StringBuilder();
+                Html.AppendLine("<downloads>" + Sales.Sum(s => ToInt(Field(s, 2))) + "</downloads><revenue>" +
+                    Sales.Sum(s => decimal.Parse(Field(s, 3), CultureInfo.InvariantCulture)).ToString(CultureInfo.InvariantCulture) + "</revenue>");
+                foreach (string[] Keyword in ReadRecords(Folder, "keywords.txt").Where(k => k[0] == Id))
+                    Html.AppendLine("<keyword><word>" + Field(Keyword, 1) + "</word><tag>" + Field(Keyword, 2) + "</tag><share>" + Field(Keyword, 3) + "</share></keyword>");
                 return Text(Html.ToString());
             }
 
@@ -270,12 +288,12 @@ namespace CyteVia.Stubs
 
         private static byte[] DrawThumbnail(long Id)
         {
-            using (Bitmap Image = new Bitmap(64, 48))
+            using (Bitmap Image = new Bitmap(400, 300))
             using (Graphics G = Graphics.FromImage(Image))
             using (MemoryStream Stream = new MemoryStream())
             {
                 G.Clear(Color.FromArgb((int)(Id * 37 % 200) + 40, (int)(Id * 91 % 200) + 40, (int)(Id * 53 % 200) + 40));
-                G.FillEllipse(Brushes.White, (int)(Id % 40), 8, 24, 24);
+                G.FillEllipse(Brushes.White, (int)(Id % 250), 50, 150, 150);
                 Image.Save(Stream, ImageFormat.Jpeg);
                 return Stream.ToArray();
             }

@@ -15,7 +15,7 @@ namespace CyteVia.Tests
 {
     /// <summary>
     /// Job 6 (fetch statistics) and the owner tools 34/35, against the agency stand-in started on a
-    /// free port with data written here for Shutterstock and Dreamstime (and Adobe Stock for 34).
+    /// free port with data written here for Shutterstock and Dreamstime (and iStock and Adobe Stock where a test asks).
     /// </summary>
     [Collection("App")]
     public class FetchTests : IDisposable
@@ -32,11 +32,12 @@ namespace CyteVia.Tests
             WriteAgency("shutterstock", "ss-pass", new[] { "1653108961\t\tPhoto\tRed apple\tAn apple on a table\tapple,fruit,red", "26745478\t\tVideo\tWaves\tWaves on a beach\twaves,sea" },
                 Sale(-9, 1653108961, 2, 0.50f, "Subscription"), Sale(-9, 26745478, 1, 2.85f, "OnDemand"), Sale(-4, 1653108961, 1, 0.25f, "Subscription"), Sale(-1, 26745478, 1, 2.85f, "OnDemand"));
             WriteAgency("dreamstime", "dt-pass", new[] { "180112233\t2021-03-14\tPhoto\tMountain lake\tA lake at dawn\tlake,mountain,dawn", "180112240\t2021-03-15\tPhoto\tCoffee cup\tCoffee and laptop\tcoffee,cup" },
-                Sale(-7, 180112233, 1, 1.35f, "OnDemand"), Sale(-3, 180112240, 3, 4.05f, "OnDemand"));
+                Sale(-7, 180112233, 1, 1.35f, "OnDemand") + "\tdawn", Sale(-3, 180112240, 3, 4.05f, "OnDemand"));
 
             int Port = FreePort();
             Server = AgencyServer.Start(Port, Folder + "sites");
             AgencyAPI.AgencyUrls[(int)AgencyType.Shutterstock] = "http://127.0.0.1:" + Port + "/shutterstock/";
+            AgencyAPI.AgencyUrls[(int)AgencyType.iStockphoto] = "http://127.0.0.1:" + Port + "/istockphoto/";
             AgencyAPI.AgencyUrls[(int)AgencyType.Dreamstime] = "http://127.0.0.1:" + Port + "/dreamstime/";
             AgencyAPI.AgencyUrls[(int)AgencyType.AdobeStock] = "http://127.0.0.1:" + Port + "/adobestock/";
             AgencyAPI.AgencyUrls[(int)AgencyType.Bigstock] = "http://127.0.0.1:" + FreePort() + "/bigstock/";
@@ -99,12 +100,23 @@ namespace CyteVia.Tests
             return DB.GetFileIndexById(Id, Agency);
         }
 
+        FileKeywordSaleInfo KeywordSale(int FileIndex, string Word)
+        {
+            return DB.FileInfoArray[FileIndex].KeywordSales.Single(k => DB.FileKeywords[k.KeywordIndex].Word == Word);
+        }
+
         [Fact]
         public void Fetch_FillsFilesSalesAndTotalsFromTheSites()
         {
+            // iStock with the login that ValidateSiteBoundInfo stores, keywords of both options
+            WriteAgency("istockphoto", "", new[] { "1187654321\t2021-09-02\tPhoto\tBeach\tA sandy beach\tbeach,sand\tPartner" }, Sale(-2, 1187654321, 1, 3.00f, "OnDemand"));
+            File.WriteAllLines(Path.Combine(Folder + "sites", "istockphoto", "keywords.txt"), new[] { "1187654321\tbeach\t1001", "1187654321\tsand\t1002" });
+            File.WriteAllLines(Path.Combine(Folder + "sites", "shutterstock", "keywords.txt"), new[] { "1653108961\tfruit\t\t0.5" });
+            DB.SetLoginPassword(AgencyType.iStockphoto, "contributor@mail.example", "");
+            DB.bIStockUpdateKeywords = DB.bShutterstockUpdateKeywordDownloads = true;
             Assert.Equal("", Fetch());
 
-            Assert.Equal(4, DB.FileInfoArray.Length);
+            Assert.Equal(5, DB.FileInfoArray.Length);
             int Apple = Index(AgencyType.Shutterstock, 1653108961);
             Assert.Equal("Red apple", DB.FileInfoArray[Apple].Title);
             Assert.Equal("An apple on a table", DB.FileInfoArray[Apple].Description);
@@ -116,10 +128,18 @@ namespace CyteVia.Tests
 
             Assert.Equal(6.45f, SalesTotal(AgencyType.Shutterstock), 3);
             Assert.Equal(5.40f, SalesTotal(AgencyType.Dreamstime), 3);
-            Assert.Equal(11.85f, DB.FileInfoArray.Sum(f => f.Revenue), 3);
+            Assert.Equal(14.85f, DB.FileInfoArray.Sum(f => f.Revenue), 3);
             Assert.Equal(2, DB.SaleDays.Where(d => d.Date == Today.AddDays(-9)).Sum(d => d.Sales.Length));
             Assert.True(DB.HasCompleteSalesInfo(Today.AddDays(-5), AgencyType.Shutterstock));
             Assert.True(File.Exists(Folder + DatabaseFileName));
+
+            Assert.Equal(1.35f, KeywordSale(Index(AgencyType.Dreamstime, 180112233), "dawn").DreamstimeCompleteRevenue, 3);
+            Assert.Equal(0.5f, KeywordSale(Apple, "fruit").ShutterstockPercent, 3);
+            Assert.Equal(0.75f, DB.FileInfoArray[Apple].TotalShutterstockRevenue, 3);
+            int Beach = Index(AgencyType.iStockphoto, 1187654321);
+            Assert.Equal(new[] { "1001 beach", "1002 sand" }, DB.iStockKeywords.Where(k => k.FileIds.Contains(Beach)).Select(k => k.TagId + " " + k.Word));
+            Assert.Equal(Database.FileInfo.FileSubType.Partner, DB.FileInfoArray[Beach].SubType);
+            Assert.Equal(Database.FileInfo.FileSubType.General, DB.FileInfoArray[Apple].SubType);
         }
 
         [Fact]
@@ -127,14 +147,17 @@ namespace CyteVia.Tests
         {
             Fetch();
             AppendSales("shutterstock", Sale(-8, 1653108961, 1, 0.40f, "Subscription"), Sale(0, 26745478, 1, 2.00f, "OnDemand"));
+            AppendSales("dreamstime", Sale(0, 180112240, 1, 1.00f, "OnDemand") + "\tcup");
 
             Assert.Equal("", Fetch());
             Assert.Equal(6.45f + 2.00f, SalesTotal(AgencyType.Shutterstock), 3);
-            Assert.Equal(5.40f, SalesTotal(AgencyType.Dreamstime), 3);
+            Assert.Equal(5.40f + 1.00f, SalesTotal(AgencyType.Dreamstime), 3);
 
             DB.GetAgencyUpdateStatus(AgencyType.Shutterstock).bSalesProcessed = false;
             Fetch();
             Assert.Equal(6.45f + 2.00f + 0.40f, SalesTotal(AgencyType.Shutterstock), 3);
+            // today's keyword sale, read again, counts once
+            Assert.Equal(1.00f, KeywordSale(Index(AgencyType.Dreamstime, 180112240), "cup").DreamstimeRevenue, 3);
         }
 
         [Fact]
@@ -203,7 +226,6 @@ namespace CyteVia.Tests
         {
             Fetch();
             int Lake = Index(AgencyType.Dreamstime, 180112233);
-            DB.AddDreamstimeKeywordSale(180112233, "dawn", 1.35f, 1, true);
 
             using (SuggestKeywordsForm Form = new SuggestKeywordsForm { DB = DB, Files = new List<int> { FileIdToUniqueIdIndex[Lake] } })
             {
