@@ -203,18 +203,7 @@ namespace CyteVia
 		public void UpdateFinished()
 		{
 			Enabled = true;
-			if (tabControl1.SelectedIndex == 1)
-			{
-				DisplayKeywordsList();
-			}
-			else if (tabControl1.SelectedIndex == 2)
-			{
-				DisplayTagsList();
-			}
-			else
-			{
-				DisplayFileSetList();
-			}
+			tabControl1_SelectedIndexChanged(null, null);
 			DoSearch();
 			RefreshPortfolioList();
 			RefreshPortfolioList();

@@ -727,18 +727,7 @@ namespace CyteVia
                 dlg.Setup(GetAccountImage());
                 dlg.ShowDialog();
 
-                if (tabControl1.SelectedIndex == 1)
-                {
-                    DisplayKeywordsList();
-                }
-                else if (tabControl1.SelectedIndex == 2)
-                {
-                    DisplayTagsList();
-                }
-                else
-                {
-                    DisplayFileSetList();
-                }
+                tabControl1_SelectedIndexChanged(null, null);
 
                 RefreshPortfolioList();
                 UpdateStats();
@@ -752,18 +741,7 @@ namespace CyteVia
                 accountType = NewType;
                 btnAccount.Image = GetAccountImage();
 
-                if (tabControl1.SelectedIndex == 1)
-                {
-                    DisplayKeywordsList();
-                }
-                else if (tabControl1.SelectedIndex == 2)
-                {
-                    DisplayTagsList();
-                }
-                else
-                {
-                    DisplayFileSetList();
-                }
+                tabControl1_SelectedIndexChanged(null, null);
 
                 RefreshPortfolioList();
                 UpdateStats();
