@@ -893,6 +893,7 @@ namespace CyteVia
                             if (!FileSetList.Contains(iSet))
                             {
                                 txtSearchFileset.Text = "";
+                                DisplayFileSetList();
                             }
 
                             if (FileSetList.Contains(iSet))

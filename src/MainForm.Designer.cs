@@ -1263,6 +1263,7 @@ namespace CyteVia
             this.tabControl2.Dock = System.Windows.Forms.DockStyle.Fill;
             this.tabControl2.SelectedIndex = 0;
             this.tabControl2.Name = "tabControl2";
+            this.tabControl2.SelectedIndexChanged += new System.EventHandler(this.lstPortfolio_SelectedIndexChanged);
             // 
             // tabPage1
             // 

@@ -394,8 +394,11 @@ namespace CyteVia.Tests
             Ui(() =>
             {
                 Start();
-                Get<TabControl>(Form, "tabControl2").SelectedIndex = 1;
                 ChooseSets("Sea");
+                TabControl Tabs = Get<TabControl>(Form, "tabControl2");
+                Assert.NotEqual(IntPtr.Zero, Tabs.Handle);
+                Tabs.SelectedIndex = 1;
+                Settle();
 
                 DataGridViewRow Row = Get<DataGridView>(Form, "dataGridKeywordSales").Rows.Cast<DataGridViewRow>().Single();
                 Assert.Equal(new object[] { "sand", "4", "2" }, Row.Cells.Cast<DataGridViewCell>().Select(c => c.Value).ToArray());
@@ -557,6 +560,16 @@ namespace CyteVia.Tests
 
                 Assert.Equal(new object[] { "Beach" }, Sets.SelectedItems.Cast<object>().ToArray());
                 Assert.Equal(new[] { 3 }, List.SelectedIndices.Cast<int>().Select(i => (int)logic.ListItemCache[i].Tag).ToArray());
+
+                // A set hidden by the Find box is listed again and chosen.
+                System.Windows.Forms.Timer FindTimer = Get<System.Windows.Forms.Timer>(Form, "timerUpdateFilesets");
+                Get<TextBox>(Form, "txtSearchFileset").Text = "zzz";
+                while (FindTimer.Enabled)
+                    Settle();
+                ChooseSets("All Files");
+                ChooseFiles(3);
+                Menu(List.ContextMenu, "Find File In Set");
+                Assert.Equal(new object[] { "Beach" }, Sets.SelectedItems.Cast<object>().ToArray());
             });
         }
 
