@@ -635,16 +635,10 @@ namespace CyteVia
 
                 if (ret == System.Windows.Forms.DialogResult.Yes)
                 {
-                    SavingDBForm SaveDBForm = new SavingDBForm();
-                    SaveDBForm.SetLogic(logic);
-
-                    SaveDBForm.DoSave();
+                    btnSaveDB_Click(sender, e);
 
                     if (logic.DB.bDatabaseSaveError)
                     {
-                        MessageBox.Show("Error occured while saving the Database. Please check amount of free disk space on system drive.\n\n" +
-                            logic.DB.DatabaseSaveErrorMsg, "Database Save Error", MessageBoxButtons.OK);
-
                         e.Cancel = true;
                         return;
                     }
