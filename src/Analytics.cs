@@ -1039,7 +1039,7 @@ namespace CyteVia
                {
                   break;
                }
-               DailyAgeDynamics[j][i] = Convert.ToDouble(SplV[j]);
+               DailyAgeDynamics[j][i] = Convert.ToDouble(SplV[j], System.Globalization.CultureInfo.InvariantCulture);
                TotalIntegral[j] += DailyAgeDynamics[j][i];
             }
          }
@@ -1138,9 +1138,9 @@ namespace CyteVia
                if (DB.FileInfoArray[i].UploadDate.Year >= 2000)
                {
                   float uploadDateMult = 0;
-                  // DailyAgeIntegral is indexed by age in days, so a file older than the number of
-                  // lines read would be past its end.
-                  int DayAge = Day.Subtract(DB.FileInfoArray[i].UploadDate).Days;
+                  // DailyAgeIntegral is indexed by age in days; a file older than the number of
+                  // lines read takes the last line's share.
+                  int DayAge = Math.Min(Day.Subtract(DB.FileInfoArray[i].UploadDate).Days, DailyAgeIntegral[(int)DB.FileInfoArray[i].Agency].Length - 1);
                   if (DayAge > 0)
                   {
                      // Dividing sales so far by the expected share sold by this age projects

@@ -287,11 +287,9 @@ namespace CyteVia
 
             //Obtain the real cleaned up keywords
             Keyword[] NewKeywords = null;
-            // Maps each old keyword index to its new index, or to -1 when the keyword was merged
-            // into an earlier one or dropped. Only KeywordSales indexes are remapped through it.
+            // Maps each old keyword index to its new index: a merged keyword to the one it was
+            // merged into, a dropped one to -1. KeywordSales and KeywordsOrder are remapped through it.
             int[] KeywordIndexRemapping = new int[FileKeywords.Length];
-            // Keyword orders follow a merged keyword to the one it was merged into.
-            int[] KeywordOrderRemapping = new int[FileKeywords.Length];
 
             for (int n = 0; n < FileKeywords.Length; n++)
             {
@@ -309,7 +307,7 @@ namespace CyteVia
                         {
                             //Found a duplicate, so just remap the fileids
                             Found = true;
-                            KeywordOrderRemapping[n] = n2;
+                            KeywordIndexRemapping[n] = n2;
 
                             if (FileKeywords[n].FileIds != null)
                             {
@@ -346,12 +344,12 @@ namespace CyteVia
                     }
                 }
 
-                // Words carrying these markers are dropped like duplicates, so they get a -1 remap
+                // Words carrying these markers are dropped, so they get a -1 remap
                 // and their file ids are discarded rather than merged.
                 if ((Word.IndexOf("Fotolia #") != -1) || (Word.IndexOf("representative_category_id") != -1) || (Word.IndexOf("&hellip") != -1))
                 {
                     Found = true;
-                    KeywordOrderRemapping[n] = -1;
+                    KeywordIndexRemapping[n] = -1;
                 }
 
 
@@ -367,25 +365,22 @@ namespace CyteVia
                     NewKeywords[NewKeywords.Length - 1] = FileKeywords[n];
                     NewKeywords[NewKeywords.Length - 1].Word = Word;
                     KeywordIndexRemapping[n] = NewKeywords.Length - 1;
-                    KeywordOrderRemapping[n] = NewKeywords.Length - 1;
                 }
-                else
-                    KeywordIndexRemapping[n] = -1; //Removing
             }
 
             //Remap all the keywords in use
             for (int n = 0; n < FileInfoArray.Length; n++)
             {
                 if (FileInfoArray[n].KeywordsOrder != null)
-                    FileInfoArray[n].KeywordsOrder = FileInfoArray[n].KeywordsOrder.Where(k => k >= 0 && k < KeywordOrderRemapping.Length && KeywordOrderRemapping[k] >= 0).Select(k => KeywordOrderRemapping[k]).Distinct().ToArray();
+                    FileInfoArray[n].KeywordsOrder = FileInfoArray[n].KeywordsOrder.Where(k => k >= 0 && k < KeywordIndexRemapping.Length && KeywordIndexRemapping[k] >= 0).Select(k => KeywordIndexRemapping[k]).Distinct().ToArray();
                 if (FileInfoArray[n].KeywordSales != null)
                 {
                     for (int n2 = 0; n2 < FileInfoArray[n].KeywordSales.Length; n2++)
                     {
                         int OldIndex = FileInfoArray[n].KeywordSales[n2].KeywordIndex;
 
-                        // Indexes outside the old keyword range are left as they are. A merged or
-                        // dropped keyword's sales become -1.
+                        // Indexes outside the old keyword range are left as they are. A merged
+                        // keyword's sales move to the keyword it was merged into; a dropped one's become -1.
                         if ((OldIndex >= 0) && (OldIndex < KeywordIndexRemapping.Length))
                             FileInfoArray[n].KeywordSales[n2].KeywordIndex = KeywordIndexRemapping[OldIndex];
                     }

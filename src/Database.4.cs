@@ -98,7 +98,7 @@ namespace CyteVia
                             int ReleaseId = FileInfoArray[i].Releases[j];
                             // A file with several matching releases is written once per matching
                             // release.
-                            if (ReleaseList[ReleaseId].Name.IndexOf(SearchKw, StringComparison.CurrentCultureIgnoreCase) != -1)
+                            if ((ReleaseId >= 0) && (ReleaseList[ReleaseId].Name.IndexOf(SearchKw, StringComparison.CurrentCultureIgnoreCase) != -1))
                             {
                                 if (FileIdToUniqueIdIndex[i] >= 0)
                                 {
@@ -122,7 +122,7 @@ namespace CyteVia
                         for (int j = 0; j < FileInfoArray[i].Releases.Length; j++)
                         {
                             int ReleaseId = FileInfoArray[i].Releases[j];
-                            if ((ReleaseList[ReleaseId].Gender != null) && (ReleaseList[ReleaseId].Gender.ToLower().CompareTo(SearchKw.ToLower()) == 0))
+                            if ((ReleaseId >= 0) && (ReleaseList[ReleaseId].Gender != null) && (ReleaseList[ReleaseId].Gender.ToLower().CompareTo(SearchKw.ToLower()) == 0))
                             {
                                 if (FileIdToUniqueIdIndex[i] >= 0)
                                 {
@@ -146,7 +146,7 @@ namespace CyteVia
                         for (int j = 0; j < FileInfoArray[i].Releases.Length; j++)
                         {
                             int ReleaseId = FileInfoArray[i].Releases[j];
-                            if ((ReleaseList[ReleaseId].Ethnicity != null) && (ReleaseList[ReleaseId].Ethnicity.ToLower().IndexOf(SearchKw, StringComparison.CurrentCultureIgnoreCase) != -1))
+                            if ((ReleaseId >= 0) && (ReleaseList[ReleaseId].Ethnicity != null) && (ReleaseList[ReleaseId].Ethnicity.ToLower().IndexOf(SearchKw, StringComparison.CurrentCultureIgnoreCase) != -1))
                             {
                                 if (FileIdToUniqueIdIndex[i] >= 0)
                                 {
@@ -201,7 +201,7 @@ namespace CyteVia
                             for (int j = 0; j < FileInfoArray[i].Releases.Length; j++)
                             {
                                 int ReleaseId = FileInfoArray[i].Releases[j];
-                                if ((ReleaseList[ReleaseId].Age >= MinAge) && (ReleaseList[ReleaseId].Age <= MaxAge))
+                                if ((ReleaseId >= 0) && (ReleaseList[ReleaseId].Age >= MinAge) && (ReleaseList[ReleaseId].Age <= MaxAge))
                                 {
                                     if (FileIdToUniqueIdIndex[i] >= 0)
                                     {
@@ -804,7 +804,8 @@ namespace CyteVia
                         {
                             for (int j = 0; j < iStockKeywords[i].FileIds.Length; j++)
                             {
-                                Result[NbResult++] = FileIdToUniqueIdIndex[iStockKeywords[i].FileIds[j]];
+                                if (FileIdToUniqueIdIndex[iStockKeywords[i].FileIds[j]] >= 0)
+                                    Result[NbResult++] = FileIdToUniqueIdIndex[iStockKeywords[i].FileIds[j]];
                             }
                         }
                     }
@@ -844,7 +845,8 @@ namespace CyteVia
                     {
                         foreach(int FileIndex in TitleIndex[Keyword.ToLower()])
                         {
-                            Result[NbResult++] = FileIdToUniqueIdIndex[FileIndex];
+                            if (FileIdToUniqueIdIndex[FileIndex] >= 0)
+                                Result[NbResult++] = FileIdToUniqueIdIndex[FileIndex];
                         }
                     }
                 }
@@ -1074,6 +1076,8 @@ namespace CyteVia
                                 List = SubstractSortedArrays(List, FilesTemp);
                                 bSearchNot = false;
                             }
+                            // An "or" before the first term has nothing to merge with.
+                            bSearchOr = false;
                         }
                         else if (bSearchNot)
                         {

@@ -616,7 +616,7 @@ namespace CyteVia
                                     rate = this.AdobeStockCreditRate[info.Date.Year - FirstAdobeStockYear].Rate;
                                 }
                                 int dayIndex = Convert.ToInt32(info.Date.Subtract(this.FileInfoArray[k].UploadDate).TotalDays);
-                                if (dayIndex >= 0)
+                                if ((dayIndex >= 0) && (dayIndex < 0x1b58))
                                 {
                                     if (info.SaleCount != 0)
                                     {
@@ -701,18 +701,19 @@ namespace CyteVia
             List<string> list = new List<string>();
             for (int i = 0; i < 0x1b58; i++)
             {
-                // Only agencies 0 to 5 are written, even though seven rows are computed.
+                // One column per agency, in agency order, with a culture-independent decimal point.
                 // UpdateDayOfYearStats reads this file back and depends on this column order.
-                list.Add(this.DailyDynamics[0][i].ToString() + ", " + this.DailyDynamics[1][i].ToString() + ", " + this.DailyDynamics[2][i].ToString() + ", " + this.DailyDynamics[3][i].ToString() + ", " + this.DailyDynamics[4][i].ToString() + ", " + this.DailyDynamics[5][i].ToString());
+                list.Add(string.Join(", ", this.DailyDynamics.Select(d => d[i].ToString(System.Globalization.CultureInfo.InvariantCulture))));
             }
             File.WriteAllLines(@"d:\DailyDynamics.csv", list);
         }
 
         public void UpdateDayOfWeekStats()
         {
-            // Weeks are counted from OldestFileUploadDate and rounded up, e.g. 15 days gives 3
-            // weeks. Sales dated before that date, or after now, index outside the array.
-            int weekCount = (DateTime.Now.Subtract(this.OldestFileUploadDate).Days + 6) / 7;
+            // Weeks are counted from OldestFileUploadDate up to and including today's week, e.g.
+            // 14 or 15 days gives 3 weeks. Sales dated before that date, or after now, index
+            // outside the array.
+            int weekCount = DateTime.Now.Subtract(this.OldestFileUploadDate).Days / 7 + 1;
             double[][] weekShares = new double[7][];
             for (int i = 0; i < weekShares.Length; i++)
             {
@@ -791,7 +792,7 @@ namespace CyteVia
                     {
                         break;
                     }
-                    dynamics[k][j] = Convert.ToDouble(values[k]);
+                    dynamics[k][j] = Convert.ToDouble(values[k], System.Globalization.CultureInfo.InvariantCulture);
                     sums[k] += dynamics[k][j];
                 }
             }

@@ -455,10 +455,11 @@ namespace CyteVia
                 {
                     if (SaleDays [d].Sales != null)
                     {
-                        // Sales that match the agency and type are added to the set once, so equal
-                        // entries collapse into one. The rebuilt array follows the set's
-                        // enumeration order, not the original order.
+                        // Sales that match the agency and type are kept once, so equal entries
+                        // collapse into one; every other sale is kept as it is. The rebuilt array
+                        // keeps the original order.
                         HashSet<SaleInfo> saleHash = new HashSet<SaleInfo>();
+                        List<SaleInfo> keptSales = new List<SaleInfo>();
                         for (int i=0;i<SaleDays [d].Sales.Length; i++)
                         {
                             long fi = SaleDays [d].Sales [i].FileIndex;
@@ -467,28 +468,29 @@ namespace CyteVia
                                 if (!saleHash.Contains(SaleDays [d].Sales [i]))
                                 {
                                     saleHash.Add(SaleDays [d].Sales [i]);
+                                    keptSales.Add(SaleDays [d].Sales [i]);
                                 }
                             }
                             else
                             {
-                                saleHash.Add(SaleDays [d].Sales [i]);
+                                keptSales.Add(SaleDays [d].Sales [i]);
                             }
                         }
 
                         // A count that matches the array length means nothing was dropped, and the
                         // day is left untouched.
-                        if (saleHash.Count != SaleDays [d].Sales.Length)
+                        if (keptSales.Count != SaleDays [d].Sales.Length)
                         {
-                            if (saleHash.Count == 0)
+                            if (keptSales.Count == 0)
                             {
                                 SaleDays [d].Sales = null;
                             }
                             else
                             {
-                                SaleInfo [] NewSales = new SaleInfo [saleHash.Count];
+                                SaleInfo [] NewSales = new SaleInfo [keptSales.Count];
 
                                 int index = 0;
-                                foreach (SaleInfo s in saleHash)
+                                foreach (SaleInfo s in keptSales)
                                 {
                                     NewSales [index++] = s;
                                 }

@@ -1217,15 +1217,15 @@ namespace CyteVia
                     // overload.
                     if ((DB.FileInfoArray[i].Type == FileType)||(FileType == Database.FileInfo.FileType.Count))
                     {
-                        DateTime Date = DB.FileInfoArray[i].UploadDate;
+                        DateTime Date = DB.FileInfoArray[i].UploadDate.Date;
 
                         // Skips upload dates in year 2000 or earlier, such as an unset DateTime,
                         // which has year 1. Without this, those files would form a bogus first
                         // row.
                         if (Date.Year > 2000)
                         {
-                            // The key is the full DateTime, time of day included. Files on the
-                            // same day with different times become separate keys.
+                            // The key is the upload day, so files of one day at different
+                            // times share one row.
                             if (Dict.ContainsKey(Date))
                             {
                                 // Only the largest ID per date is kept, so each row marks the

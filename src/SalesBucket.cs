@@ -78,7 +78,8 @@ namespace CyteVia
                         weekName = "3rd week";
                         break;
                     default:
-                        weekName = ((n + 1).ToString() + "th week");
+                        // 11th to 19th take "th"; 21st, 22nd, 23rd and so on take their own suffix.
+                        weekName = ((n + 1).ToString() + (((n + 1) / 10 == 1) ? "th" : new[] { "th", "st", "nd", "rd", "th", "th", "th", "th", "th", "th" }[(n + 1) % 10]) + " week");
                         break;
                 }
                 // Ranges are half-open, so week n covers StartAge+7n up to, but not including,

@@ -175,11 +175,12 @@ namespace CyteVia.Tests
         }
 
         [Fact]
-        public void LeadingNotStartsFromAllGroups()
+        public void LeadingNotOrOrAppliesToTheFirstWordOnly()
         {
             Database DB = TestDatabase.CreateSample(TestDatabase.NewFolder());
             Assert.Equal(new[] { 2 }, Search(DB, "not sea"));
             Assert.Equal(new[] { 1 }, Search(DB, "not beach sea"));
+            Assert.Equal(new[] { 0 }, Search(DB, "or beach sea"));
         }
 
         [Fact]
@@ -212,9 +213,10 @@ namespace CyteVia.Tests
         {
             Database DB = TestDatabase.CreateSample(TestDatabase.NewFolder());
             DB.ReleaseList = new[] { new Database.ReleaseInfo { Name = "Ann Smith", Gender = "Female", Age = 30 } };
-            DB.FileInfoArray[0].Releases = new[] { 0 };
+            DB.FileInfoArray[0].Releases = new[] { -1, 0 };
             DB.FileInfoArray[0].Filename = "/photos/2020/beach.jpg";
             Assert.Equal(new[] { 0 }, Search(DB, "release=ann"));
+            Assert.Equal(new[] { 0 }, Search(DB, "gender=female"));
             Assert.Equal(new[] { 0 }, Search(DB, "age=25-35"));
             Assert.Equal(new[] { 0 }, Search(DB, "hasfilename"));
         }
@@ -232,13 +234,15 @@ namespace CyteVia.Tests
         }
 
         [Fact]
-        public void KeywordCleanupKeepsEachFilesKeywordOrder()
+        public void KeywordCleanupKeepsEachFilesKeywordOrderAndSales()
         {
             Database DB = TestDatabase.CreateSample(TestDatabase.NewFolder());
             DB.FileKeywords = new[] { new Database.Keyword { Word = "Fotolia #12" }, new Database.Keyword { Word = "Sky," }, new Database.Keyword { Word = "sea" }, new Database.Keyword { Word = "sky" } };
             DB.FileInfoArray[0].KeywordsOrder = new[] { 2, 0, 3, 1 };
+            DB.FileInfoArray[0].KeywordSales = new[] { new Database.FileKeywordSaleInfo { KeywordIndex = 3 }, new Database.FileKeywordSaleInfo { KeywordIndex = 0 } };
             DB.CleanupKeywords();
             Assert.Equal(new[] { "sea", "Sky" }, DB.FileInfoArray[0].KeywordsOrder.Select(k => DB.FileKeywords[k].Word));
+            Assert.Equal(new[] { 0, -1 }, DB.FileInfoArray[0].KeywordSales.Select(k => k.KeywordIndex));
         }
 
         [Fact]
@@ -271,6 +275,54 @@ namespace CyteVia.Tests
             }
             DB.StartFetchingStats();
             Assert.Equal(8, DB.SearchFilesBySingleKeyword("sky").Length);
+        }
+
+        [Fact]
+        public void ClearDuplicateSalesKeepsOtherAgenciesAndTypes()
+        {
+            Database DB = TestDatabase.CreateSample(TestDatabase.NewFolder());
+            Database.SaleInfo DT = new Database.SaleInfo { FileIndex = 2, TotalPrice = 1.5f, Count = 1, Type = Database.SaleInfo.SaleType.OnDemand };
+            Database.SaleInfo SSSub = new Database.SaleInfo { FileIndex = 0, TotalPrice = 0.38f, Count = 1, Type = Database.SaleInfo.SaleType.Subscription };
+            Database.SaleInfo SSOnDemand = new Database.SaleInfo { FileIndex = 0, TotalPrice = 1.0f, Count = 1, Type = Database.SaleInfo.SaleType.OnDemand };
+            DB.SaleDays = new[] { new Database.SaleDayInfo { Date = new DateTime(2021, 1, 15), Sales = new[] { DT, SSOnDemand, DT, SSSub, SSOnDemand, SSSub } } };
+            DB.ClearDuplicateSales(SS, Database.SaleInfo.SaleType.OnDemand);
+            Assert.Equal(new[] { DT, SSOnDemand, DT, SSSub, SSSub }, DB.SaleDays[0].Sales);
+        }
+
+        [Fact]
+        public void ForecastFilesFeedTheFileMultipliers()
+        {
+            // The forecast files go to d:\ as the code names it: a "d:" folder in the working
+            // folder (MONO_IOMAP), written under a culture with a decimal comma.
+            string OldFolder = Environment.CurrentDirectory;
+            System.Globalization.CultureInfo OldCulture = System.Threading.Thread.CurrentThread.CurrentCulture;
+            Database DB = TestDatabase.CreateSample(TestDatabase.NewFolder());
+            Environment.CurrentDirectory = TestDatabase.NewFolder();
+            Directory.CreateDirectory("d:");
+            try
+            {
+                System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+                // 7000 days old (a whole number of weeks) with a sale today, and a Bigstock file
+                // with sales in the years the day-of-year curve reads.
+                TestDatabase.AddFile(DB, 5001, SS, DateTime.Today.AddDays(-7000), Database.FileInfo.FileType.Photo, 100, 100);
+                DB.AddSale(SS, DateTime.Today, 5001L, 1.0f, 1, Database.SaleInfo.SaleType.OnDemand);
+                TestDatabase.AddFile(DB, 6001, Database.AgencyType.Bigstock, new DateTime(2011, 1, 1), Database.FileInfo.FileType.Photo, 100, 100);
+                DB.AddSale(Database.AgencyType.Bigstock, new DateTime(2011, 1, 5), 6001L, 2.0f, 1, Database.SaleInfo.SaleType.OnDemand);
+                DB.AddSale(Database.AgencyType.Bigstock, new DateTime(2011, 1, 7), 6001L, 1.0f, 1, Database.SaleInfo.SaleType.OnDemand);
+                DB.UpdateOldestFileUploadDate();
+                DB.CreateSaleDaysByFileIndex();
+                DB.UpdateDailyDynamics();
+                DB.UpdateDayOfWeekStats();
+                DB.UpdateDayOfYearStats();
+                new Analytics(DB).UpdateFileMultipliers();
+                Assert.All(File.ReadAllLines(@"d:\DailyDynamics.csv"), l => Assert.Equal(7, l.Split(',').Length));
+                Assert.DoesNotContain(File.ReadAllLines(@"d:\DayOfYearStats.csv"), l => double.IsNaN(Convert.ToDouble(l)));
+            }
+            finally
+            {
+                System.Threading.Thread.CurrentThread.CurrentCulture = OldCulture;
+                Environment.CurrentDirectory = OldFolder;
+            }
         }
 
         [Fact]
