@@ -119,7 +119,6 @@ namespace CyteVia
             base.OnDragEnter(e);
             if (!AllowRowReorder) { e.Effect = DragDropEffects.None; return; }
             if (!e.Data.GetDataPresent(DataFormats.Text)) { e.Effect = DragDropEffects.None; return; }
-            base.OnDragEnter(e);
             if (((string)e.Data.GetData(REORDER.GetType())).CompareTo(REORDER) == 0) e.Effect = DragDropEffects.Move;
             else e.Effect = DragDropEffects.None;
         }
@@ -138,7 +137,7 @@ namespace CyteVia
         }
         protected override void OnKeyUp(KeyEventArgs e)
         {
-            shiftOn = false;
+            shiftOn = e.Shift;
             base.OnKeyUp(e);
         }
         protected override void OnMouseDown(MouseEventArgs e)
@@ -183,7 +182,7 @@ namespace CyteVia
                     eNew = new ListViewVirtualItemsSelectionRangeChangedEventArgs(idx1, idx2, e.IsSelected);
                 }
                 else
-                    eNew = new ListViewVirtualItemsSelectionRangeChangedEventArgs(idx1, idx2, e.IsSelected);
+                    eNew = e;
                 base.OnVirtualItemsSelectionRangeChanged(eNew);
             }
             catch { }

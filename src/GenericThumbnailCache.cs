@@ -101,7 +101,10 @@ namespace CyteVia
                 }
                 TempBitmap.UnlockBits(TempData);
 
-                Bitmap TempBitmapOut = new Bitmap(TempBitmap.GetThumbnailImage(ThumbWidth, ThumbHeight, MyThumbnailCallback, IntPtr.Zero));
+                Image TempThumbnail = TempBitmap.GetThumbnailImage(ThumbWidth, ThumbHeight, MyThumbnailCallback, IntPtr.Zero);
+                Bitmap TempBitmapOut = new Bitmap(TempThumbnail);
+                TempThumbnail.Dispose();
+                TempBitmap.Dispose();
                 BitmapData TempDataOut = TempBitmapOut.LockBits(new Rectangle(0, 0, TempBitmapOut.Width, TempBitmapOut.Height), ImageLockMode.ReadWrite, TempBitmapOut.PixelFormat);
 
                 int ByteIndex = 0;

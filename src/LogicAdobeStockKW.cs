@@ -168,14 +168,17 @@ namespace CyteVia
                         {
                             if (DB.FileKeywords[o].Word == newWord)
                             {
-                                // The merged entry points at the trimmed keyword, so a file
-                                // listing both forms gets that index twice.
-                                Keywords.Add(new Tuple<int, float>(o, 0.0f));
+                                // The merged entry points at the trimmed keyword, which a file
+                                // listing both forms gets once.
+                                if (!Keywords.Exists(k => k.Item1 == o))
+                                {
+                                    Keywords.Add(new Tuple<int, float>(o, 0.0f));
+                                }
                                 break;
                             }
                         }
                     }
-                    else
+                    else if (!Keywords.Exists(k => k.Item1 == i))
                     {
                         Keywords.Add(new Tuple<int, float>(i, 0.0f));
                     }
@@ -285,7 +288,8 @@ namespace CyteVia
                 }
                 else
                 {
-                    pt = 1;
+                    // No weight on either side: nothing is shared.
+                    pt = 0;
                 }
                 // Overlaps of 0.1 or less are dropped; this also keeps zero-weight files out of
                 // TopVal, whose zero entries mark empty slots below.
@@ -362,8 +366,9 @@ namespace CyteVia
                                     }
                                     // Keywords that sold on a similar file but are absent from
                                     // this file are only logged, and only when their combined
-                                    // sales exceed 5.
-                                    if (!Found && thisSalesCount > 5)
+                                    // sales exceed 5. A sale whose keyword was dropped (-1) has
+                                    // no word to log.
+                                    if (!Found && thisSalesCount > 5 && keywordIndex != -1)
                                     {
                                         AddLog("Potential Keyword - " + DB.FileKeywords[keywordIndex].Word);
                                     }
@@ -456,12 +461,12 @@ namespace CyteVia
             Request.CookieContainer = DB.Cookies;
 
             // get a writer stream and write out the request string
-            Stream NewStream = Request.GetRequestStream();
+            using Stream NewStream = Request.GetRequestStream();
             NewStream.Write(PostBytes, 0, PostBytes.Length);
             NewStream.Close();
 
             // assign the response object of HttpWebRequest to a HttpWebResponse variable
-            HttpWebResponse Response = (HttpWebResponse)Request.GetResponse();
+            using HttpWebResponse Response = (HttpWebResponse)Request.GetResponse();
 
             string ResultHTML = new StreamReader(Response.GetResponseStream()).ReadToEnd();
             Response.Close();

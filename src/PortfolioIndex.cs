@@ -85,7 +85,7 @@ namespace CyteVia
         /// </summary>
         public void Load(string Filename)
         {
-            Stream stream = File.Open(IndexFileName, FileMode.Open);
+            using Stream stream = File.Open(IndexFileName, FileMode.Open);
             BinaryReader reader = new BinaryReader(stream);
 
             int version = reader.ReadInt32();
@@ -155,7 +155,7 @@ namespace CyteVia
                 int version = 105;
                 writer.Write(version);
                 // BinaryWriter cannot write null strings, so any path still unset makes the save
-                // throw. The exception is swallowed and the file is left cut off.
+                // throw. The file is then closed and the exception passed on to the caller.
                 writer.Write(PortfolioPath);
                 writer.Write(PortfolioPath2);
                 writer.Write(PortfolioPath3);
@@ -185,6 +185,11 @@ namespace CyteVia
             }
             catch (Exception)
             {
+                if (writer != null)
+                {
+                    writer.Close();
+                }
+                throw;
             }
         }
         public void SetPortfolioPath(string Path)
@@ -991,8 +996,14 @@ namespace CyteVia
                     }
                 }
             }
-            subIndex.Save(subIndex.IndexFileName);
-            subIndex.Dispose();
+            try
+            {
+                subIndex.Save(subIndex.IndexFileName);
+            }
+            finally
+            {
+                subIndex.Dispose();
+            }
         }
         string GetFilesetFolder(Database DB, int SetIndex)
         {

@@ -226,6 +226,9 @@ namespace CyteVia.Tests
         {
             Fetch();
             int Lake = Index(AgencyType.Dreamstime, 180112233);
+            // Six sales of a cut-off word, whose sales the keyword clean-up leaves without a keyword.
+            DB.AddDreamstimeKeywordSale(180112233, "lake at d&hellip;", 8.10f, 6, true);
+            DB.CleanupKeywords();
 
             using (SuggestKeywordsForm Form = new SuggestKeywordsForm { DB = DB, Files = new List<int> { FileIdToUniqueIdIndex[Lake] } })
             {

@@ -249,6 +249,13 @@ namespace CyteVia.Tests
                 Assert.NotEqual(IntPtr.Zero, List.Handle);
                 Menu(List.ContextMenu, "Select All Files");
                 Assert.Equal(4, List.SelectedIndices.Count);
+
+                // A range chosen with the keyboard before any row is clicked reaches the list's
+                // listeners as the control gives it.
+                ListViewVirtualItemsSelectionRangeChangedEventArgs Range = null;
+                List.VirtualItemsSelectionRangeChanged += (s, e) => Range = e;
+                typeof(ListView).GetMethod("OnVirtualItemsSelectionRangeChanged", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(List, new object[] { new ListViewVirtualItemsSelectionRangeChangedEventArgs(1, 2, true) });
+                Assert.Equal(new[] { 1, 2 }, new[] { Range.StartIndex, Range.EndIndex });
             });
         }
 

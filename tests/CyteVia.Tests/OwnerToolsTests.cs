@@ -130,7 +130,7 @@ namespace CyteVia.Tests
         /// <summary>
         /// The sub-index written next to the copies lists them, also when the files are copied a
         /// second time in the same session (before its mend it was cut off by the unset paths, and
-        /// its open cache refused a second one).
+        /// its open cache refused a second one); one that cannot be written is not passed over.
         /// </summary>
         [Fact]
         public void CopyingTwiceLeavesACompleteSubIndex()
@@ -146,6 +146,11 @@ namespace CyteVia.Tests
             Assert.Equal(new[] { "green.jpg", "red.jpg" }, ReadSubIndex(Folder + "Copy\\PortfolioIndex.dat"));
             Get<Button>(f, "btnCopy").PerformClick();
             Assert.Equal(new[] { "green.jpg", "red.jpg" }, ReadSubIndex(Folder + "Copy\\PortfolioIndex.dat"));
+
+            // A sub-index that cannot be written (a folder holds its name) fails the copy.
+            Directory.CreateDirectory(Path.Combine(Folder + "Copy2", "PortfolioIndex.dat"));
+            Get<TextBox>(f, "txtDestinationPath").Text = Folder + "Copy2";
+            Assert.Throws<UnauthorizedAccessException>(() => Get<Button>(f, "btnCopy").PerformClick());
         }
 
         /// <summary>
