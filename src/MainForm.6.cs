@@ -272,9 +272,9 @@ namespace CyteVia
                 }
                 if (LatestUpdate.Year == chartParams.Year)
                 {
-                    // Unlike the start week, this keeps the raw FirstDay week number without
-                    // subtracting 1. It is then clamped to the last bucket.
-                    EndPosInclusive = System.Globalization.CultureInfo.CurrentCulture.Calendar.GetWeekOfYear(LatestUpdate, System.Globalization.CalendarWeekRule.FirstDay, System.DayOfWeek.Monday);
+                    // Like the start week, the FirstDay week number less 1 is the bucket. It is
+                    // then clamped to the last bucket.
+                    EndPosInclusive = System.Globalization.CultureInfo.CurrentCulture.Calendar.GetWeekOfYear(LatestUpdate, System.Globalization.CalendarWeekRule.FirstDay, System.DayOfWeek.Monday) - 1;
                     if (EndPosInclusive >= results.SaleBucketsCount)
                     {
                         EndPosInclusive = results.SaleBucketsCount - 1;
@@ -575,6 +575,7 @@ namespace CyteVia
                 logic.DB.AdobeStockCreditRate = Form.CreditRate;
                 logic.DB.bIStockUpdateKeywords = Form.GetIStockUpdateKeywords();
                 logic.DB.bShutterstockUpdateKeywordDownloads = Form.GetShutterstockUpdateKeywordDownloads();
+                logic.DB.ThreadCount = Form.GetThreadCount();
 
                 // A forced update clears that agency's processed flag and marks the database
                 // changed, so the state is saved.
@@ -609,8 +610,6 @@ namespace CyteVia
                         btnFetchStats_Click(null, null);
                     }
                 }
-
-                logic.DB.ThreadCount = Form.GetThreadCount();
             }
             else if (Form.DialogResult == DialogResult.Retry)
             {
@@ -623,6 +622,7 @@ namespace CyteVia
                 // selected account
                 btnAccount_Click(null, null);
             }
+            Form.Dispose();
 
             timerDatabaseAutosave.Enabled = true;
         }
@@ -648,8 +648,8 @@ namespace CyteVia
             int ExtraYearRanges = Math.Min(System.DateTime.Now.Year - logic.DB.OldestFileUploadDate.Year, 3); // how many extra year ranges we have (3+)
 
             // The list is rebuilt when its size differs from the expected years + 5 future years +
-            // ranges, or when it still holds "Year" labels from the dynamics charts.
-            if (cbSalesYear.Items.Count != System.DateTime.Now.Year - logic.DB.OldestFileUploadDate.Year + 1 + 5 + ExtraYearRanges ||
+            // ranges (when listed), or when it still holds "Year" labels from the dynamics charts.
+            if (cbSalesYear.Items.Count != System.DateTime.Now.Year - logic.DB.OldestFileUploadDate.Year + 1 + 5 + (bAddYearRanges ? ExtraYearRanges : 0) ||
                 (cbSalesYear.Items.Count > 0 && cbSalesYear.Items[0].ToString().IndexOf("Year") != -1))
             {
                 int SelectIndex = 0;
@@ -694,7 +694,7 @@ namespace CyteVia
             {
                 int SelectIndex = 0;
                 cmbControl.Items.Clear();
-                for (int i = DB.OldestFileUploadDate.Month - 1; i < 12; i++)
+                for (int i = DB.OldestFileUploadDate.Month - 1; i < (DB.OldestFileUploadDate.Year == System.DateTime.Now.Year ? System.DateTime.Now.Month : 12); i++)
                 {
                     cmbControl.Items.Add(MonthNames[i] + " " + DB.OldestFileUploadDate.Year.ToString());
                     if (System.DateTime.Now.Year == DB.OldestFileUploadDate.Year)
@@ -719,7 +719,7 @@ namespace CyteVia
                         }
                     }
                 }
-                for (int i = 0; i < System.DateTime.Now.Month; i++)
+                for (int i = 0; DB.OldestFileUploadDate.Year < System.DateTime.Now.Year && i < System.DateTime.Now.Month; i++)
                 {
                     cmbControl.Items.Add(MonthNames[i] + " " + System.DateTime.Now.Year.ToString());
                     if (System.DateTime.Now.Month == i + 1)

@@ -169,7 +169,7 @@ namespace CyteVia
                     PrimaryChartSelectedPoint.Label = "";
                 }
 
-                if (result.Series != null && result.Series.ChartType == System.Windows.Forms.DataVisualization.Charting.SeriesChartType.Line)
+                if (PrimaryChartSelectedPoint.MarkerSize == 10)
                 {
                     PrimaryChartSelectedPoint.MarkerSize = 5;
                 }
@@ -238,8 +238,10 @@ namespace CyteVia
                     return;
                 {
                     //draw background
-                    e.Graphics.FillRectangle(new SolidBrush(FileToolTip.BackColor), e.Bounds);
-                    e.Graphics.DrawRectangle(new Pen(FileToolTip.ForeColor), e.Bounds);
+                    using (SolidBrush Back = new SolidBrush(FileToolTip.BackColor))
+                        e.Graphics.FillRectangle(Back, e.Bounds);
+                    using (Pen Border = new Pen(FileToolTip.ForeColor))
+                        e.Graphics.DrawRectangle(Border, e.Bounds);
 
                     int size = Database.ThumbMemCache.GetThumbnailSize();
 
@@ -265,7 +267,7 @@ namespace CyteVia
                             logic.DB.FileInfoArray[fileIndex].Status.ToString() +
                             " (" + logic.DB.FileInfoArray[fileIndex].UploadDate.ToString() + ")";
 
-                        e.Graphics.DrawString(AgencyText, Control.DefaultFont, new SolidBrush(Color.Black), x + size + 2, y);
+                        e.Graphics.DrawString(AgencyText, Control.DefaultFont, Brushes.Black, x + size + 2, y);
                         y = y + size + 2;
                     }
                 }
@@ -286,7 +288,7 @@ namespace CyteVia
                 for (int i = 0; i < logic.DB.FileUniqueList[file_id].FilesIds.Length; i++)
                 {
                     int itemIndex = logic.DB.FileUniqueList[file_id].FilesIds[i];
-                    string AgencyText =
+                    string AgencyText = logic.DB.FileInfoArray[itemIndex].Type.ToString() + ": " +
                         logic.DB.FileInfoArray[itemIndex].Agency.ToString() + " - " + logic.DB.FileInfoArray[itemIndex].Status.ToString() +
                         " (" + logic.DB.FileInfoArray[itemIndex].UploadDate.ToString() + ")";
 
@@ -392,7 +394,8 @@ namespace CyteVia
 
             if (e.Item.Selected)
             {
-                e.Graphics.DrawRectangle(new Pen(Color.FromArgb(255, 134, 164, 201), 2.0f), bounds.Left + 1, bounds.Top + 1, bounds.Width - 2, bounds.Height - 2);
+                using (Pen Frame = new Pen(Color.FromArgb(255, 134, 164, 201), 2.0f))
+                    e.Graphics.DrawRectangle(Frame, bounds.Left + 1, bounds.Top + 1, bounds.Width - 2, bounds.Height - 2);
             }
 
             if( FensanixAccount && logic.FileArray != null && e.ItemIndex < logic.FileArray.Length )
@@ -678,20 +681,21 @@ namespace CyteVia
                 stream.Write(data, 0, data.Length);
                 stream.Close();
 
-                HttpWebResponse httpResponse = (HttpWebResponse)httpRequest.GetResponse();
-
-                if (httpResponse.StatusCode != HttpStatusCode.OK)
+                using (HttpWebResponse httpResponse = (HttpWebResponse)httpRequest.GetResponse())
                 {
-                    return;
-                }
+                    if (httpResponse.StatusCode != HttpStatusCode.OK)
+                    {
+                        return;
+                    }
 
-                Stream answerStream = httpResponse.GetResponseStream();
-                StreamReader answerReader = new StreamReader(answerStream);
-                string HtmlContent = answerReader.ReadToEnd();
+                    Stream answerStream = httpResponse.GetResponseStream();
+                    StreamReader answerReader = new StreamReader(answerStream);
+                    string HtmlContent = answerReader.ReadToEnd();
 
-                if (HtmlContent.IndexOf("Welcome back") != -1)
-                {
-                    e.Result = GetAccountTypeByLoginResponse(HtmlContent);
+                    if (HtmlContent.IndexOf("Welcome back") != -1)
+                    {
+                        e.Result = GetAccountTypeByLoginResponse(HtmlContent);
+                    }
                 }
             }
             catch (Exception)

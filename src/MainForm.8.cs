@@ -47,6 +47,7 @@ namespace CyteVia
                             }
                         }
                     }
+                    logic.DB.SetChangedFlag();
                     DoSearch();
                 }
             }
@@ -559,6 +560,9 @@ namespace CyteVia
             {
                 int fi1 = (int)logic.ListItemCache[lstPortfolio.SelectedIndices[i]].Tag;
                 Image img = GetFirstThumbnail(logic.DB.FileUniqueList[fi1].FilesIds);
+                // A file with no thumbnail that loads is left off the page.
+                if (img == null)
+                    continue;
                 images.Add(img);
                 // Each thumbnail is scaled to 150 pixels high. A 300x200 image gives ratio 200/150
                 // and becomes 225 pixels wide.
@@ -577,19 +581,21 @@ namespace CyteVia
             graph.Clear(System.Drawing.Color.White);
             CurrentX = PagePadding;
             int CurrentY = PagePadding;
-            for (int i = 0; i < lstPortfolio.SelectedIndices.Count; i++)
+            for (int i = 0; i < images.Count; i++)
             {
                 Image img = images[i];
                 double ratio = (double)img.Height / ThumbnailRequiredHeight;
                 int width = (int)((double)img.Width / ratio);
-                if (CurrentX + width + ThumbnailPadding > ImageWidth)
+                if (CurrentX + width + ThumbnailPadding > ImageWidth + PagePadding)
                 {
                     CurrentY += ThumbnailRequiredHeight + ThumbnailPadding;
                     CurrentX = PagePadding;
                 }
                 graph.DrawImage(img, new Rectangle(CurrentX, CurrentY, width, ThumbnailRequiredHeight), new Rectangle(0, 0, img.Width, img.Height), GraphicsUnit.Pixel);
+                img.Dispose();
                 CurrentX += width + ThumbnailPadding;
             }
+            graph.Dispose();
             return bmp;
         }
 
@@ -608,6 +614,7 @@ namespace CyteVia
                 // Saved as JPEG at quality 100.
                 myEncoderParameters.Param[0] = new EncoderParameter(System.Drawing.Imaging.Encoder.Quality, 100L);
                 img.Save(filename, myImageCodecInfo, myEncoderParameters);
+                img.Dispose();
             }
         }
 
@@ -629,6 +636,7 @@ namespace CyteVia
             int left = (ThumbnailSize - NewWidth) / 2;
             int top = (ThumbnailSize - NewHeight) / 2;
             g.DrawImage(Original, new Rectangle(left, top, NewWidth, NewHeight), new Rectangle(0, 0, Original.Width, Original.Height), GraphicsUnit.Pixel);
+            g.Dispose();
             return bmp;
         }
 
@@ -645,6 +653,7 @@ namespace CyteVia
                 {
                     Image Original = Image.FromFile(dlg.FileNames[i]);
                     Image img = GenerateThumbnail(Original, 256);
+                    Original.Dispose();
                     int FileId;
                     do
                     {
@@ -655,6 +664,7 @@ namespace CyteVia
                     } while (logic.DB.GetFileIndexById(FileId, curragency) != -1);
                     int FileIndex = logic.DB.UpdateUploadDate(FileId, DateTime.Now, "file:///" + dlg.FileNames[i], curragency, Database.FileInfo.FileStatus.Online, Database.FileInfo.FileType.Count, Database.FileInfo.FileSubType.General);
                     logic.DB.SetThumbnailsImage(FileIndex, img);
+                    img.Dispose();
                     // Forcing a collection after each photo keeps memory from building up over a
                     // large import.
                     GC.Collect();

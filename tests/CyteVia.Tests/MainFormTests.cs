@@ -316,6 +316,13 @@ namespace CyteVia.Tests
                 Assert.Equal(new[] { 1 }, Listed());
                 Click("btnPrevMonthFilter");
                 Assert.Equal(new[] { 0 }, Listed());
+
+                // Uploads of this year only: its months up to now, each once.
+                for (int i = 0; i < logic.DB.FileInfoArray.Length; i++)
+                    logic.DB.FileInfoArray[i].UploadDate = new DateTime(DateTime.Now.Year, 1, 1);
+                logic.DB.UpdateOldestFileUploadDate();
+                MainForm.TimePeriodFillYearMonth(logic.DB, Months);
+                Assert.Equal(MainForm.MonthNames.Take(DateTime.Now.Month).Select(m => m + " " + DateTime.Now.Year), Months.Items.Cast<string>());
             });
         }
 
@@ -607,6 +614,7 @@ namespace CyteVia.Tests
 
                 Assert.Equal(Database.FileInfo.FileStatus.Hidden, logic.DB.FileInfoArray[2].Status);
                 Assert.Equal(new[] { 0 }, Listed());
+                Assert.True(logic.DB.IsDatabaseChanged());
             });
         }
 
@@ -887,7 +895,8 @@ namespace CyteVia.Tests
         }
 
         /// <summary>
-        /// One 150-pixel row of the two thumbnails (300x200 become 225 wide) on a white page.
+        /// One 150-pixel row of the two thumbnails (300x200 become 225 wide) on a white page; file 1,
+        /// with no thumbnail, is left off.
         /// </summary>
         [Fact]
         public void ExportIdeasPageDrawsTheSelectedThumbnails()
@@ -900,8 +909,7 @@ namespace CyteVia.Tests
                     logic.DB.SetThumbnailsImage(0, Red);
                     logic.DB.SetThumbnailsImage(2, Red);
                 }
-                ChooseSets("Sea");
-                ChooseFiles(0, 2);
+                ChooseFiles(0, 1, 2);
                 string Page = Folder + "page.jpg";
                 using (Answer(f => PickFile(f, Page)))
                     Menu(List.ContextMenu, "Export Ideas Page");
