@@ -681,21 +681,20 @@ namespace CyteVia
                 stream.Write(data, 0, data.Length);
                 stream.Close();
 
-                using (HttpWebResponse httpResponse = (HttpWebResponse)httpRequest.GetResponse())
+                HttpWebResponse httpResponse = (HttpWebResponse)httpRequest.GetResponse();
+
+                if (httpResponse.StatusCode != HttpStatusCode.OK)
                 {
-                    if (httpResponse.StatusCode != HttpStatusCode.OK)
-                    {
-                        return;
-                    }
+                    return;
+                }
 
-                    Stream answerStream = httpResponse.GetResponseStream();
-                    StreamReader answerReader = new StreamReader(answerStream);
-                    string HtmlContent = answerReader.ReadToEnd();
+                Stream answerStream = httpResponse.GetResponseStream();
+                StreamReader answerReader = new StreamReader(answerStream);
+                string HtmlContent = answerReader.ReadToEnd();
 
-                    if (HtmlContent.IndexOf("Welcome back") != -1)
-                    {
-                        e.Result = GetAccountTypeByLoginResponse(HtmlContent);
-                    }
+                if (HtmlContent.IndexOf("Welcome back") != -1)
+                {
+                    e.Result = GetAccountTypeByLoginResponse(HtmlContent);
                 }
             }
             catch (Exception)
