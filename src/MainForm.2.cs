@@ -104,11 +104,13 @@ namespace CyteVia
 			{
 				if (logic.DB.GetUniqueFilesOnlineCount() > GetAccountFileLimit())
 				{
-					AccountInfoForm acc_form = new AccountInfoForm();
-					acc_form.Setup(GetAccountFileLimit(), GetAccountImage());
-					if (acc_form.ShowDialog() == DialogResult.OK)
+					using (AccountInfoForm acc_form = new AccountInfoForm())
 					{
-						btnAccount_Click(null, null);
+						acc_form.Setup(GetAccountFileLimit(), GetAccountImage());
+						if (acc_form.ShowDialog() == DialogResult.OK)
+						{
+							btnAccount_Click(null, null);
+						}
 					}
 				}
 			}
@@ -376,8 +378,8 @@ namespace CyteVia
 						}
 					}
 				}
-				lsbPhotoSet.EndUpdate();
 			}
+			lsbPhotoSet.EndUpdate();
 		}
 
 		private ThemeSortMode GetThemeSortMode()
@@ -509,7 +511,7 @@ namespace CyteVia
 					}
 				}
 			}
-			else
+			else if (logic.DB.FileSets[FilesetIndex].FilesIds != null)
 			{
 				for (int i = 0; i < logic.DB.FileSets[FilesetIndex].FilesIds.Length; i++)
 				{

@@ -297,6 +297,9 @@ namespace CyteVia
                     System.Collections.Generic.HashSet<int> FileListSet = new System.Collections.Generic.HashSet<int>();
                     foreach (int FileId in chartParams.FileList)
                         FileListSet.Add(FileId);
+                    // The main pass has added these files' country sales; the set pass passes an
+                    // empty array, which takes none, so they are not added again.
+                    double[] NoSalesPerCountry = new double[0];
 
                     // In all-files mode the totals are rebuilt from the sets. This throws away the
                     // per-file sums gathered in the main pass.
@@ -348,9 +351,8 @@ namespace CyteVia
                                     {
                                         int FileId2 = logic.DB.FileUniqueList[FileId].FilesIds[k];
 
-                                        // This pass fills only the set's buckets, country sales
-                                        // and ages. The per-set revenue arrays are not touched
-                                        // here.
+                                        // This pass fills only the set's buckets and ages. The
+                                        // per-set revenue arrays are not touched here.
                                         if (chartParams.AgencyFilter[(int)logic.DB.FileInfoArray[FileId2].Agency])
                                         {
                                             FileInfo fileInfo = logic.DB.FileInfoArray[FileId2];
@@ -359,7 +361,7 @@ namespace CyteVia
                                             double FileRevenue = 0;
                                             double FileLastMonthRevenue = 0;
 
-                                            analytics.GetSalesStats(FileId2, ref ItemSales, ref ItemRevenue, ref results.SalesPerCountry, 
+                                            analytics.GetSalesStats(FileId2, ref ItemSales, ref ItemRevenue, ref NoSalesPerCountry, 
                                                                     ref SalesFilter, out FileSales, 
                                                                     out FileRevenue, out FileLastMonthRevenue, 
                                                                     results.bucketsPerSet[i]);

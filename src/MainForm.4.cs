@@ -614,6 +614,7 @@ namespace CyteVia
                 lstPortfolio.Invalidate();
                 LastRequestThumbnailId = addFilesDlg.LastRequestThumbnailId;
             }
+            addFilesDlg.Dispose();
 
             timerDatabaseAutosave.Enabled = true;
         }
@@ -722,14 +723,14 @@ namespace CyteVia
                         }
 
                         // Trims the array to the kept count. When no files remain, the list
-                        // becomes null, the same form used for a set with no files.
+                        // becomes empty; null is the All Files group, which lists every file.
                         if (num > 0)
                         {
                             Array.Resize(ref newFileset, num);
                         }
                         else
                         {
-                            newFileset = null;
+                            newFileset = new int[0];
                         }
                         logic.DB.FileSets[selectedFileSetIndex].FilesIds = newFileset;
                         logic.DB.FileSets[selectedFileSetIndex].Revenue = revenue;
@@ -771,6 +772,7 @@ namespace CyteVia
                     lstPortfolio.Invalidate();
                     LastRequestThumbnailId = addFilesDlg.LastRequestThumbnailId;
                 }
+                addFilesDlg.Dispose();
             }
             timerDatabaseAutosave.Enabled = true;
         }

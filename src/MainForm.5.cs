@@ -50,12 +50,14 @@ namespace CyteVia
                 HttpWebRequest httpWebRequest = (HttpWebRequest)WebRequest.Create(Url);
                 httpWebRequest.Timeout = 500000;
                 httpWebRequest.Credentials = CredentialCache.DefaultCredentials;
-                HttpWebResponse httpWebReponse = (HttpWebResponse)httpWebRequest.GetResponse();
-                Image image = Image.FromStream(httpWebReponse.GetResponseStream());
-                // Closing the response releases the connection. Without it, repeated downloads can
-                // block once the per-host connection limit is used up.
-                httpWebReponse.Close();//IMPORTANT
-                return image;
+                // Disposing the response closes it and releases the connection, also when the data
+                // is not an image. Without it, repeated downloads can block once the per-host
+                // connection limit is used up.
+                using (HttpWebResponse httpWebReponse = (HttpWebResponse)httpWebRequest.GetResponse())
+                {
+                    Image image = Image.FromStream(httpWebReponse.GetResponseStream());
+                    return image;
+                }
             }
             catch(Exception e)
             {
@@ -419,6 +421,7 @@ namespace CyteVia
             else if (chartParams.period == ChartPeriod.Daily)
                 analytics.AccumulateDailyPrediction(UniqueFileId, chartParams.Year, chartParams.Month, ref results.PredictionBuckets);
             // Copies that belong to agencies filtered out by AgencyFilter are skipped entirely.
+            bool bFileCounted = false;
             for (int i = 0; i < logic.DB.FileUniqueList[UniqueFileId].FilesIds.Length; i++)
             {
                 int FileIndex = logic.DB.FileUniqueList[UniqueFileId].FilesIds[i];
@@ -427,13 +430,14 @@ namespace CyteVia
                 {
                     int agency = (int)file.Agency;
                     int[] FileCount;
-                    // In combined mode only the first copy (i == 0) updates results.FileCount;
-                    // later copies write into fileCountNull. A file uploaded to several agencies
-                    // is therefore counted once. In per-agency mode each copy counts toward its
-                    // own agency.
+                    // In combined mode only the first copy that passes the agency filter updates
+                    // results.FileCount; later copies write into fileCountNull. A file uploaded to
+                    // several agencies is therefore counted once. In per-agency mode each copy
+                    // counts toward its own agency.
                     if (!chartParams.bPerAgency)
-                        FileCount = i == 0 ? results.FileCount : fileCountNull;
+                        FileCount = !bFileCounted ? results.FileCount : fileCountNull;
                     else FileCount = results.FileCountPerAgency[agency];
+                    bFileCounted = true;
                     // Upload dates with a year of 1999 or earlier are ignored when searching for
                     // the oldest file.
                     if (results.OldestFileDate.CompareTo(file.UploadDate) > 0 && file.UploadDate.Year > 1999)
@@ -542,6 +546,7 @@ namespace CyteVia
         {
             if (logic.DB.FileUniqueList[UniqueFileId].FilesIds != null)
             {
+                bool bFileCounted = false;
                 for (int i = 0; i < logic.DB.FileUniqueList[UniqueFileId].FilesIds.Length; i++)
                 {
                     // if we have duplicated files in this set, then include only unique ones
@@ -553,9 +558,11 @@ namespace CyteVia
                         if (results.OldestFileDate.CompareTo(file.UploadDate) > 0)
                             results.OldestFileDate = file.UploadDate;
                         double[] PrevSalesNull = null;
-                        // Only the first copy of the unique file updates the set's file count, so
-                        // a file uploaded to several agencies is counted once per set.
-                        int[] FileCount = i == 0 ? results.FileCountPerSet[SetIndex] : fileCountNull;
+                        // Only the first copy of the unique file that passes the agency filter
+                        // updates the set's file count, so a file uploaded to several agencies is
+                        // counted once per set.
+                        int[] FileCount = !bFileCounted ? results.FileCountPerSet[SetIndex] : fileCountNull;
+                        bFileCounted = true;
                         if (chartParams.period == ChartPeriod.Yearly)
                         {
                             analytics.AccumulateYearlyStats(Downloads, FileIndex, ref results.SalesBucketsPerSet[SetIndex],

@@ -726,6 +726,7 @@ namespace CyteVia
                     Close();
                 }
             }
+            dlg.Dispose();
         }
 
         private const int ProjectionYears = 5;

@@ -348,6 +348,18 @@ namespace CyteVia.Tests
                 Series Earnings = Get<Chart>(Form, "PrimaryChart").Series[0];
                 double[] PerYear = Enumerable.Range(2021, DateTime.Now.Year - 2021 + 1).Select(y => y == 2021 ? 10.0 : y == 2022 ? 5.0 : y == 2023 ? 20.0 : 0.0).ToArray();
                 Assert.Equal(PerYear, Earnings.Points.Take(PerYear.Length).Select(p => p.YValues[0]).ToArray());
+
+                // Sea's two files joined into one, with Dreamstime, the agency of its first copy,
+                // filtered out: the Shutterstock copy counts the file once in each year.
+                ChooseFiles(0, 2);
+                using (Answer(f => f.DialogResult = DialogResult.Yes))
+                    Menu(List.ContextMenu, "Join Files");
+                Database.FileUnique Joined = logic.DB.FileUniqueList.Single(u => u.FilesIds.Length == 2);
+                Assert.Equal(Database.AgencyType.Dreamstime, logic.DB.FileInfoArray[Joined.FilesIds[0]].Agency);
+                Get<bool[]>(Form, "AgencyFilter")[(int)Database.AgencyType.Dreamstime] = false;
+                Get<ComboBox>(Form, "cmbChartType").SelectedIndex = (int)ChartType.ChartRPI;
+                Settle();
+                Assert.Equal(new[] { 10.0, 5.0 }, Get<Chart>(Form, "PrimaryChart").Series[0].Points.Take(2).Select(p => p.YValues[0]).ToArray());
             });
         }
 
@@ -367,6 +379,14 @@ namespace CyteVia.Tests
                 Assert.Equal(20.0, Slices[(int)Database.AgencyType.Dreamstime].YValues[0]);
                 Assert.Equal(35.0, Slices.Sum(p => p.YValues[0]));
                 Assert.Equal(Database.AgencyNames[(int)Database.AgencyType.Dreamstime], Slices[(int)Database.AgencyType.Dreamstime].LegendText);
+
+                // Shown for two sets, a sale from Germany counts once.
+                logic.DB.AddSale(Database.AgencyType.Dreamstime, new DateTime(2023, 9, 10), 3, 6f, 1, Database.SaleInfo.SaleType.OnDemand, Database.CurrencyType.CurrencyUSD, "Germany", "", "", "", 0);
+                logic.DB.CreateSaleDaysByFileIndex();
+                Get<ComboBox>(Form, "cmbAgencyChartType").SelectedIndex = (int)AgencyChartType.AgencyChartIStockCountry;
+                Settle();
+                ChooseSets("Sea", "Beach");
+                Assert.Equal(6.0, Get<Chart>(Form, "AgencyChart").Series[0].Points.Single(p => p.LegendText == "Germany").YValues[0]);
             });
         }
 
@@ -429,6 +449,14 @@ namespace CyteVia.Tests
                 Sand.Selected = true;
                 Settle();
                 Assert.Equal(new[] { 0 }, Listed());
+
+                // A set stored with no file list counts as empty.
+                logic.DB.FileSets[3].FilesIds = null;
+                Get<TabControl>(Form, "tabControl1").SelectedIndex = 0;
+                ChooseSets("Beach");
+                Get<TabControl>(Form, "tabControl1").SelectedIndex = 1;
+                Settle();
+                Assert.Equal("0", Get<ListView>(Form, "lstKeywords").Items.Cast<ListViewItem>().Single(i => i.Text == "sand").SubItems[2].Text);
             });
         }
 
@@ -468,6 +496,17 @@ namespace CyteVia.Tests
                 Assert.Equal(new[] { "All Files", "Sea", "Peaks", "Beach" }, SetNames());
                 Assert.Equal(new[] { 1 }, logic.DB.FileSets[2].FilesIds);
                 Assert.Contains("Peaks", Sets.Items.Cast<string>());
+
+                // Removing all of its files leaves it empty, and it can be edited again.
+                ChooseFiles(1);
+                using (Answer(f => { Get<RadioButton>(f, "rbRemoveFiles").Checked = true; Get<Button>(f, "btnOK").PerformClick(); }))
+                    Click("btnFileSetEdit");
+                Assert.Equal(new int[0], logic.DB.FileSets[2].FilesIds);
+                Assert.Empty(Listed());
+                bool bOpened = false;
+                using (Answer(f => { bOpened = true; f.Close(); }))
+                    Click("btnFileSetEdit");
+                Assert.True(bOpened);
             });
         }
 
