@@ -104,13 +104,11 @@ namespace CyteVia
 			{
 				if (logic.DB.GetUniqueFilesOnlineCount() > GetAccountFileLimit())
 				{
-					using (AccountInfoForm acc_form = new AccountInfoForm())
+					AccountInfoForm acc_form = new AccountInfoForm();
+					acc_form.Setup(GetAccountFileLimit(), GetAccountImage());
+					if (acc_form.ShowDialog() == DialogResult.OK)
 					{
-						acc_form.Setup(GetAccountFileLimit(), GetAccountImage());
-						if (acc_form.ShowDialog() == DialogResult.OK)
-						{
-							btnAccount_Click(null, null);
-						}
+						btnAccount_Click(null, null);
 					}
 				}
 			}

@@ -957,6 +957,7 @@ namespace CyteVia
                             }
                         }
                     }
+                    logic.DB.SetChangedFlag();
                 }
             }
             else

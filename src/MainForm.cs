@@ -726,7 +726,6 @@ namespace CyteVia
                     Close();
                 }
             }
-            dlg.Dispose();
         }
 
         private const int ProjectionYears = 5;

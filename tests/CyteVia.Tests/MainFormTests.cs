@@ -665,6 +665,25 @@ namespace CyteVia.Tests
         }
 
         /// <summary>
+        /// The cleared texts are saved, so the next fetch reads them again after a restart.
+        /// </summary>
+        [Fact]
+        public void RedownloadMetaClearsTheTextsAndMarksTheDatabaseChanged()
+        {
+            Ui(() =>
+            {
+                Start();
+                ChooseSets("Sea");
+                ChooseFiles(0);
+                using (Answer(f => f.DialogResult = DialogResult.Yes))
+                    Menu(List.ContextMenu, "Redownload Meta");
+
+                Assert.Equal("", logic.DB.FileInfoArray[0].Title);
+                Assert.True(logic.DB.IsDatabaseChanged());
+            });
+        }
+
+        /// <summary>
         /// The files exported stay online (they were marked offline as if deleted).
         /// </summary>
         [Fact]
