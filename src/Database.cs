@@ -314,8 +314,7 @@ namespace CyteVia
             {
                 foreach (SaleDayInfo SaleDay in SaleDays)
                 {
-                    DateTime td = SaleDay.Date;
-                    if (td.Equals(day))
+                    if (SaleDay.Date.Equals(day))
                     {
                         return SaleDay.bComplete[(int)Agency];
                     }
@@ -330,8 +329,7 @@ namespace CyteVia
             {
                 foreach (SaleDayInfo SaleDay in SaleDays)
                 {
-                    DateTime td = SaleDay.Date;
-                    if (td.Equals(day))
+                    if (SaleDay.Date.Equals(day))
                     {
                         return SaleDay.bValidated[(int)Agency];
                     }
@@ -346,11 +344,9 @@ namespace CyteVia
             {
                 foreach (SaleDayInfo SaleDay in SaleDays)
                 {
-                    DateTime td = SaleDay.Date;
-                    if (td.Year == Year)
+                    if (SaleDay.Date.Year == Year)
                     {
-                        td = SaleDay.Date;
-                        if (td.Month == Month)
+                        if (SaleDay.Date.Month == Month)
                         {
                             SaleDay.bComplete [(int)Agency] = false;
                         }
