@@ -1053,7 +1053,6 @@ namespace CyteVia
         public void AddSales(int FileId, AgencyType Agency, SaleInfo.SaleType Type, int TotalDownloads, float TotalRoyalties)
         {
             int findex = AddFile(FileId, Agency, FileInfo.FileStatus.Online);
-            FileInfo file = FileInfoArray [findex];
 
             if (TotalDownloads > 0)
             {
