@@ -11,7 +11,7 @@ namespace CyteVia
 		public bool HasValidLoginInfo()
 		{
 			if(LoginInfo!=null)
-				for(int i=0; i<7; ++i)
+				for(int i=0; i<AgencyCount; ++i)
 					if(LoginInfo[i].Login!=null && LoginInfo[i].Password!=null)
 						return true;
 			return false;
@@ -22,7 +22,7 @@ namespace CyteVia
 			// Only the first entry for the agency decides the result; later duplicates are never
 			// checked.
 			if(LoginInfo!=null)
-				for(int i=0; i<7; ++i)
+				for(int i=0; i<AgencyCount; ++i)
 					if(LoginInfo[i].Agency==Agency)
 						return LoginInfo[i].Login!=null && LoginInfo[i].Password!=null;
 			return false;

@@ -130,8 +130,8 @@ namespace CyteVia
         {
             if (this.FileUniqueList != null)
             {
-                int[] agencyCounts = new int[7];
-                int[] duplicateCounts = new int[7];
+                int[] agencyCounts = new int[AgencyCount];
+                int[] duplicateCounts = new int[AgencyCount];
                 for (int i = 0; i < this.FileUniqueList.Length; i++)
                 {
                     if (this.FileUniqueList[i].FilesIds != null)
@@ -139,7 +139,7 @@ namespace CyteVia
                         for (int j = 0; j < this.FileUniqueList[i].FilesIds.Length; j++)
                         {
                             int fileIndex = this.FileUniqueList[i].FilesIds[j];
-                            // Agency numbers must fit within 7 slots to index agencyCounts.
+                            // Agency numbers must fit within AgencyCount slots to index agencyCounts.
                             agencyCounts[(int) this.FileInfoArray[fileIndex].Agency]++;
                         }
                         for (int k = 0; k < agencyCounts.Length; k++)
@@ -577,15 +577,15 @@ namespace CyteVia
 
         public void UpdateDailyDynamics()
         {
-            this.DailyDynamics = new float[7][];
-            for (int i = 0; i < 7; i++)
+            this.DailyDynamics = new float[AgencyCount][];
+            for (int i = 0; i < AgencyCount; i++)
             {
                 // 0x1b58 is 7000 days. This is the longest file age the curve covers, and
                 // dailyRevenue uses the same bound.
                 this.DailyDynamics[i] = new float[0x1b58];
             }
-            int[][] fileCounts = new int[7][];
-            for (int j = 0; j < 7; j++)
+            int[][] fileCounts = new int[AgencyCount][];
+            for (int j = 0; j < AgencyCount; j++)
             {
                 fileCounts[j] = new int[0x1b58];
             }
@@ -659,7 +659,7 @@ namespace CyteVia
             }
             for (int i = 0; i < 0x1b58; i++)
             {
-                for (int agencyIndex = 0; agencyIndex < 7; agencyIndex++)
+                for (int agencyIndex = 0; agencyIndex < AgencyCount; agencyIndex++)
                 {
                     if (fileCounts[agencyIndex][i] > 0)
                     {
@@ -677,12 +677,12 @@ namespace CyteVia
                     }
                 }
             }
-            float[][] smoothed = new float[7][];
-            for (int i = 0; i < 7; i++)
+            float[][] smoothed = new float[AgencyCount][];
+            for (int i = 0; i < AgencyCount; i++)
             {
                 smoothed[i] = new float[0x1b58];
             }
-            for (int agencyIndex = 0; agencyIndex < 7; agencyIndex++)
+            for (int agencyIndex = 0; agencyIndex < AgencyCount; agencyIndex++)
             {
                 for (int day = 0; day < 0x1b58; day++)
                 {
@@ -776,13 +776,13 @@ namespace CyteVia
 
         public void UpdateDayOfYearStats()
         {
-            double[][] dynamics = new double[7][];
+            double[][] dynamics = new double[AgencyCount][];
             string[] lines = File.ReadAllLines(@"d:\DailyDynamics.csv");
             for (int i = 0; i < dynamics.Length; i++)
             {
                 dynamics[i] = new double[lines.Length];
             }
-            double[] sums = new double[7];
+            double[] sums = new double[AgencyCount];
             for (int j = 0; j < lines.Length; j++)
             {
                 string[] values = lines[j].Split(new char[] { ',' });

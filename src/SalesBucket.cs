@@ -169,7 +169,7 @@ namespace CyteVia
             Buckets[index].AgeStart = AgeStart;
             Buckets[index].AgeEnd = AgeEnd;
             // Each bucket holds seven agency slots.
-            Buckets[index].SalesPerAgency = new SalesBucketAgency[7];
+            Buckets[index].SalesPerAgency = new SalesBucketAgency[Database.AgencyCount];
 
             // update lookup table
             for (int i = AgeStart; i < AgeEnd && i < BucketsLookup.Length; i++)
