@@ -206,23 +206,23 @@ namespace CyteVia
 							 }
 							 if(bUpdate)
 							 {
-								 SaleInfo[] s=null;
+								 SaleInfo[] KeptSales=null;
 								 for(int j=0; j<SaleDays[i].Sales.Length; ++j)
 							         if(SaleDays[i].Sales[j].FileIndex!=FileIndex || SaleDays[i].Sales[j].Type!=SaleType || SaleDays[i].Sales[j].Second==IgnoreSecond)
-								         if(s==null)
+								         if(KeptSales==null)
 							             {
-											 s=new SaleInfo[1];
-											 s[0]=SaleDays[i].Sales[j];
+											 KeptSales=new SaleInfo[1];
+											 KeptSales[0]=SaleDays[i].Sales[j];
 							             }
 								         else
 							             {
-			    						     int h=s.Length;
-				    					     Array.Resize(ref s, h+1);
-							                 s[h]=SaleDays[i].Sales[j];
+			    						     int h=KeptSales.Length;
+				    					     Array.Resize(ref KeptSales, h+1);
+							                 KeptSales[h]=SaleDays[i].Sales[j];
 							             }
-								 // When every sale of the day was removed, s stays null and the
+								 // When every sale of the day was removed, KeptSales stays null and the
 								 // day ends up with Sales set to null, not an empty array.
-								 SaleDays[i].Sales=s;
+								 SaleDays[i].Sales=KeptSales;
 							 }
 						 }
 		}
@@ -246,21 +246,21 @@ namespace CyteVia
 							 }
 							 if(bUpdate)
 							 {
-								 SaleInfo[] s=null;
+								 SaleInfo[] KeptSales=null;
 								 for(int j=0; j<SaleDays[i].Sales.Length; ++j)
 							         if(SaleDays[i].Sales[j].FileIndex!=FileIndex || SaleDays[i].Sales[j].Type!=Type)
-								         if(s==null)
+								         if(KeptSales==null)
 							             {
-											 s=new SaleInfo[1];
-											 s[0]=SaleDays[i].Sales[j];
+											 KeptSales=new SaleInfo[1];
+											 KeptSales[0]=SaleDays[i].Sales[j];
 							             }
 								         else
 							             {
-			    						     int h=s.Length;
-				    					     Array.Resize(ref s, h+1);
-							                 s[h]=SaleDays[i].Sales[j];
+			    						     int h=KeptSales.Length;
+				    					     Array.Resize(ref KeptSales, h+1);
+							                 KeptSales[h]=SaleDays[i].Sales[j];
 							             }
-								 SaleDays[i].Sales=s;
+								 SaleDays[i].Sales=KeptSales;
 							 }
 						 }
 		}
@@ -296,21 +296,21 @@ namespace CyteVia
 						     }
 						     if(bUpdate)
 						     {
-							     SaleInfo[] s=null;
+							     SaleInfo[] KeptSales=null;
 							     for(int j=0; j<SaleDays[i].Sales.Length; ++j)
 							         if(SaleDays[i].Sales[j].Type!=Type || FileInfoArray[SaleDays[i].Sales[j].FileIndex].Agency!=Agency)
-								         if(s==null)
+								         if(KeptSales==null)
 							             {
-											 s=new SaleInfo[1];
-											 s[0]=SaleDays[i].Sales[j];
+											 KeptSales=new SaleInfo[1];
+											 KeptSales[0]=SaleDays[i].Sales[j];
 							             }
 								         else
 							             {
-			    						     int h=s.Length;
-				    					     Array.Resize(ref s, h+1);
-							                 s[h]=SaleDays[i].Sales[j];
+			    						     int h=KeptSales.Length;
+				    					     Array.Resize(ref KeptSales, h+1);
+							                 KeptSales[h]=SaleDays[i].Sales[j];
 							             }
-							     SaleDays[i].Sales=s;
+							     SaleDays[i].Sales=KeptSales;
 						     }
 						 }
 					 }
