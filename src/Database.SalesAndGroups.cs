@@ -274,14 +274,14 @@ namespace CyteVia
 			// Months are counted from the year 2000, so a gap in months is a plain subtraction.
 			// For example, March 2024 gives 3+24*12=291 and November 2023 gives 11+23*12=287, an
 			// age of 4 months.
-			int CurrentDay=DateTime.Now.Month+(DateTime.Now.Year-2000)*12;
+			int CurrentMonth=DateTime.Now.Month+(DateTime.Now.Year-2000)*12;
 			if(SaleDays!=null)
 			    for(int i=0; i<SaleDays.Length; ++i)
 		        {
 		        	 if(SaleDays[i].Sales!=null)
 					 {
 						 int SaleMonth=SaleDays[i].Date.Month+(SaleDays[i].Date.Year-2000)*12;
-						 if(CurrentDay-SaleMonth<=MaxAgeInMonths)
+						 if(CurrentMonth-SaleMonth<=MaxAgeInMonths)
 						 {
 						     bool bUpdate=false;
 						     for(int s=0; s<SaleDays[i].Sales.Length; ++s)
