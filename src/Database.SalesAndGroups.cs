@@ -511,7 +511,7 @@ namespace CyteVia
 					Cnt++;
 			}
 
-			int[] Tmp=new int[Cnt];
+			int[] RemainingIds=new int[Cnt];
 			Cnt=0;
 			for(int i=0; i<FileUniqueList[FileIndex].FilesIds.Length; ++i)
 			{
@@ -525,11 +525,11 @@ namespace CyteVia
 						break;
 					}
 				if(!bSplitMe)
-					Tmp[Cnt++]=f;
+					RemainingIds[Cnt++]=f;
 			}
 
 
-			FileUniqueList[FileIndex].FilesIds=Tmp;
+			FileUniqueList[FileIndex].FilesIds=RemainingIds;
 			UpdateUniqueFileRevenueTotals(FileIndex);
 			
 			for(int i=0; i<FileSets.Length; ++i)
@@ -591,12 +591,12 @@ namespace CyteVia
 
 					if(n0!=FileSets[j].FilesIds.Length)
 					{
-						int[] Temp=new int[n0];
+						int[] RemappedIds=new int[n0];
 						n0=0;
 						for(int i=0; i<FileSets[j].FilesIds.Length; ++i)
 							if(NewIndexes[FileSets[j].FilesIds[i]]>=0)
-								Temp[n0++]=NewIndexes[FileSets[j].FilesIds[i]];
-						FileSets[j].FilesIds=Temp;
+								RemappedIds[n0++]=NewIndexes[FileSets[j].FilesIds[i]];
+						FileSets[j].FilesIds=RemappedIds;
 						if(FileSets[j].Budget>0 || FileSets[j].HoursSpent>0)
 							UpdateBudgeting(j);
 						UpdateFileSetRevenueTotals(j);
@@ -700,12 +700,12 @@ namespace CyteVia
 
 					if(n0!=FileSets[j].FilesIds.Length)
 					{
-						int[] Temp=new int[n0];
+						int[] RemappedIds=new int[n0];
 						n0=0;
 						for(int i=0; i<FileSets[j].FilesIds.Length; ++i)
 							if(NewIndexes[FileSets[j].FilesIds[i]]>=0)
-								Temp[n0++]=NewIndexes[FileSets[j].FilesIds[i]];
-						FileSets[j].FilesIds=Temp;
+								RemappedIds[n0++]=NewIndexes[FileSets[j].FilesIds[i]];
+						FileSets[j].FilesIds=RemappedIds;
 						// Budgeting is recomputed only for sets that have a budget or logged
 						// hours; revenue totals are recomputed for every set that lost a member.
 						if(FileSets[j].Budget>0 || FileSets[j].HoursSpent>0)
