@@ -90,20 +90,20 @@ namespace CyteVia
         {
             if (iStockKeywords[KeywordIndex].Terms != null)
             {
-                bool b = false;
+                bool bRemoved = false;
 
                 for (int n2 = 0; n2 < iStockKeywords[KeywordIndex].Terms.Length; n2++)
                 {
                     if (RemoveArrayItem(ref iStockKeywords[KeywordIndex].Terms[n2].FileIds, FileIndex))
-                        b = true;
+                        bRemoved = true;
                 }
 
                 // The file is flagged only if some term really lost it, but bDatabaseChanged is
                 // never set here.
-                if (b)
+                if (bRemoved)
                     FileInfoArray[FileIndex].iStockKeywordsChanged = true;
 
-                return b;
+                return bRemoved;
             }
 
             return false;
