@@ -615,17 +615,17 @@ namespace CyteVia
                         {
                             // Set to true when any file in the group has a usable local filename.
                             // The group is reported only when none of its files do.
-                            bool bNotFound = false;
+                            bool bHasFilename = false;
                             if (FileUniqueList[i].FilesIds != null)
                             {
                                 for (int j = 0; j < FileUniqueList[i].FilesIds.Length; j++)
                                 {
                                     int FileId = FileUniqueList[i].FilesIds[j];
-                                    if ((FileInfoArray[FileId].Filename != null) && (FileInfoArray[FileId].Filename.Length > 0) && (FileInfoArray[FileId].Filename != "ZNOTFOUND")) { bNotFound = true; }
+                                    if ((FileInfoArray[FileId].Filename != null) && (FileInfoArray[FileId].Filename.Length > 0) && (FileInfoArray[FileId].Filename != "ZNOTFOUND")) { bHasFilename = true; }
 
                                 }
                             }
-                            if (!bNotFound) Result[NbResult++] = i;
+                            if (!bHasFilename) Result[NbResult++] = i;
                         }
                     }
                     else if (SearchKw == "Cropped")
