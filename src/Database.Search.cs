@@ -1043,29 +1043,29 @@ namespace CyteVia
 
             bool bSearchNot = false;
             bool bSearchOr = false;
-            for (int Keyword1 = 0; Keyword1 < KeywordList.Length; Keyword1++)
+            for (int KeywordIndex = 0; KeywordIndex < KeywordList.Length; KeywordIndex++)
             {
-                if (KeywordList[Keyword1].ToLower() == "not")
+                if (KeywordList[KeywordIndex].ToLower() == "not")
                 {
                     bSearchNot = true;
                 }
-                else if (KeywordList[Keyword1].ToLower() == "or")
+                else if (KeywordList[KeywordIndex].ToLower() == "or")
                 {
                     bSearchOr = true;
                 }
                 else
                 {
-                    int[] FilesTemp = SearchFilesBySingleKeyword(KeywordList[Keyword1]);
-                    if (FilesTemp != null)
+                    int[] TermFiles = SearchFilesBySingleKeyword(KeywordList[KeywordIndex]);
+                    if (TermFiles != null)
                     {
                         // Sorting is required because all three combining helpers assume sorted
                         // input.
-                        System.Array.Sort(FilesTemp);
+                        System.Array.Sort(TermFiles);
                         if (List == null)
                         {
                             if (!bSearchNot)
                             {
-                                List = FilesTemp;
+                                List = TermFiles;
                             }
                             else
                             {
@@ -1073,7 +1073,7 @@ namespace CyteVia
                                 // then removes the term's matches.
                                 List = new int[FileUniqueList.Length];
                                 for (int i = 0; i < List.Length; i++) List[i] = i;
-                                List = SubstractSortedArrays(List, FilesTemp);
+                                List = SubstractSortedArrays(List, TermFiles);
                                 bSearchNot = false;
                             }
                             // An "or" before the first term has nothing to merge with.
@@ -1081,18 +1081,18 @@ namespace CyteVia
                         }
                         else if (bSearchNot)
                         {
-                            List = SubstractSortedArrays(List, FilesTemp);
+                            List = SubstractSortedArrays(List, TermFiles);
                             // "not" and "or" apply only to the term that follows them.
                             bSearchNot = false;
                         }
                         else if (bSearchOr)
                         {
-                            List = MergeSortedArrays(List, FilesTemp);
+                            List = MergeSortedArrays(List, TermFiles);
                             bSearchOr = false;
                         }
                         else
                         {
-                            List = IntersectSortedArrays(List, FilesTemp);
+                            List = IntersectSortedArrays(List, TermFiles);
                         }
                     }
                 }
