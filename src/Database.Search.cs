@@ -1176,7 +1176,7 @@ namespace CyteVia
                     }
                 }
             }
-            return (int)Total;
+            return Total;
         }
 
         /// <summary>

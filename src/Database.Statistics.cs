@@ -694,7 +694,7 @@ namespace CyteVia
                     {
                         smoothed[agencyIndex][day] += this.DailyDynamics[agencyIndex][day - offset];
                     }
-                    smoothed[agencyIndex][day] /= (float) windowSize;
+                    smoothed[agencyIndex][day] /= windowSize;
                 }
             }
             this.DailyDynamics = smoothed;
@@ -762,7 +762,7 @@ namespace CyteVia
             double total = 0.0;
             for (int l = 0; l < averages.Length; l++)
             {
-                averages[l] /= (double) weekCount;
+                averages[l] /= weekCount;
                 total += averages[l];
             }
             List<string> list = new List<string>();
@@ -850,7 +850,7 @@ namespace CyteVia
                 total += dayOfYear[j];
             }
             // The result is divided by the mean day, so 1.0 marks an average day of the year.
-            double average = total / ((double) dayOfYear.Length);
+            double average = total / dayOfYear.Length;
             for (int j = 0; j < dayOfYear.Length; j++)
             {
                 dayOfYear[j] /= average;

@@ -64,8 +64,8 @@ namespace CyteVia
                 binWriter.Write(ReferalRevenue);
                 binWriter.Write(RevenueAdjustment);
                 binWriter.Write(TotalRevenue);
-                binWriter.Write((Int32)FileDuplicateCount);
-                binWriter.Write((bool)bEnableUpdates);
+                binWriter.Write(FileDuplicateCount);
+                binWriter.Write(bEnableUpdates);
             }
 
             public void Load(BinaryReader binReader, int FormatVersion)
