@@ -201,18 +201,15 @@ namespace CyteVia
                         for (int k = 0; k < this.SaleDays[j].Sales.Length; k++)
                         {
                             int fileIndex = this.SaleDays[j].Sales[k].FileIndex;
-                            FileInfo[] fileInfoArray = this.FileInfoArray;
-                            fileInfoArray[fileIndex].Revenue += GetSalePriceUSD(this.SaleDays[j].Sales[k], this.SaleDays[j].Date.Year);
+                            this.FileInfoArray[fileIndex].Revenue += GetSalePriceUSD(this.SaleDays[j].Sales[k], this.SaleDays[j].Date.Year);
                             if (bLastMonth)
                             {
-                                fileInfoArray = this.FileInfoArray;
-                                fileInfoArray[fileIndex].RevenueLastMonth += GetSalePriceUSD(this.SaleDays[j].Sales[k], this.SaleDays[j].Date.Year);
+                                this.FileInfoArray[fileIndex].RevenueLastMonth += GetSalePriceUSD(this.SaleDays[j].Sales[k], this.SaleDays[j].Date.Year);
                             }
                             int firstDaysLimit = 90;
                             if (this.SaleDays[j].Date.Subtract(this.FileInfoArray[fileIndex].UploadDate).Days <= firstDaysLimit)
                             {
-                                fileInfoArray = this.FileInfoArray;
-                                fileInfoArray[fileIndex].RevenueFirst90Days += GetSalePriceUSD(this.SaleDays[j].Sales[k], this.SaleDays[j].Date.Year);
+                                this.FileInfoArray[fileIndex].RevenueFirst90Days += GetSalePriceUSD(this.SaleDays[j].Sales[k], this.SaleDays[j].Date.Year);
                             }
                         }
                     }
@@ -515,15 +512,11 @@ namespace CyteVia
                     // overall totals below.
                     if (bCompleteSalesDay)
                     {
-                        FileInfo[] fileInfoArray = this.FileInfoArray;
-                        fileInfoArray[fileIndexById].KeywordSales[index].DreamstimeCompleteRevenue += SalePrice;
-                        fileInfoArray = this.FileInfoArray;
-                        fileInfoArray[fileIndexById].KeywordSales[index].DreamstimeCompleteSalesCount += SaleCount;
+                        this.FileInfoArray[fileIndexById].KeywordSales[index].DreamstimeCompleteRevenue += SalePrice;
+                        this.FileInfoArray[fileIndexById].KeywordSales[index].DreamstimeCompleteSalesCount += SaleCount;
                     }
-                    FileInfo[] files = this.FileInfoArray;
-                    files[fileIndexById].KeywordSales[index].DreamstimeRevenue += SalePrice;
-                    files = this.FileInfoArray;
-                    files[fileIndexById].KeywordSales[index].DreamstimeSalesCount += SaleCount;
+                    this.FileInfoArray[fileIndexById].KeywordSales[index].DreamstimeRevenue += SalePrice;
+                    this.FileInfoArray[fileIndexById].KeywordSales[index].DreamstimeSalesCount += SaleCount;
                 }
             }
         }
