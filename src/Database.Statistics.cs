@@ -67,7 +67,7 @@ namespace CyteVia
         public DateTime GetOldestFileByStatus(AgencyType Agency, FileInfo.FileStatus Status)
         {
             // Starts from now, so if no file matches, the current time is returned.
-            DateTime now = DateTime.Now;
+            DateTime oldestDate = DateTime.Now;
             if (this.FileInfoArray != null)
             {
                 for (int i = 0; i < this.FileInfoArray.Length; i++)
@@ -76,15 +76,15 @@ namespace CyteVia
                     {
                         if (this.FileInfoArray[i].Agency == Agency)
                         {
-                            if (now.CompareTo(this.FileInfoArray[i].UploadDate) > 0)
+                            if (oldestDate.CompareTo(this.FileInfoArray[i].UploadDate) > 0)
                             {
-                                now = this.FileInfoArray[i].UploadDate;
+                                oldestDate = this.FileInfoArray[i].UploadDate;
                             }
                         }
                     }
                 }
             }
-            return now;
+            return oldestDate;
         }
 
         public bool GetLastDownload(int FileIndex, out DateTime LastDownload)
