@@ -573,26 +573,26 @@ namespace CyteVia
             this.DailyDynamics = new float[AgencyCount][];
             for (int i = 0; i < AgencyCount; i++)
             {
-                // 0x1b58 is 7000 days. This is the longest file age the curve covers, and
+                // 7000 days is the longest file age the curve covers, and
                 // dailyRevenue uses the same bound.
-                this.DailyDynamics[i] = new float[0x1b58];
+                this.DailyDynamics[i] = new float[7000];
             }
             int[][] fileCounts = new int[AgencyCount][];
             for (int j = 0; j < AgencyCount; j++)
             {
-                fileCounts[j] = new int[0x1b58];
+                fileCounts[j] = new int[7000];
             }
             for (int k = 0; k < this.FileInfoArray.Length; k++)
             {
-                if (this.FileInfoArray[k].UploadDate.Year >= 0x7ce)
+                if (this.FileInfoArray[k].UploadDate.Year >= 1998)
                 {
                     int ageDays = Convert.ToInt32(DateTime.Now.Subtract(this.FileInfoArray[k].UploadDate).TotalDays);
                     // Only files at least 365 days old have a full first year to normalise
                     // against.
-                    if (ageDays >= 0x16d)
+                    if (ageDays >= 365)
                     {
                         float firstYearRevenue = 0f;
-                        float[] dailyRevenue = new float[0x1b58];
+                        float[] dailyRevenue = new float[7000];
                         AgencyType agency = this.FileInfoArray[k].Agency;
                         int agencyIndex = (int) agency;
                         if ((SaleDaysByFileIndex != null) && (SaleDaysByFileIndex[k] != null))
@@ -609,7 +609,7 @@ namespace CyteVia
                                     rate = this.AdobeStockCreditRate[info.Date.Year - FirstAdobeStockYear].Rate;
                                 }
                                 int dayIndex = Convert.ToInt32(info.Date.Subtract(this.FileInfoArray[k].UploadDate).TotalDays);
-                                if ((dayIndex >= 0) && (dayIndex < 0x1b58))
+                                if ((dayIndex >= 0) && (dayIndex < 7000))
                                 {
                                     if (info.SaleCount != 0)
                                     {
@@ -620,7 +620,7 @@ namespace CyteVia
                                         {
                                             // Day 365 itself still counts as first year, so the
                                             // window is 366 days, days 0 to 365.
-                                            if (dayIndex <= 0x16d)
+                                            if (dayIndex <= 365)
                                             {
                                                 firstYearRevenue += price;
                                             }
@@ -632,7 +632,7 @@ namespace CyteVia
                         }
                         if (firstYearRevenue > 0f)
                         {
-                            for (int m = 0; m < 0x1b58; m++)
+                            for (int m = 0; m < 7000; m++)
                             {
                                 // Each day's revenue is scaled so the file's first-year revenue
                                 // sums to 365, making 1.0 mean an average first-year day. Files of
@@ -650,7 +650,7 @@ namespace CyteVia
                     }
                 }
             }
-            for (int i = 0; i < 0x1b58; i++)
+            for (int i = 0; i < 7000; i++)
             {
                 for (int agencyIndex = 0; agencyIndex < AgencyCount; agencyIndex++)
                 {
@@ -673,11 +673,11 @@ namespace CyteVia
             float[][] smoothed = new float[AgencyCount][];
             for (int i = 0; i < AgencyCount; i++)
             {
-                smoothed[i] = new float[0x1b58];
+                smoothed[i] = new float[7000];
             }
             for (int agencyIndex = 0; agencyIndex < AgencyCount; agencyIndex++)
             {
-                for (int day = 0; day < 0x1b58; day++)
+                for (int day = 0; day < 7000; day++)
                 {
                     // Smoothing window grows with age: days 0 to 13 use a window of 1, later days
                     // average the last day/5+1 values, e.g. day 100 averages days 81 to 100. day -
@@ -692,7 +692,7 @@ namespace CyteVia
             }
             this.DailyDynamics = smoothed;
             List<string> list = new List<string>();
-            for (int i = 0; i < 0x1b58; i++)
+            for (int i = 0; i < 7000; i++)
             {
                 // One column per agency, in agency order, with a culture-independent decimal point.
                 // UpdateDayOfYearStats reads this file back and depends on this column order.
@@ -807,18 +807,18 @@ namespace CyteVia
                 // final averaging.
                 dayOfWeekFactors[j] = (Convert.ToDouble(lines[j]) / 7.0) * 100.0;
             }
-            double[] dayOfYear = new double[0x16e];
+            double[] dayOfYear = new double[366];
             for (int j = 0; j < this.SaleDays.Length; j++)
             {
-                // Only sale years from 0x7da up to but not including 0x7df are used.
-                if (((this.SaleDays[j].Sales != null) && (this.SaleDays[j].Date.Year < 0x7df)) && (this.SaleDays[j].Date.Year >= 0x7da))
+                // Only sale years from 2010 up to but not including 2015 are used.
+                if (((this.SaleDays[j].Sales != null) && (this.SaleDays[j].Date.Year < 2015)) && (this.SaleDays[j].Date.Year >= 2010))
                 {
                     int dayOfWeek = (int) this.SaleDays[j].Date.DayOfWeek;
                     for (int k = 0; k < this.SaleDays[j].Sales.Length; k++)
                     {
                         int fileIndex = this.SaleDays[j].Sales[k].FileIndex;
                         int ageDays = this.SaleDays[j].Date.Subtract(this.FileInfoArray[fileIndex].UploadDate).Days;
-                        if ((ageDays >= 0) && (this.FileInfoArray[fileIndex].UploadDate.Year >= 0x7d0))
+                        if ((ageDays >= 0) && (this.FileInfoArray[fileIndex].UploadDate.Year >= 2000))
                         {
                             double salePriceUSD = GetSalePriceUSD(this.SaleDays[j].Sales[k], this.SaleDays[j].Date.Year);
                             // The sale price is divided by the age-curve weight for the file's age
@@ -869,7 +869,7 @@ namespace CyteVia
             File.WriteAllLines(@"d:\DayOfYearWeeklyStats.csv", list);
             list = new List<string>();
             // Only whole 30-day blocks are kept: 12 "months", and the last 6 slots are dropped.
-            for (int j = 0; (j + 0x1d) < dayOfYear.Length; j += 30)
+            for (int j = 0; (j + 29) < dayOfYear.Length; j += 30)
             {
                 double monthly = 0.0;
                 for (int k = 0; k < 30; k++)

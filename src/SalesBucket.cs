@@ -50,7 +50,7 @@ namespace CyteVia
         public BucketList()
         {
             // initialize the lookup buckets table
-            BucketsLookup = new int[0x1C20];
+            BucketsLookup = new int[7200];
             for (int i = 0; i < BucketsLookup.Length; i++)
             {
                 BucketsLookup[i] = -1;
