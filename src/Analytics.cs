@@ -70,7 +70,7 @@ namespace CyteVia
                      // Credit sales are converted to dollars by the rate of the sale year. The
                      // table is indexed from 2005, so a sale year before 2005 gives a negative
                      // index.
-                     ExchangeRate = DB.AdobeStockCreditRate[SaleDay.Date.Year - 2005].Rate;
+                     ExchangeRate = DB.AdobeStockCreditRate[SaleDay.Date.Year - Database.FirstAdobeStockYear].Rate;
                   }
 
                   // Age of the file on the sale day, rounded to whole days. Sales dated before the
@@ -235,7 +235,7 @@ namespace CyteVia
 
                   if (DB.FileInfoArray[FileIndex].Agency == Database.AgencyType.AdobeStock)
                   {
-                     ExchangeRate = DB.AdobeStockCreditRate[SaleDay.Date.Year - 2005].Rate;
+                     ExchangeRate = DB.AdobeStockCreditRate[SaleDay.Date.Year - Database.FirstAdobeStockYear].Rate;
                   }
 
                   // Sales before the oldest upload year give a negative index and are left out of
@@ -389,7 +389,7 @@ namespace CyteVia
                   float ExchangeRate = 1;
                   if (DB.FileInfoArray[FileIndex].Agency == Database.AgencyType.AdobeStock)
                   {
-                     ExchangeRate = DB.AdobeStockCreditRate[SaleDay.Date.Year - 2005].Rate;
+                     ExchangeRate = DB.AdobeStockCreditRate[SaleDay.Date.Year - Database.FirstAdobeStockYear].Rate;
                   }
 
                   // MonthOffset counts months from January of Year, e.g. March of Year + 1 gives
@@ -487,7 +487,7 @@ namespace CyteVia
                   double ExchangeRate = 1;
                   if (DB.FileInfoArray[FileIndex].Agency == Database.AgencyType.AdobeStock)
                   {
-                     ExchangeRate = DB.AdobeStockCreditRate[SaleDay.Date.Year - 2005].Rate;
+                     ExchangeRate = DB.AdobeStockCreditRate[SaleDay.Date.Year - Database.FirstAdobeStockYear].Rate;
                   }
 
                   int WeekOfYear = System.Globalization.CultureInfo.CurrentCulture.Calendar.GetWeekOfYear(SaleDay.Date, System.Globalization.CalendarWeekRule.FirstDay, DayOfWeek.Monday);
@@ -599,7 +599,7 @@ namespace CyteVia
                   double ExchangeRate = 1;
                   if (DB.FileInfoArray[FileIndex].Agency == Database.AgencyType.AdobeStock)
                   {
-                     ExchangeRate = DB.AdobeStockCreditRate[SaleDay.Date.Year - 2005].Rate;
+                     ExchangeRate = DB.AdobeStockCreditRate[SaleDay.Date.Year - Database.FirstAdobeStockYear].Rate;
                   }
 
                   if (SaleDay.Date.Year == Year && SaleDay.Date.Month == Month)
