@@ -189,7 +189,6 @@ namespace CyteVia
          if (DB.FileUniqueList[FileUniqueIndex].FilesIds.Length > 0)
          {
             int FileIndex = DB.FileUniqueList[FileUniqueIndex].FilesIds[0];
-            Database.FileInfo Info = DB.FileInfoArray[FileIndex];
 
             if (DB.FileInfoArray[FileIndex].UploadDate.Year == DateTime.Now.Year)
             {
@@ -266,7 +265,6 @@ namespace CyteVia
 
          if (FileCount != null && DB.FileInfoArray != null)
          {
-            Database.FileInfo Info = DB.FileInfoArray[FileIndex];
             for (int i = 0; i < FileCount.Length; i ++)
             {
                // A file counts in every year from its upload year on.
@@ -451,7 +449,6 @@ namespace CyteVia
 
          if (FileCount != null && DB.FileInfoArray != null)
          {
-            Database.FileInfo Info = DB.FileInfoArray[FileIndex];
             // Files uploaded before Year count in every slot.
             if (DB.FileInfoArray[FileIndex].UploadDate.Year < Year)
             {
@@ -539,7 +536,6 @@ namespace CyteVia
 
          if (FileCount != null && DB.FileInfoArray != null)
          {
-            Database.FileInfo Info = DB.FileInfoArray[FileIndex];
             if (DB.FileInfoArray[FileIndex].UploadDate.Year < Year)
             {
                for (int i = 0; i < FileCount.Length; i++)
@@ -655,7 +651,6 @@ namespace CyteVia
 
          if (FileCount != null && DB.FileInfoArray != null)
          {
-            Database.FileInfo Info = DB.FileInfoArray[FileIndex];
             // Files uploaded before the requested month count in every day slot; the early returns
             // keep them from being counted again below.
             if (DB.FileInfoArray[FileIndex].UploadDate.Year < Year)
