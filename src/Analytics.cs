@@ -177,13 +177,13 @@ namespace CyteVia
          int YearsCount = DateTime.Now.Year + 1 - DB.OldestFileUploadDate.Year;
          // Twelve months of the current estimate give the yearly figure; each later year subtracts
          // the yearly decrease once, and the result never goes below zero.
-         double EstimatedRevenuePerMonth = DB.FileUniqueList[FileUniqueIndex].EstimatedRevenue * 12;
+         double EstimatedRevenuePerYear = DB.FileUniqueList[FileUniqueIndex].EstimatedRevenue * 12;
 
          for (int i = YearsCount; i < YearlySales.Length; i++)
          {
-            EstimatedRevenuePerMonth -= DB.FileUniqueList[FileUniqueIndex].EstimatedRevenueDecrease;
-            if (EstimatedRevenuePerMonth < 0) EstimatedRevenuePerMonth = 0;
-            YearlySales[i] += EstimatedRevenuePerMonth;
+            EstimatedRevenuePerYear -= DB.FileUniqueList[FileUniqueIndex].EstimatedRevenueDecrease;
+            if (EstimatedRevenuePerYear < 0) EstimatedRevenuePerYear = 0;
+            YearlySales[i] += EstimatedRevenuePerYear;
          }
 
          if (DB.FileUniqueList[FileUniqueIndex].FilesIds.Length > 0)
@@ -287,23 +287,23 @@ namespace CyteVia
          // the estimate as it stands, and each later year subtracts the yearly decrease once more.
          if (YearRange >= DateTime.Now.Year)
          {
-            double EstimatedRevenuePerMonth = DB.FileUniqueList[FileUniqueIndex].EstimatedRevenue*12;
+            double EstimatedRevenuePerYear = DB.FileUniqueList[FileUniqueIndex].EstimatedRevenue*12;
 
             for (int i = DateTime.Now.Year; i <= YearRange; i++)
             {
                if (i > DateTime.Now.Year)
                {
-                  EstimatedRevenuePerMonth -= DB.FileUniqueList[FileUniqueIndex].EstimatedRevenueDecrease;
+                  EstimatedRevenuePerYear -= DB.FileUniqueList[FileUniqueIndex].EstimatedRevenueDecrease;
                }
 
-               if (EstimatedRevenuePerMonth < 0) EstimatedRevenuePerMonth = 0;
+               if (EstimatedRevenuePerYear < 0) EstimatedRevenuePerYear = 0;
 
                // Years before Year are still walked so the decrease builds up, but only Year to
                // YearRange are written. MonthlySales needs 12 slots per year written.
                if (i >= Year)
                {
                   // The yearly figure is split evenly per month, then shaped by the month weights.
-                  double EstimatedRevenuePerMonthPerMonthlyWeights = EstimatedRevenuePerMonth / 12;
+                  double EstimatedRevenuePerMonthPerMonthlyWeights = EstimatedRevenuePerYear / 12;
                   int MonthOffset = (i - Year) * 12;
                   for (int j = 1; j <= 12; j++)
                   {
