@@ -1207,7 +1207,7 @@ namespace CyteVia
         /// </summary>
         public static void BuildAgeGraph(Database DB, Database.AgencyType Agency, Database.FileInfo.FileType FileType = Database.FileInfo.FileType.Count)
         {
-            Dictionary<DateTime, long> Dict = new Dictionary<DateTime, long>();
+            Dictionary<DateTime, long> MaxIdByDate = new Dictionary<DateTime, long>();
             
             for (int i=0;i< DB.FileInfoArray.Length; i++)
             {
@@ -1226,18 +1226,18 @@ namespace CyteVia
                         {
                             // The key is the upload day, so files of one day at different
                             // times share one row.
-                            if (Dict.ContainsKey(Date))
+                            if (MaxIdByDate.ContainsKey(Date))
                             {
                                 // Only the largest ID per date is kept, so each row marks the
                                 // newest ID known for that date.
-                                if (DB.FileInfoArray[i].FileId > Dict[Date])
+                                if (DB.FileInfoArray[i].FileId > MaxIdByDate[Date])
                                 {
-                                    Dict[Date] = DB.FileInfoArray[i].FileId;
+                                    MaxIdByDate[Date] = DB.FileInfoArray[i].FileId;
                                 }
                             }
                             else
                             {
-                                Dict.Add(Date, DB.FileInfoArray[i].FileId);
+                                MaxIdByDate.Add(Date, DB.FileInfoArray[i].FileId);
                             }
                         }
                     }
@@ -1245,19 +1245,19 @@ namespace CyteVia
             }
 
             List<string> OutputStr = new List<string>();
-            long y = 0;
+            long LastWrittenId = 0;
             // Rows are emitted in date order. The check below then drops any row whose ID is not
             // larger than every earlier one. The output is therefore strictly ascending in both
             // date and ID, as GetFileAgeById requires.
-            foreach (KeyValuePair<DateTime, long> pair in from i in Dict orderby i.Key select i)
+            foreach (KeyValuePair<DateTime, long> pair in from i in MaxIdByDate orderby i.Key select i)
             {
-                // y starts at 0, so the first date with a positive ID is always written.
-                if (pair.Value > y)
+                // LastWrittenId starts at 0, so the first date with a positive ID is always written.
+                if (pair.Value > LastWrittenId)
                 {
                     // The format matches the Init method lines so the output can be placed
                     // straight into a table.
                     OutputStr.Add(string.Format("AgeGraph.Add(new IdAgePair({0}, new DateTime({1}, {2}, {3})));", pair.Value, pair.Key.Year, pair.Key.Month, pair.Key.Day));
-                    y = pair.Value;
+                    LastWrittenId = pair.Value;
                 }
             }
 
