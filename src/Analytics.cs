@@ -70,7 +70,7 @@ namespace CyteVia
                      // Credit sales are converted to dollars by the rate of the sale year. The
                      // table is indexed from 2005, so a sale year before 2005 gives a negative
                      // index.
-                     ExchangeRate = DB.AdobeStockCreditRate[SaleDay.Date.Year - 2005].Rate;
+                     ExchangeRate = DB.AdobeStockCreditRate[SaleDay.Date.Year - Database.FirstAdobeStockYear].Rate;
                   }
 
                   // Age of the file on the sale day, rounded to whole days. Sales dated before the
@@ -177,19 +177,18 @@ namespace CyteVia
          int YearsCount = DateTime.Now.Year + 1 - DB.OldestFileUploadDate.Year;
          // Twelve months of the current estimate give the yearly figure; each later year subtracts
          // the yearly decrease once, and the result never goes below zero.
-         double EstimatedRevenuePerMonth = DB.FileUniqueList[FileUniqueIndex].EstimatedRevenue * 12;
+         double EstimatedRevenuePerYear = DB.FileUniqueList[FileUniqueIndex].EstimatedRevenue * 12;
 
          for (int i = YearsCount; i < YearlySales.Length; i++)
          {
-            EstimatedRevenuePerMonth -= DB.FileUniqueList[FileUniqueIndex].EstimatedRevenueDecrease;
-            if (EstimatedRevenuePerMonth < 0) EstimatedRevenuePerMonth = 0;
-            YearlySales[i] += EstimatedRevenuePerMonth;
+            EstimatedRevenuePerYear -= DB.FileUniqueList[FileUniqueIndex].EstimatedRevenueDecrease;
+            if (EstimatedRevenuePerYear < 0) EstimatedRevenuePerYear = 0;
+            YearlySales[i] += EstimatedRevenuePerYear;
          }
 
          if (DB.FileUniqueList[FileUniqueIndex].FilesIds.Length > 0)
          {
             int FileIndex = DB.FileUniqueList[FileUniqueIndex].FilesIds[0];
-            Database.FileInfo Info = DB.FileInfoArray[FileIndex];
 
             if (DB.FileInfoArray[FileIndex].UploadDate.Year == DateTime.Now.Year)
             {
@@ -235,7 +234,7 @@ namespace CyteVia
 
                   if (DB.FileInfoArray[FileIndex].Agency == Database.AgencyType.AdobeStock)
                   {
-                     ExchangeRate = DB.AdobeStockCreditRate[SaleDay.Date.Year - 2005].Rate;
+                     ExchangeRate = DB.AdobeStockCreditRate[SaleDay.Date.Year - Database.FirstAdobeStockYear].Rate;
                   }
 
                   // Sales before the oldest upload year give a negative index and are left out of
@@ -266,7 +265,6 @@ namespace CyteVia
 
          if (FileCount != null && DB.FileInfoArray != null)
          {
-            Database.FileInfo Info = DB.FileInfoArray[FileIndex];
             for (int i = 0; i < FileCount.Length; i ++)
             {
                // A file counts in every year from its upload year on.
@@ -289,23 +287,23 @@ namespace CyteVia
          // the estimate as it stands, and each later year subtracts the yearly decrease once more.
          if (YearRange >= DateTime.Now.Year)
          {
-            double EstimatedRevenuePerMonth = DB.FileUniqueList[FileUniqueIndex].EstimatedRevenue*12;
+            double EstimatedRevenuePerYear = DB.FileUniqueList[FileUniqueIndex].EstimatedRevenue*12;
 
             for (int i = DateTime.Now.Year; i <= YearRange; i++)
             {
                if (i > DateTime.Now.Year)
                {
-                  EstimatedRevenuePerMonth -= DB.FileUniqueList[FileUniqueIndex].EstimatedRevenueDecrease;
+                  EstimatedRevenuePerYear -= DB.FileUniqueList[FileUniqueIndex].EstimatedRevenueDecrease;
                }
 
-               if (EstimatedRevenuePerMonth < 0) EstimatedRevenuePerMonth = 0;
+               if (EstimatedRevenuePerYear < 0) EstimatedRevenuePerYear = 0;
 
                // Years before Year are still walked so the decrease builds up, but only Year to
                // YearRange are written. MonthlySales needs 12 slots per year written.
                if (i >= Year)
                {
                   // The yearly figure is split evenly per month, then shaped by the month weights.
-                  double EstimatedRevenuePerMonthPerMonthlyWeights = EstimatedRevenuePerMonth / 12;
+                  double EstimatedRevenuePerMonthPerMonthlyWeights = EstimatedRevenuePerYear / 12;
                   int MonthOffset = (i - Year) * 12;
                   for (int j = 1; j <= 12; j++)
                   {
@@ -389,7 +387,7 @@ namespace CyteVia
                   float ExchangeRate = 1;
                   if (DB.FileInfoArray[FileIndex].Agency == Database.AgencyType.AdobeStock)
                   {
-                     ExchangeRate = DB.AdobeStockCreditRate[SaleDay.Date.Year - 2005].Rate;
+                     ExchangeRate = DB.AdobeStockCreditRate[SaleDay.Date.Year - Database.FirstAdobeStockYear].Rate;
                   }
 
                   // MonthOffset counts months from January of Year, e.g. March of Year + 1 gives
@@ -451,7 +449,6 @@ namespace CyteVia
 
          if (FileCount != null && DB.FileInfoArray != null)
          {
-            Database.FileInfo Info = DB.FileInfoArray[FileIndex];
             // Files uploaded before Year count in every slot.
             if (DB.FileInfoArray[FileIndex].UploadDate.Year < Year)
             {
@@ -487,7 +484,7 @@ namespace CyteVia
                   double ExchangeRate = 1;
                   if (DB.FileInfoArray[FileIndex].Agency == Database.AgencyType.AdobeStock)
                   {
-                     ExchangeRate = DB.AdobeStockCreditRate[SaleDay.Date.Year - 2005].Rate;
+                     ExchangeRate = DB.AdobeStockCreditRate[SaleDay.Date.Year - Database.FirstAdobeStockYear].Rate;
                   }
 
                   int WeekOfYear = System.Globalization.CultureInfo.CurrentCulture.Calendar.GetWeekOfYear(SaleDay.Date, System.Globalization.CalendarWeekRule.FirstDay, DayOfWeek.Monday);
@@ -539,7 +536,6 @@ namespace CyteVia
 
          if (FileCount != null && DB.FileInfoArray != null)
          {
-            Database.FileInfo Info = DB.FileInfoArray[FileIndex];
             if (DB.FileInfoArray[FileIndex].UploadDate.Year < Year)
             {
                for (int i = 0; i < FileCount.Length; i++)
@@ -599,7 +595,7 @@ namespace CyteVia
                   double ExchangeRate = 1;
                   if (DB.FileInfoArray[FileIndex].Agency == Database.AgencyType.AdobeStock)
                   {
-                     ExchangeRate = DB.AdobeStockCreditRate[SaleDay.Date.Year - 2005].Rate;
+                     ExchangeRate = DB.AdobeStockCreditRate[SaleDay.Date.Year - Database.FirstAdobeStockYear].Rate;
                   }
 
                   if (SaleDay.Date.Year == Year && SaleDay.Date.Month == Month)
@@ -655,7 +651,6 @@ namespace CyteVia
 
          if (FileCount != null && DB.FileInfoArray != null)
          {
-            Database.FileInfo Info = DB.FileInfoArray[FileIndex];
             // Files uploaded before the requested month count in every day slot; the early returns
             // keep them from being counted again below.
             if (DB.FileInfoArray[FileIndex].UploadDate.Year < Year)

@@ -314,8 +314,7 @@ namespace CyteVia
             {
                 foreach (SaleDayInfo SaleDay in SaleDays)
                 {
-                    DateTime td = SaleDay.Date;
-                    if (td.Equals(day))
+                    if (SaleDay.Date.Equals(day))
                     {
                         return SaleDay.bComplete[(int)Agency];
                     }
@@ -330,8 +329,7 @@ namespace CyteVia
             {
                 foreach (SaleDayInfo SaleDay in SaleDays)
                 {
-                    DateTime td = SaleDay.Date;
-                    if (td.Equals(day))
+                    if (SaleDay.Date.Equals(day))
                     {
                         return SaleDay.bValidated[(int)Agency];
                     }
@@ -346,11 +344,9 @@ namespace CyteVia
             {
                 foreach (SaleDayInfo SaleDay in SaleDays)
                 {
-                    DateTime td = SaleDay.Date;
-                    if (td.Year == Year)
+                    if (SaleDay.Date.Year == Year)
                     {
-                        td = SaleDay.Date;
-                        if (td.Month == Month)
+                        if (SaleDay.Date.Month == Month)
                         {
                             SaleDay.bComplete [(int)Agency] = false;
                         }
@@ -1057,7 +1053,6 @@ namespace CyteVia
         public void AddSales(int FileId, AgencyType Agency, SaleInfo.SaleType Type, int TotalDownloads, float TotalRoyalties)
         {
             int findex = AddFile(FileId, Agency, FileInfo.FileStatus.Online);
-            FileInfo file = FileInfoArray [findex];
 
             if (TotalDownloads > 0)
             {

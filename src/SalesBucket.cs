@@ -50,7 +50,7 @@ namespace CyteVia
         public BucketList()
         {
             // initialize the lookup buckets table
-            BucketsLookup = new int[0x1C20];
+            BucketsLookup = new int[7200];
             for (int i = 0; i < BucketsLookup.Length; i++)
             {
                 BucketsLookup[i] = -1;
@@ -169,7 +169,7 @@ namespace CyteVia
             Buckets[index].AgeStart = AgeStart;
             Buckets[index].AgeEnd = AgeEnd;
             // Each bucket holds seven agency slots.
-            Buckets[index].SalesPerAgency = new SalesBucketAgency[7];
+            Buckets[index].SalesPerAgency = new SalesBucketAgency[Database.AgencyCount];
 
             // update lookup table
             for (int i = AgeStart; i < AgeEnd && i < BucketsLookup.Length; i++)

@@ -67,7 +67,7 @@ namespace CyteVia
         public DateTime GetOldestFileByStatus(AgencyType Agency, FileInfo.FileStatus Status)
         {
             // Starts from now, so if no file matches, the current time is returned.
-            DateTime now = DateTime.Now;
+            DateTime oldestDate = DateTime.Now;
             if (this.FileInfoArray != null)
             {
                 for (int i = 0; i < this.FileInfoArray.Length; i++)
@@ -76,15 +76,15 @@ namespace CyteVia
                     {
                         if (this.FileInfoArray[i].Agency == Agency)
                         {
-                            if (now.CompareTo(this.FileInfoArray[i].UploadDate) > 0)
+                            if (oldestDate.CompareTo(this.FileInfoArray[i].UploadDate) > 0)
                             {
-                                now = this.FileInfoArray[i].UploadDate;
+                                oldestDate = this.FileInfoArray[i].UploadDate;
                             }
                         }
                     }
                 }
             }
-            return now;
+            return oldestDate;
         }
 
         public bool GetLastDownload(int FileIndex, out DateTime LastDownload)
@@ -130,8 +130,8 @@ namespace CyteVia
         {
             if (this.FileUniqueList != null)
             {
-                int[] agencyCounts = new int[7];
-                int[] duplicateCounts = new int[7];
+                int[] agencyCounts = new int[AgencyCount];
+                int[] duplicateCounts = new int[AgencyCount];
                 for (int i = 0; i < this.FileUniqueList.Length; i++)
                 {
                     if (this.FileUniqueList[i].FilesIds != null)
@@ -139,7 +139,7 @@ namespace CyteVia
                         for (int j = 0; j < this.FileUniqueList[i].FilesIds.Length; j++)
                         {
                             int fileIndex = this.FileUniqueList[i].FilesIds[j];
-                            // Agency numbers must fit within 7 slots to index agencyCounts.
+                            // Agency numbers must fit within AgencyCount slots to index agencyCounts.
                             agencyCounts[(int) this.FileInfoArray[fileIndex].Agency]++;
                         }
                         for (int k = 0; k < agencyCounts.Length; k++)
@@ -201,18 +201,15 @@ namespace CyteVia
                         for (int k = 0; k < this.SaleDays[j].Sales.Length; k++)
                         {
                             int fileIndex = this.SaleDays[j].Sales[k].FileIndex;
-                            FileInfo[] fileInfoArray = this.FileInfoArray;
-                            fileInfoArray[fileIndex].Revenue += GetSalePriceUSD(this.SaleDays[j].Sales[k], this.SaleDays[j].Date.Year);
+                            this.FileInfoArray[fileIndex].Revenue += GetSalePriceUSD(this.SaleDays[j].Sales[k], this.SaleDays[j].Date.Year);
                             if (bLastMonth)
                             {
-                                fileInfoArray = this.FileInfoArray;
-                                fileInfoArray[fileIndex].RevenueLastMonth += GetSalePriceUSD(this.SaleDays[j].Sales[k], this.SaleDays[j].Date.Year);
+                                this.FileInfoArray[fileIndex].RevenueLastMonth += GetSalePriceUSD(this.SaleDays[j].Sales[k], this.SaleDays[j].Date.Year);
                             }
                             int firstDaysLimit = 90;
                             if (this.SaleDays[j].Date.Subtract(this.FileInfoArray[fileIndex].UploadDate).Days <= firstDaysLimit)
                             {
-                                fileInfoArray = this.FileInfoArray;
-                                fileInfoArray[fileIndex].RevenueFirst90Days += GetSalePriceUSD(this.SaleDays[j].Sales[k], this.SaleDays[j].Date.Year);
+                                this.FileInfoArray[fileIndex].RevenueFirst90Days += GetSalePriceUSD(this.SaleDays[j].Sales[k], this.SaleDays[j].Date.Year);
                             }
                         }
                     }
@@ -515,15 +512,11 @@ namespace CyteVia
                     // overall totals below.
                     if (bCompleteSalesDay)
                     {
-                        FileInfo[] fileInfoArray = this.FileInfoArray;
-                        fileInfoArray[fileIndexById].KeywordSales[index].DreamstimeCompleteRevenue += SalePrice;
-                        fileInfoArray = this.FileInfoArray;
-                        fileInfoArray[fileIndexById].KeywordSales[index].DreamstimeCompleteSalesCount += SaleCount;
+                        this.FileInfoArray[fileIndexById].KeywordSales[index].DreamstimeCompleteRevenue += SalePrice;
+                        this.FileInfoArray[fileIndexById].KeywordSales[index].DreamstimeCompleteSalesCount += SaleCount;
                     }
-                    FileInfo[] files = this.FileInfoArray;
-                    files[fileIndexById].KeywordSales[index].DreamstimeRevenue += SalePrice;
-                    files = this.FileInfoArray;
-                    files[fileIndexById].KeywordSales[index].DreamstimeSalesCount += SaleCount;
+                    this.FileInfoArray[fileIndexById].KeywordSales[index].DreamstimeRevenue += SalePrice;
+                    this.FileInfoArray[fileIndexById].KeywordSales[index].DreamstimeSalesCount += SaleCount;
                 }
             }
         }
@@ -577,29 +570,29 @@ namespace CyteVia
 
         public void UpdateDailyDynamics()
         {
-            this.DailyDynamics = new float[7][];
-            for (int i = 0; i < 7; i++)
+            this.DailyDynamics = new float[AgencyCount][];
+            for (int i = 0; i < AgencyCount; i++)
             {
-                // 0x1b58 is 7000 days. This is the longest file age the curve covers, and
+                // 7000 days is the longest file age the curve covers, and
                 // dailyRevenue uses the same bound.
-                this.DailyDynamics[i] = new float[0x1b58];
+                this.DailyDynamics[i] = new float[7000];
             }
-            int[][] fileCounts = new int[7][];
-            for (int j = 0; j < 7; j++)
+            int[][] fileCounts = new int[AgencyCount][];
+            for (int j = 0; j < AgencyCount; j++)
             {
-                fileCounts[j] = new int[0x1b58];
+                fileCounts[j] = new int[7000];
             }
             for (int k = 0; k < this.FileInfoArray.Length; k++)
             {
-                if (this.FileInfoArray[k].UploadDate.Year >= 0x7ce)
+                if (this.FileInfoArray[k].UploadDate.Year >= 1998)
                 {
                     int ageDays = Convert.ToInt32(DateTime.Now.Subtract(this.FileInfoArray[k].UploadDate).TotalDays);
                     // Only files at least 365 days old have a full first year to normalise
                     // against.
-                    if (ageDays >= 0x16d)
+                    if (ageDays >= 365)
                     {
                         float firstYearRevenue = 0f;
-                        float[] dailyRevenue = new float[0x1b58];
+                        float[] dailyRevenue = new float[7000];
                         AgencyType agency = this.FileInfoArray[k].Agency;
                         int agencyIndex = (int) agency;
                         if ((SaleDaysByFileIndex != null) && (SaleDaysByFileIndex[k] != null))
@@ -616,7 +609,7 @@ namespace CyteVia
                                     rate = this.AdobeStockCreditRate[info.Date.Year - FirstAdobeStockYear].Rate;
                                 }
                                 int dayIndex = Convert.ToInt32(info.Date.Subtract(this.FileInfoArray[k].UploadDate).TotalDays);
-                                if ((dayIndex >= 0) && (dayIndex < 0x1b58))
+                                if ((dayIndex >= 0) && (dayIndex < 7000))
                                 {
                                     if (info.SaleCount != 0)
                                     {
@@ -627,7 +620,7 @@ namespace CyteVia
                                         {
                                             // Day 365 itself still counts as first year, so the
                                             // window is 366 days, days 0 to 365.
-                                            if (dayIndex <= 0x16d)
+                                            if (dayIndex <= 365)
                                             {
                                                 firstYearRevenue += price;
                                             }
@@ -639,7 +632,7 @@ namespace CyteVia
                         }
                         if (firstYearRevenue > 0f)
                         {
-                            for (int m = 0; m < 0x1b58; m++)
+                            for (int m = 0; m < 7000; m++)
                             {
                                 // Each day's revenue is scaled so the file's first-year revenue
                                 // sums to 365, making 1.0 mean an average first-year day. Files of
@@ -657,9 +650,9 @@ namespace CyteVia
                     }
                 }
             }
-            for (int i = 0; i < 0x1b58; i++)
+            for (int i = 0; i < 7000; i++)
             {
-                for (int agencyIndex = 0; agencyIndex < 7; agencyIndex++)
+                for (int agencyIndex = 0; agencyIndex < AgencyCount; agencyIndex++)
                 {
                     if (fileCounts[agencyIndex][i] > 0)
                     {
@@ -677,14 +670,14 @@ namespace CyteVia
                     }
                 }
             }
-            float[][] smoothed = new float[7][];
-            for (int i = 0; i < 7; i++)
+            float[][] smoothed = new float[AgencyCount][];
+            for (int i = 0; i < AgencyCount; i++)
             {
-                smoothed[i] = new float[0x1b58];
+                smoothed[i] = new float[7000];
             }
-            for (int agencyIndex = 0; agencyIndex < 7; agencyIndex++)
+            for (int agencyIndex = 0; agencyIndex < AgencyCount; agencyIndex++)
             {
-                for (int day = 0; day < 0x1b58; day++)
+                for (int day = 0; day < 7000; day++)
                 {
                     // Smoothing window grows with age: days 0 to 13 use a window of 1, later days
                     // average the last day/5+1 values, e.g. day 100 averages days 81 to 100. day -
@@ -694,12 +687,12 @@ namespace CyteVia
                     {
                         smoothed[agencyIndex][day] += this.DailyDynamics[agencyIndex][day - offset];
                     }
-                    smoothed[agencyIndex][day] /= (float) windowSize;
+                    smoothed[agencyIndex][day] /= windowSize;
                 }
             }
             this.DailyDynamics = smoothed;
             List<string> list = new List<string>();
-            for (int i = 0; i < 0x1b58; i++)
+            for (int i = 0; i < 7000; i++)
             {
                 // One column per agency, in agency order, with a culture-independent decimal point.
                 // UpdateDayOfYearStats reads this file back and depends on this column order.
@@ -762,7 +755,7 @@ namespace CyteVia
             double total = 0.0;
             for (int l = 0; l < averages.Length; l++)
             {
-                averages[l] /= (double) weekCount;
+                averages[l] /= weekCount;
                 total += averages[l];
             }
             List<string> list = new List<string>();
@@ -776,13 +769,13 @@ namespace CyteVia
 
         public void UpdateDayOfYearStats()
         {
-            double[][] dynamics = new double[7][];
+            double[][] dynamics = new double[AgencyCount][];
             string[] lines = File.ReadAllLines(@"d:\DailyDynamics.csv");
             for (int i = 0; i < dynamics.Length; i++)
             {
                 dynamics[i] = new double[lines.Length];
             }
-            double[] sums = new double[7];
+            double[] sums = new double[AgencyCount];
             for (int j = 0; j < lines.Length; j++)
             {
                 string[] values = lines[j].Split(new char[] { ',' });
@@ -814,18 +807,18 @@ namespace CyteVia
                 // final averaging.
                 dayOfWeekFactors[j] = (Convert.ToDouble(lines[j]) / 7.0) * 100.0;
             }
-            double[] dayOfYear = new double[0x16e];
+            double[] dayOfYear = new double[366];
             for (int j = 0; j < this.SaleDays.Length; j++)
             {
-                // Only sale years from 0x7da up to but not including 0x7df are used.
-                if (((this.SaleDays[j].Sales != null) && (this.SaleDays[j].Date.Year < 0x7df)) && (this.SaleDays[j].Date.Year >= 0x7da))
+                // Only sale years from 2010 up to but not including 2015 are used.
+                if (((this.SaleDays[j].Sales != null) && (this.SaleDays[j].Date.Year < 2015)) && (this.SaleDays[j].Date.Year >= 2010))
                 {
                     int dayOfWeek = (int) this.SaleDays[j].Date.DayOfWeek;
                     for (int k = 0; k < this.SaleDays[j].Sales.Length; k++)
                     {
                         int fileIndex = this.SaleDays[j].Sales[k].FileIndex;
                         int ageDays = this.SaleDays[j].Date.Subtract(this.FileInfoArray[fileIndex].UploadDate).Days;
-                        if ((ageDays >= 0) && (this.FileInfoArray[fileIndex].UploadDate.Year >= 0x7d0))
+                        if ((ageDays >= 0) && (this.FileInfoArray[fileIndex].UploadDate.Year >= 2000))
                         {
                             double salePriceUSD = GetSalePriceUSD(this.SaleDays[j].Sales[k], this.SaleDays[j].Date.Year);
                             // The sale price is divided by the age-curve weight for the file's age
@@ -850,7 +843,7 @@ namespace CyteVia
                 total += dayOfYear[j];
             }
             // The result is divided by the mean day, so 1.0 marks an average day of the year.
-            double average = total / ((double) dayOfYear.Length);
+            double average = total / dayOfYear.Length;
             for (int j = 0; j < dayOfYear.Length; j++)
             {
                 dayOfYear[j] /= average;
@@ -876,7 +869,7 @@ namespace CyteVia
             File.WriteAllLines(@"d:\DayOfYearWeeklyStats.csv", list);
             list = new List<string>();
             // Only whole 30-day blocks are kept: 12 "months", and the last 6 slots are dropped.
-            for (int j = 0; (j + 0x1d) < dayOfYear.Length; j += 30)
+            for (int j = 0; (j + 29) < dayOfYear.Length; j += 30)
             {
                 double monthly = 0.0;
                 for (int k = 0; k < 30; k++)

@@ -11,7 +11,7 @@ namespace CyteVia
 		public bool HasValidLoginInfo()
 		{
 			if(LoginInfo!=null)
-				for(int i=0; i<7; ++i)
+				for(int i=0; i<AgencyCount; ++i)
 					if(LoginInfo[i].Login!=null && LoginInfo[i].Password!=null)
 						return true;
 			return false;
@@ -22,7 +22,7 @@ namespace CyteVia
 			// Only the first entry for the agency decides the result; later duplicates are never
 			// checked.
 			if(LoginInfo!=null)
-				for(int i=0; i<7; ++i)
+				for(int i=0; i<AgencyCount; ++i)
 					if(LoginInfo[i].Agency==Agency)
 						return LoginInfo[i].Login!=null && LoginInfo[i].Password!=null;
 			return false;
@@ -206,23 +206,23 @@ namespace CyteVia
 							 }
 							 if(bUpdate)
 							 {
-								 SaleInfo[] s=null;
+								 SaleInfo[] KeptSales=null;
 								 for(int j=0; j<SaleDays[i].Sales.Length; ++j)
 							         if(SaleDays[i].Sales[j].FileIndex!=FileIndex || SaleDays[i].Sales[j].Type!=SaleType || SaleDays[i].Sales[j].Second==IgnoreSecond)
-								         if(s==null)
+								         if(KeptSales==null)
 							             {
-											 s=new SaleInfo[1];
-											 s[0]=SaleDays[i].Sales[j];
+											 KeptSales=new SaleInfo[1];
+											 KeptSales[0]=SaleDays[i].Sales[j];
 							             }
 								         else
 							             {
-			    						     int h=s.Length;
-				    					     Array.Resize(ref s, h+1);
-							                 s[h]=SaleDays[i].Sales[j];
+			    						     int h=KeptSales.Length;
+				    					     Array.Resize(ref KeptSales, h+1);
+							                 KeptSales[h]=SaleDays[i].Sales[j];
 							             }
-								 // When every sale of the day was removed, s stays null and the
+								 // When every sale of the day was removed, KeptSales stays null and the
 								 // day ends up with Sales set to null, not an empty array.
-								 SaleDays[i].Sales=s;
+								 SaleDays[i].Sales=KeptSales;
 							 }
 						 }
 		}
@@ -246,21 +246,21 @@ namespace CyteVia
 							 }
 							 if(bUpdate)
 							 {
-								 SaleInfo[] s=null;
+								 SaleInfo[] KeptSales=null;
 								 for(int j=0; j<SaleDays[i].Sales.Length; ++j)
 							         if(SaleDays[i].Sales[j].FileIndex!=FileIndex || SaleDays[i].Sales[j].Type!=Type)
-								         if(s==null)
+								         if(KeptSales==null)
 							             {
-											 s=new SaleInfo[1];
-											 s[0]=SaleDays[i].Sales[j];
+											 KeptSales=new SaleInfo[1];
+											 KeptSales[0]=SaleDays[i].Sales[j];
 							             }
 								         else
 							             {
-			    						     int h=s.Length;
-				    					     Array.Resize(ref s, h+1);
-							                 s[h]=SaleDays[i].Sales[j];
+			    						     int h=KeptSales.Length;
+				    					     Array.Resize(ref KeptSales, h+1);
+							                 KeptSales[h]=SaleDays[i].Sales[j];
 							             }
-								 SaleDays[i].Sales=s;
+								 SaleDays[i].Sales=KeptSales;
 							 }
 						 }
 		}
@@ -274,14 +274,14 @@ namespace CyteVia
 			// Months are counted from the year 2000, so a gap in months is a plain subtraction.
 			// For example, March 2024 gives 3+24*12=291 and November 2023 gives 11+23*12=287, an
 			// age of 4 months.
-			int CurrentDay=DateTime.Now.Month+(DateTime.Now.Year-2000)*12;
+			int CurrentMonth=DateTime.Now.Month+(DateTime.Now.Year-2000)*12;
 			if(SaleDays!=null)
 			    for(int i=0; i<SaleDays.Length; ++i)
 		        {
 		        	 if(SaleDays[i].Sales!=null)
 					 {
 						 int SaleMonth=SaleDays[i].Date.Month+(SaleDays[i].Date.Year-2000)*12;
-						 if(CurrentDay-SaleMonth<=MaxAgeInMonths)
+						 if(CurrentMonth-SaleMonth<=MaxAgeInMonths)
 						 {
 						     bool bUpdate=false;
 						     for(int s=0; s<SaleDays[i].Sales.Length; ++s)
@@ -296,21 +296,21 @@ namespace CyteVia
 						     }
 						     if(bUpdate)
 						     {
-							     SaleInfo[] s=null;
+							     SaleInfo[] KeptSales=null;
 							     for(int j=0; j<SaleDays[i].Sales.Length; ++j)
 							         if(SaleDays[i].Sales[j].Type!=Type || FileInfoArray[SaleDays[i].Sales[j].FileIndex].Agency!=Agency)
-								         if(s==null)
+								         if(KeptSales==null)
 							             {
-											 s=new SaleInfo[1];
-											 s[0]=SaleDays[i].Sales[j];
+											 KeptSales=new SaleInfo[1];
+											 KeptSales[0]=SaleDays[i].Sales[j];
 							             }
 								         else
 							             {
-			    						     int h=s.Length;
-				    					     Array.Resize(ref s, h+1);
-							                 s[h]=SaleDays[i].Sales[j];
+			    						     int h=KeptSales.Length;
+				    					     Array.Resize(ref KeptSales, h+1);
+							                 KeptSales[h]=SaleDays[i].Sales[j];
 							             }
-							     SaleDays[i].Sales=s;
+							     SaleDays[i].Sales=KeptSales;
 						     }
 						 }
 					 }
@@ -511,7 +511,7 @@ namespace CyteVia
 					Cnt++;
 			}
 
-			int[] Tmp=new int[Cnt];
+			int[] RemainingIds=new int[Cnt];
 			Cnt=0;
 			for(int i=0; i<FileUniqueList[FileIndex].FilesIds.Length; ++i)
 			{
@@ -525,11 +525,11 @@ namespace CyteVia
 						break;
 					}
 				if(!bSplitMe)
-					Tmp[Cnt++]=f;
+					RemainingIds[Cnt++]=f;
 			}
 
 
-			FileUniqueList[FileIndex].FilesIds=Tmp;
+			FileUniqueList[FileIndex].FilesIds=RemainingIds;
 			UpdateUniqueFileRevenueTotals(FileIndex);
 			
 			for(int i=0; i<FileSets.Length; ++i)
@@ -591,12 +591,12 @@ namespace CyteVia
 
 					if(n0!=FileSets[j].FilesIds.Length)
 					{
-						int[] Temp=new int[n0];
+						int[] RemappedIds=new int[n0];
 						n0=0;
 						for(int i=0; i<FileSets[j].FilesIds.Length; ++i)
 							if(NewIndexes[FileSets[j].FilesIds[i]]>=0)
-								Temp[n0++]=NewIndexes[FileSets[j].FilesIds[i]];
-						FileSets[j].FilesIds=Temp;
+								RemappedIds[n0++]=NewIndexes[FileSets[j].FilesIds[i]];
+						FileSets[j].FilesIds=RemappedIds;
 						if(FileSets[j].Budget>0 || FileSets[j].HoursSpent>0)
 							UpdateBudgeting(j);
 						UpdateFileSetRevenueTotals(j);
@@ -700,12 +700,12 @@ namespace CyteVia
 
 					if(n0!=FileSets[j].FilesIds.Length)
 					{
-						int[] Temp=new int[n0];
+						int[] RemappedIds=new int[n0];
 						n0=0;
 						for(int i=0; i<FileSets[j].FilesIds.Length; ++i)
 							if(NewIndexes[FileSets[j].FilesIds[i]]>=0)
-								Temp[n0++]=NewIndexes[FileSets[j].FilesIds[i]];
-						FileSets[j].FilesIds=Temp;
+								RemappedIds[n0++]=NewIndexes[FileSets[j].FilesIds[i]];
+						FileSets[j].FilesIds=RemappedIds;
 						// Budgeting is recomputed only for sets that have a budget or logged
 						// hours; revenue totals are recomputed for every set that lost a member.
 						if(FileSets[j].Budget>0 || FileSets[j].HoursSpent>0)
