@@ -567,9 +567,9 @@ namespace CyteVia
                     // entry stays best, because the test for replacing it is strictly smaller.
                     for (int j = FileInfoList.Length - 1; j >= 0; j--)
                     {
-                        byte[] array = DataCache[j];
-                        float num8 = 0f;
-                        if (thumbnail != null && array != null)
+                        byte[] Candidate = DataCache[j];
+                        float Diff = 0f;
+                        if (thumbnail != null && Candidate != null)
                         {
                             // Rows 0 and 63 are skipped, and so are the first and last pixel of
                             // each row (bytes 0-2 and 189-191), so the one-pixel border of the
@@ -577,53 +577,53 @@ namespace CyteVia
                             // comparisons.
                             for (int l = 1; l < 63; l++)
                             {
-                                int num9 = l * 64 * 3;
+                                int RowOffset = l * 64 * 3;
                                 for (int m = 3; m < 189; m++)
                                 {
-                                    num8 += MatchingFunctionTable[(int)thumbnail[num9 + m] * 256 + (int)array[num9 + m]];
+                                    Diff += MatchingFunctionTable[thumbnail[RowOffset + m] * 256 + Candidate[RowOffset + m]];
                                 }
                                 // Once a candidate's running total passes the best total so far it
                                 // cannot win, so the rest of its rows are skipped. A total cut off
                                 // this way is only a lower bound and can still come under the
                                 // 500000 cutoff below.
-                                if (num8 > MinDiff)
+                                if (Diff > MinDiff)
                                 {
                                     break;
                                 }
                             }
-                            if (num8 < MinDiff)
+                            if (Diff < MinDiff)
                             {
                                 // A video is only matched against frame images, and a still only
                                 // against non-frame files. A lower score from the other kind still
                                 // lowers nothing.
                                 if (DB.FileInfoArray[FileId].Type == Database.FileInfo.FileType.Video && bVideoFile[j])
                                 {
-                                    MinDiff = num8;
+                                    MinDiff = Diff;
                                     MaxIdx = j;
                                 }
                                 if (DB.FileInfoArray[FileId].Type != Database.FileInfo.FileType.Video && !bVideoFile[j])
                                 {
-                                    MinDiff = num8;
+                                    MinDiff = Diff;
                                     MaxIdx = j;
                                 }
                             }
                             // Near matches are gathered only when the dialog is shown. They are
                             // keyed by score, so a second candidate with exactly the same score is
                             // dropped.
-                            if (num8 < 500000.0f)
+                            if (Diff < 500000.0f)
                             {
                                 if (DB.FileInfoArray[FileId].Type == Database.FileInfo.FileType.Video && bVideoFile[j])
                                 {
-                                    if (bDisplayDialog && !TopMatchingFiles.ContainsKey(num8))
+                                    if (bDisplayDialog && !TopMatchingFiles.ContainsKey(Diff))
                                     {
-                                        TopMatchingFiles.Add(num8, j);
+                                        TopMatchingFiles.Add(Diff, j);
                                     }
                                 }
                                 if (DB.FileInfoArray[FileId].Type != Database.FileInfo.FileType.Video && !bVideoFile[j])
                                 {
-                                    if (bDisplayDialog && !TopMatchingFiles.ContainsKey(num8))
+                                    if (bDisplayDialog && !TopMatchingFiles.ContainsKey(Diff))
                                     {
-                                        TopMatchingFiles.Add(num8, j);
+                                        TopMatchingFiles.Add(Diff, j);
                                     }
                                 }
                             }
@@ -1142,16 +1142,16 @@ namespace CyteVia
                     {
                         int Idx = FolderFileInfoList[j];
 
-                        byte[] array = ThumbCache.GetThumbnailData(FileInfoList[Idx].ThumbnailOffset);
+                        byte[] Candidate = ThumbCache.GetThumbnailData(FileInfoList[Idx].ThumbnailOffset);
                         float Diff = 0.0f;
-                        if ((thumbnail != null) && (array != null))
+                        if ((thumbnail != null) && (Candidate != null))
                         {
                             for (int m = 1; m < 63; m++)
                             {
-                                int num9 = m * 64 * 3;
+                                int RowOffset = m * 64 * 3;
                                 for (int n = 3; n < 189; n++)
                                 {
-                                    Diff += MatchingFunctionTable[(int)thumbnail[num9 + n] * 256 + (int)array[num9 + n]];
+                                    Diff += MatchingFunctionTable[thumbnail[RowOffset + n] * 256 + Candidate[RowOffset + n]];
                                 }
                                 if (Diff > MinDiff)
                                 {
