@@ -108,11 +108,11 @@ namespace CyteVia
                 PortfolioBackPath = reader.ReadString();
             }
             DestinationPath = reader.ReadString();
-            int num = reader.ReadInt32();
+            int FileCount = reader.ReadInt32();
 
-            if (num > 0)
+            if (FileCount > 0)
             {
-                FileInfoList = new FileIndexInfo[num];
+                FileInfoList = new FileIndexInfo[FileCount];
                 for (int i = 0; i < FileInfoList.Length; i++)
                 {
                     try
@@ -636,16 +636,16 @@ namespace CyteVia
                     {
                         for (int k = 0; k < DB.FileUniqueList[FileGroup].FilesIds.Length; k++)
                         {
-                            int num = DB.FileUniqueList[FileGroup].FilesIds[k];
-                            DB.FileInfoArray[num].Filename = FileInfoList[MaxIdx].Filename;
+                            int FileIndex = DB.FileUniqueList[FileGroup].FilesIds[k];
+                            DB.FileInfoArray[FileIndex].Filename = FileInfoList[MaxIdx].Filename;
                             // Frame files stand for a video. "…\Frames\clip_Frame3.jpg" goes back
                             // to "…\clip".
-                            if (DB.FileInfoArray[num].Type == Database.FileInfo.FileType.Video && IsVideoFrameFilename(DB.FileInfoArray[num].Filename))
+                            if (DB.FileInfoArray[FileIndex].Type == Database.FileInfo.FileType.Video && IsVideoFrameFilename(DB.FileInfoArray[FileIndex].Filename))
                             {
-                                DB.FileInfoArray[num].Filename = FilenameFromFrameFilename(DB.FileInfoArray[num].Filename);
+                                DB.FileInfoArray[FileIndex].Filename = FilenameFromFrameFilename(DB.FileInfoArray[FileIndex].Filename);
                             }
-                            DB.FileInfoArray[num].FileWidth = (int)FileInfoList[MaxIdx].FileWidth;
-                            DB.FileInfoArray[num].FileHeight = (int)FileInfoList[MaxIdx].FileHeight;
+                            DB.FileInfoArray[FileIndex].FileWidth = (int)FileInfoList[MaxIdx].FileWidth;
+                            DB.FileInfoArray[FileIndex].FileHeight = (int)FileInfoList[MaxIdx].FileHeight;
                         }
                         retval = true;
                         // One matched file decides the whole group, so the other files in it are
@@ -738,14 +738,14 @@ namespace CyteVia
                             MaxIdx = myList[matchForm.SelectedIndex].Value;
                             for (int k = 0; k < DB.FileUniqueList[FileGroup].FilesIds.Length; k++)
                             {
-                                int num = DB.FileUniqueList[FileGroup].FilesIds[k];
-                                DB.FileInfoArray[num].Filename = FileInfoList[MaxIdx].Filename;
-                                if (DB.FileInfoArray[num].Type == Database.FileInfo.FileType.Video && IsVideoFrameFilename(DB.FileInfoArray[num].Filename))
+                                int FileIndex = DB.FileUniqueList[FileGroup].FilesIds[k];
+                                DB.FileInfoArray[FileIndex].Filename = FileInfoList[MaxIdx].Filename;
+                                if (DB.FileInfoArray[FileIndex].Type == Database.FileInfo.FileType.Video && IsVideoFrameFilename(DB.FileInfoArray[FileIndex].Filename))
                                 {
-                                    DB.FileInfoArray[num].Filename = FilenameFromFrameFilename(DB.FileInfoArray[num].Filename);
+                                    DB.FileInfoArray[FileIndex].Filename = FilenameFromFrameFilename(DB.FileInfoArray[FileIndex].Filename);
                                 }
-                                DB.FileInfoArray[num].FileWidth = (int)FileInfoList[MaxIdx].FileWidth;
-                                DB.FileInfoArray[num].FileHeight = (int)FileInfoList[MaxIdx].FileHeight;
+                                DB.FileInfoArray[FileIndex].FileWidth = (int)FileInfoList[MaxIdx].FileWidth;
+                                DB.FileInfoArray[FileIndex].FileHeight = (int)FileInfoList[MaxIdx].FileHeight;
                             }
                             retval = true;
                             break;
@@ -760,8 +760,8 @@ namespace CyteVia
             {
                 for (int k = 0; k < DB.FileUniqueList[FileGroup].FilesIds.Length; k++)
                 {
-                    int num = DB.FileUniqueList[FileGroup].FilesIds[k];
-                    DB.FileInfoArray[num].Filename = "ZNOTFOUND";
+                    int FileIndex = DB.FileUniqueList[FileGroup].FilesIds[k];
+                    DB.FileInfoArray[FileIndex].Filename = "ZNOTFOUND";
                 }
             }
 
@@ -1204,12 +1204,12 @@ namespace CyteVia
                                     }
                                     for (int k = 0; k < DB.FileUniqueList[FileUnique].FilesIds.Length; k++)
                                     {
-                                        int num = DB.FileUniqueList[FileUnique].FilesIds[k];
-                                        DB.FileInfoArray[num].Filename = FilenameSelected;
+                                        int FileIndex = DB.FileUniqueList[FileUnique].FilesIds[k];
+                                        DB.FileInfoArray[FileIndex].Filename = FilenameSelected;
                                         if (imgFileSelected != null)
                                         {
-                                            DB.FileInfoArray[num].FileWidth = imgFileSelected.Width;
-                                            DB.FileInfoArray[num].FileHeight = imgFileSelected.Height;
+                                            DB.FileInfoArray[FileIndex].FileWidth = imgFileSelected.Width;
+                                            DB.FileInfoArray[FileIndex].FileHeight = imgFileSelected.Height;
                                         }
                                     }
                                     FilenameFound = true;
@@ -1222,10 +1222,10 @@ namespace CyteVia
                         {
                             for (int k = 0; k < DB.FileUniqueList[FileUnique].FilesIds.Length; k++)
                             {
-                                int num = DB.FileUniqueList[FileUnique].FilesIds[k];
-                                DB.FileInfoArray[num].Filename = FileInfoList[MaxIdx].Filename;
-                                DB.FileInfoArray[num].FileWidth = (int)FileInfoList[MaxIdx].FileWidth;
-                                DB.FileInfoArray[num].FileHeight = (int)FileInfoList[MaxIdx].FileHeight;
+                                int FileIndex = DB.FileUniqueList[FileUnique].FilesIds[k];
+                                DB.FileInfoArray[FileIndex].Filename = FileInfoList[MaxIdx].Filename;
+                                DB.FileInfoArray[FileIndex].FileWidth = (int)FileInfoList[MaxIdx].FileWidth;
+                                DB.FileInfoArray[FileIndex].FileHeight = (int)FileInfoList[MaxIdx].FileHeight;
                             }
                             FilenameFound = true;
                             break;
@@ -1237,8 +1237,8 @@ namespace CyteVia
             {
                 for (int k = 0; k < DB.FileUniqueList[FileUnique].FilesIds.Length; k++)
                 {
-                    int num = DB.FileUniqueList[FileUnique].FilesIds[k];
-                    DB.FileInfoArray[num].Filename = "ZNOTFOUND";
+                    int FileIndex = DB.FileUniqueList[FileUnique].FilesIds[k];
+                    DB.FileInfoArray[FileIndex].Filename = "ZNOTFOUND";
                 }
             }
         }
