@@ -178,8 +178,7 @@ namespace CyteVia
                 {
                     // An empty index is written as a count of 0, which Load turns back into a null
                     // FileInfoList.
-                    int num = 0;
-                    writer.Write(num);
+                    writer.Write(0);
                 }
                 writer.Close();
             }
