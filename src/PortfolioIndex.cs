@@ -717,18 +717,18 @@ namespace CyteVia
                                 }
                                 FilePath = FilePath + "\\" + Filename + ".jpg";
                             }
-                            Image imgTemp = null;
+                            Image imgCandidate = null;
 
                             // Missing files still add a null entry, which keeps each image's
                             // position equal to its position in myList.
                             if (File.Exists(FilePath))
                             {
-                                imgTemp = Image.FromFile(FilePath);
-                                imgTemp = imgTemp.GetThumbnailImage(110, 100, new Image.GetThumbnailImageAbort(ThumbnailCallback), IntPtr.Zero);
+                                imgCandidate = Image.FromFile(FilePath);
+                                imgCandidate = imgCandidate.GetThumbnailImage(110, 100, new Image.GetThumbnailImageAbort(ThumbnailCallback), IntPtr.Zero);
                                 GC.Collect();
                                 GC.WaitForPendingFinalizers();
                             }
-                            matchForm.Images2.Add(imgTemp);
+                            matchForm.Images2.Add(imgCandidate);
                         }
                         if (matchForm.ShowDialog() == System.Windows.Forms.DialogResult.OK && matchForm.SelectedIndex != -1)
                         {
