@@ -108,11 +108,11 @@ namespace CyteVia
                 PortfolioBackPath = reader.ReadString();
             }
             DestinationPath = reader.ReadString();
-            int num = reader.ReadInt32();
+            int FileCount = reader.ReadInt32();
 
-            if (num > 0)
+            if (FileCount > 0)
             {
-                FileInfoList = new FileIndexInfo[num];
+                FileInfoList = new FileIndexInfo[FileCount];
                 for (int i = 0; i < FileInfoList.Length; i++)
                 {
                     try
@@ -178,8 +178,7 @@ namespace CyteVia
                 {
                     // An empty index is written as a count of 0, which Load turns back into a null
                     // FileInfoList.
-                    int num = 0;
-                    writer.Write(num);
+                    writer.Write(0);
                 }
                 writer.Close();
             }
@@ -567,9 +566,9 @@ namespace CyteVia
                     // entry stays best, because the test for replacing it is strictly smaller.
                     for (int j = FileInfoList.Length - 1; j >= 0; j--)
                     {
-                        byte[] array = DataCache[j];
-                        float num8 = 0f;
-                        if (thumbnail != null && array != null)
+                        byte[] Candidate = DataCache[j];
+                        float Diff = 0f;
+                        if (thumbnail != null && Candidate != null)
                         {
                             // Rows 0 and 63 are skipped, and so are the first and last pixel of
                             // each row (bytes 0-2 and 189-191), so the one-pixel border of the
@@ -577,53 +576,53 @@ namespace CyteVia
                             // comparisons.
                             for (int l = 1; l < 63; l++)
                             {
-                                int num9 = l * 64 * 3;
+                                int RowOffset = l * 64 * 3;
                                 for (int m = 3; m < 189; m++)
                                 {
-                                    num8 += MatchingFunctionTable[(int)thumbnail[num9 + m] * 256 + (int)array[num9 + m]];
+                                    Diff += MatchingFunctionTable[thumbnail[RowOffset + m] * 256 + Candidate[RowOffset + m]];
                                 }
                                 // Once a candidate's running total passes the best total so far it
                                 // cannot win, so the rest of its rows are skipped. A total cut off
                                 // this way is only a lower bound and can still come under the
                                 // 500000 cutoff below.
-                                if (num8 > MinDiff)
+                                if (Diff > MinDiff)
                                 {
                                     break;
                                 }
                             }
-                            if (num8 < MinDiff)
+                            if (Diff < MinDiff)
                             {
                                 // A video is only matched against frame images, and a still only
                                 // against non-frame files. A lower score from the other kind still
                                 // lowers nothing.
                                 if (DB.FileInfoArray[FileId].Type == Database.FileInfo.FileType.Video && bVideoFile[j])
                                 {
-                                    MinDiff = num8;
+                                    MinDiff = Diff;
                                     MaxIdx = j;
                                 }
                                 if (DB.FileInfoArray[FileId].Type != Database.FileInfo.FileType.Video && !bVideoFile[j])
                                 {
-                                    MinDiff = num8;
+                                    MinDiff = Diff;
                                     MaxIdx = j;
                                 }
                             }
                             // Near matches are gathered only when the dialog is shown. They are
                             // keyed by score, so a second candidate with exactly the same score is
                             // dropped.
-                            if (num8 < 500000.0f)
+                            if (Diff < 500000.0f)
                             {
                                 if (DB.FileInfoArray[FileId].Type == Database.FileInfo.FileType.Video && bVideoFile[j])
                                 {
-                                    if (bDisplayDialog && !TopMatchingFiles.ContainsKey(num8))
+                                    if (bDisplayDialog && !TopMatchingFiles.ContainsKey(Diff))
                                     {
-                                        TopMatchingFiles.Add(num8, j);
+                                        TopMatchingFiles.Add(Diff, j);
                                     }
                                 }
                                 if (DB.FileInfoArray[FileId].Type != Database.FileInfo.FileType.Video && !bVideoFile[j])
                                 {
-                                    if (bDisplayDialog && !TopMatchingFiles.ContainsKey(num8))
+                                    if (bDisplayDialog && !TopMatchingFiles.ContainsKey(Diff))
                                     {
-                                        TopMatchingFiles.Add(num8, j);
+                                        TopMatchingFiles.Add(Diff, j);
                                     }
                                 }
                             }
@@ -636,16 +635,16 @@ namespace CyteVia
                     {
                         for (int k = 0; k < DB.FileUniqueList[FileGroup].FilesIds.Length; k++)
                         {
-                            int num = DB.FileUniqueList[FileGroup].FilesIds[k];
-                            DB.FileInfoArray[num].Filename = FileInfoList[MaxIdx].Filename;
+                            int FileIndex = DB.FileUniqueList[FileGroup].FilesIds[k];
+                            DB.FileInfoArray[FileIndex].Filename = FileInfoList[MaxIdx].Filename;
                             // Frame files stand for a video. "…\Frames\clip_Frame3.jpg" goes back
                             // to "…\clip".
-                            if (DB.FileInfoArray[num].Type == Database.FileInfo.FileType.Video && IsVideoFrameFilename(DB.FileInfoArray[num].Filename))
+                            if (DB.FileInfoArray[FileIndex].Type == Database.FileInfo.FileType.Video && IsVideoFrameFilename(DB.FileInfoArray[FileIndex].Filename))
                             {
-                                DB.FileInfoArray[num].Filename = FilenameFromFrameFilename(DB.FileInfoArray[num].Filename);
+                                DB.FileInfoArray[FileIndex].Filename = FilenameFromFrameFilename(DB.FileInfoArray[FileIndex].Filename);
                             }
-                            DB.FileInfoArray[num].FileWidth = (int)FileInfoList[MaxIdx].FileWidth;
-                            DB.FileInfoArray[num].FileHeight = (int)FileInfoList[MaxIdx].FileHeight;
+                            DB.FileInfoArray[FileIndex].FileWidth = (int)FileInfoList[MaxIdx].FileWidth;
+                            DB.FileInfoArray[FileIndex].FileHeight = (int)FileInfoList[MaxIdx].FileHeight;
                         }
                         retval = true;
                         // One matched file decides the whole group, so the other files in it are
@@ -718,18 +717,18 @@ namespace CyteVia
                                 }
                                 FilePath = FilePath + "\\" + Filename + ".jpg";
                             }
-                            Image imgTemp = null;
+                            Image imgCandidate = null;
 
                             // Missing files still add a null entry, which keeps each image's
                             // position equal to its position in myList.
                             if (File.Exists(FilePath))
                             {
-                                imgTemp = Image.FromFile(FilePath);
-                                imgTemp = imgTemp.GetThumbnailImage(110, 100, new Image.GetThumbnailImageAbort(ThumbnailCallback), IntPtr.Zero);
+                                imgCandidate = Image.FromFile(FilePath);
+                                imgCandidate = imgCandidate.GetThumbnailImage(110, 100, new Image.GetThumbnailImageAbort(ThumbnailCallback), IntPtr.Zero);
                                 GC.Collect();
                                 GC.WaitForPendingFinalizers();
                             }
-                            matchForm.Images2.Add(imgTemp);
+                            matchForm.Images2.Add(imgCandidate);
                         }
                         if (matchForm.ShowDialog() == System.Windows.Forms.DialogResult.OK && matchForm.SelectedIndex != -1)
                         {
@@ -738,14 +737,14 @@ namespace CyteVia
                             MaxIdx = myList[matchForm.SelectedIndex].Value;
                             for (int k = 0; k < DB.FileUniqueList[FileGroup].FilesIds.Length; k++)
                             {
-                                int num = DB.FileUniqueList[FileGroup].FilesIds[k];
-                                DB.FileInfoArray[num].Filename = FileInfoList[MaxIdx].Filename;
-                                if (DB.FileInfoArray[num].Type == Database.FileInfo.FileType.Video && IsVideoFrameFilename(DB.FileInfoArray[num].Filename))
+                                int FileIndex = DB.FileUniqueList[FileGroup].FilesIds[k];
+                                DB.FileInfoArray[FileIndex].Filename = FileInfoList[MaxIdx].Filename;
+                                if (DB.FileInfoArray[FileIndex].Type == Database.FileInfo.FileType.Video && IsVideoFrameFilename(DB.FileInfoArray[FileIndex].Filename))
                                 {
-                                    DB.FileInfoArray[num].Filename = FilenameFromFrameFilename(DB.FileInfoArray[num].Filename);
+                                    DB.FileInfoArray[FileIndex].Filename = FilenameFromFrameFilename(DB.FileInfoArray[FileIndex].Filename);
                                 }
-                                DB.FileInfoArray[num].FileWidth = (int)FileInfoList[MaxIdx].FileWidth;
-                                DB.FileInfoArray[num].FileHeight = (int)FileInfoList[MaxIdx].FileHeight;
+                                DB.FileInfoArray[FileIndex].FileWidth = (int)FileInfoList[MaxIdx].FileWidth;
+                                DB.FileInfoArray[FileIndex].FileHeight = (int)FileInfoList[MaxIdx].FileHeight;
                             }
                             retval = true;
                             break;
@@ -760,8 +759,8 @@ namespace CyteVia
             {
                 for (int k = 0; k < DB.FileUniqueList[FileGroup].FilesIds.Length; k++)
                 {
-                    int num = DB.FileUniqueList[FileGroup].FilesIds[k];
-                    DB.FileInfoArray[num].Filename = "ZNOTFOUND";
+                    int FileIndex = DB.FileUniqueList[FileGroup].FilesIds[k];
+                    DB.FileInfoArray[FileIndex].Filename = "ZNOTFOUND";
                 }
             }
 
@@ -1142,16 +1141,16 @@ namespace CyteVia
                     {
                         int Idx = FolderFileInfoList[j];
 
-                        byte[] array = ThumbCache.GetThumbnailData(FileInfoList[Idx].ThumbnailOffset);
+                        byte[] Candidate = ThumbCache.GetThumbnailData(FileInfoList[Idx].ThumbnailOffset);
                         float Diff = 0.0f;
-                        if ((thumbnail != null) && (array != null))
+                        if ((thumbnail != null) && (Candidate != null))
                         {
                             for (int m = 1; m < 63; m++)
                             {
-                                int num9 = m * 64 * 3;
+                                int RowOffset = m * 64 * 3;
                                 for (int n = 3; n < 189; n++)
                                 {
-                                    Diff += MatchingFunctionTable[(int)thumbnail[num9 + n] * 256 + (int)array[num9 + n]];
+                                    Diff += MatchingFunctionTable[thumbnail[RowOffset + n] * 256 + Candidate[RowOffset + n]];
                                 }
                                 if (Diff > MinDiff)
                                 {
@@ -1204,12 +1203,12 @@ namespace CyteVia
                                     }
                                     for (int k = 0; k < DB.FileUniqueList[FileUnique].FilesIds.Length; k++)
                                     {
-                                        int num = DB.FileUniqueList[FileUnique].FilesIds[k];
-                                        DB.FileInfoArray[num].Filename = FilenameSelected;
+                                        int FileIndex = DB.FileUniqueList[FileUnique].FilesIds[k];
+                                        DB.FileInfoArray[FileIndex].Filename = FilenameSelected;
                                         if (imgFileSelected != null)
                                         {
-                                            DB.FileInfoArray[num].FileWidth = imgFileSelected.Width;
-                                            DB.FileInfoArray[num].FileHeight = imgFileSelected.Height;
+                                            DB.FileInfoArray[FileIndex].FileWidth = imgFileSelected.Width;
+                                            DB.FileInfoArray[FileIndex].FileHeight = imgFileSelected.Height;
                                         }
                                     }
                                     FilenameFound = true;
@@ -1222,10 +1221,10 @@ namespace CyteVia
                         {
                             for (int k = 0; k < DB.FileUniqueList[FileUnique].FilesIds.Length; k++)
                             {
-                                int num = DB.FileUniqueList[FileUnique].FilesIds[k];
-                                DB.FileInfoArray[num].Filename = FileInfoList[MaxIdx].Filename;
-                                DB.FileInfoArray[num].FileWidth = (int)FileInfoList[MaxIdx].FileWidth;
-                                DB.FileInfoArray[num].FileHeight = (int)FileInfoList[MaxIdx].FileHeight;
+                                int FileIndex = DB.FileUniqueList[FileUnique].FilesIds[k];
+                                DB.FileInfoArray[FileIndex].Filename = FileInfoList[MaxIdx].Filename;
+                                DB.FileInfoArray[FileIndex].FileWidth = (int)FileInfoList[MaxIdx].FileWidth;
+                                DB.FileInfoArray[FileIndex].FileHeight = (int)FileInfoList[MaxIdx].FileHeight;
                             }
                             FilenameFound = true;
                             break;
@@ -1237,8 +1236,8 @@ namespace CyteVia
             {
                 for (int k = 0; k < DB.FileUniqueList[FileUnique].FilesIds.Length; k++)
                 {
-                    int num = DB.FileUniqueList[FileUnique].FilesIds[k];
-                    DB.FileInfoArray[num].Filename = "ZNOTFOUND";
+                    int FileIndex = DB.FileUniqueList[FileUnique].FilesIds[k];
+                    DB.FileInfoArray[FileIndex].Filename = "ZNOTFOUND";
                 }
             }
         }
