@@ -747,7 +747,7 @@ namespace CyteVia
             this.lsbPhotoSet.SelectionMode = System.Windows.Forms.SelectionMode.MultiExtended;
             this.lsbPhotoSet.Size = new System.Drawing.Size(252, 304);
             this.lsbPhotoSet.Name = "lsbPhotoSet";
-            this.lsbPhotoSet.SelectedIndexChanged += new System.EventHandler(this.cmbPhotoSet_SelectedIndexChanged);
+            this.lsbPhotoSet.SelectedIndexChanged += new System.EventHandler(this.lsbPhotoSet_SelectedIndexChanged);
             // 
             // panel35
             // 

@@ -467,7 +467,7 @@ namespace CyteVia
         /// Applies a change of fileset selection to the buttons, portfolio, stats, keywords and
         /// composites. A repeat of the same selection is ignored.
         /// </summary>
-        private void cmbPhotoSet_SelectedIndexChanged(object sender, EventArgs e)
+        private void lsbPhotoSet_SelectedIndexChanged(object sender, EventArgs e)
         {
             if (bIgnorePhotoSetIndexChange)
             {
@@ -493,8 +493,8 @@ namespace CyteVia
                 return;
             }
 
-            // There is a bug in cmbPhotoSet.SelectedIndexChanged that is being triggered twice,
-            // one as a result of this function setting cmbPhotoSet.SelectedIndex to 0
+            // There is a bug in lsbPhotoSet.SelectedIndexChanged that is being triggered twice,
+            // one as a result of this function setting lsbPhotoSet.SelectedIndex to 0
             // The fix is to track an old index value and comparea agains it
             lblShowAgenciesOn.Enabled = lsbPhotoSet.SelectedItems.Count <= 1;
             lblShowAgenciesOff.Enabled = lsbPhotoSet.SelectedItems.Count <= 1;
