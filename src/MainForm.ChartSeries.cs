@@ -280,7 +280,7 @@ namespace CyteVia
             // Agencies 1 to 6 are compared against agency 0, but those holding Database.FileAgeMax
             // are skipped so that value never becomes the maximum. Agency 0 is taken as the
             // starting value without that check.
-            for (int i = 1; i < 7; i++)
+            for (int i = 1; i < Database.AgencyCount; i++)
             {
                 if (MaxAgePerAgency[i] != Database.FileAgeMax && MaxAgePerAgency[i] > MaxAge)
                     MaxAge = MaxAgePerAgency[i];
@@ -304,7 +304,7 @@ namespace CyteVia
                 {
                     // Exactly seven agencies are assumed here, matching Database.AgencyNames and
                     // the per-agency arrays.
-                    for (int i = 0; i < 7; i++)
+                    for (int i = 0; i < Database.AgencyCount; i++)
                     {
                         int SeriesCount = AddChartSeries(chartParams, ref PrimaryChart, Database.AgencyNames[i], Downloads);
                         int LastValidBucketIndex = buckets.GetLastValidBucketIndex(MaxAgePerAgency[i]);
@@ -331,7 +331,7 @@ namespace CyteVia
                     // The same oldest-age rule is applied per file set, using that set's
                     // per-agency ages.
                     MaxAge = MaxAgePerSetPerAgency[i][0];
-                    for (int j = 1; j < 7; j++)
+                    for (int j = 1; j < Database.AgencyCount; j++)
                     {
                         if (MaxAgePerSetPerAgency[i][j] != Database.FileAgeMax && MaxAgePerSetPerAgency[i][j] > MaxAge)
                             MaxAge = MaxAgePerSetPerAgency[i][j];

@@ -106,7 +106,7 @@ namespace CyteVia
 
                 // This is fixed at seven entries. ValuesPerAgency and Database.AgencyNames must
                 // both hold at least seven items, and point i must match agency i.
-                for (int i = 0; i < 7; i++)
+                for (int i = 0; i < Database.AgencyCount; i++)
                 {
                     total += ValuesPerAgency[i];
 

@@ -214,15 +214,15 @@ namespace CyteVia
                 }
 
                 // Seven slots, one per AgencyType value used for indexing.
-                results.RevenuePerAgency = new double[7];
+                results.RevenuePerAgency = new double[Database.AgencyCount];
                 // One slot per entry in the string table. GetSalesStats adds country sales by
                 // string index, and BuildSalesByCountry turns the index back into a name.
                 results.SalesPerCountry = new double[logic.DB.GetStringCount()];
-                results.LastMonthRevenuePerAgency = new double[7];
-                results.FilesPerAgency = new double[7];
-                results.FilesSoldPerAgency = new double[7];
-                results.DownloadsPerAgency = new double[7];
-                results.MaxAgePerAgency = new int[7];
+                results.LastMonthRevenuePerAgency = new double[Database.AgencyCount];
+                results.FilesPerAgency = new double[Database.AgencyCount];
+                results.FilesSoldPerAgency = new double[Database.AgencyCount];
+                results.DownloadsPerAgency = new double[Database.AgencyCount];
+                results.MaxAgePerAgency = new int[Database.AgencyCount];
                 // MaxAge is still 0 here, so every per-agency maximum starts at 0.
                 for (int i = 0; i < results.MaxAgePerAgency.Length; i++)
                     results.MaxAgePerAgency[i] = results.MaxAge;
@@ -243,7 +243,7 @@ namespace CyteVia
                 {
                     results.MaxAgePerSet[i] = results.MaxAge;
 
-                    results.MaxAgePerSetPerAgency[i] = new int[7];
+                    results.MaxAgePerSetPerAgency[i] = new int[Database.AgencyCount];
                     for (int j = 0; j < results.MaxAgePerSetPerAgency[i].Length; j++)
                         results.MaxAgePerSetPerAgency[i][j] = results.MaxAge;
                 }

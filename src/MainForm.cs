@@ -52,7 +52,7 @@ namespace CyteVia
         string LastManualMatchFolder = @"e:\Stock\Portfolio";
 
         bool[] FileTypeFilter = new bool[7];
-        bool[] AgencyFilter = new bool[7];
+        bool[] AgencyFilter = new bool[Database.AgencyCount];
         int[] SalesFilter = new int[4];
         private bool bTagsTableUpdating = false;
 
