@@ -402,7 +402,7 @@ namespace CyteVia
             {
                 float Revenue = logic.DB.FileUniqueList[logic.FileArray[e.ItemIndex].FileUniqueIndex].TotalEstimatedRevenue;
 
-                if( cmbSortBy.SelectedIndex == 21 )
+                if( cmbSortBy.SelectedIndex == (int)PortfolioSortMode.SortByGroupByShot )
                 {
                     int g = logic.FileArray[e.ItemIndex].FileUniqueIndex;
                     while (logic.DB.FileUniqueList[g].NextFileInGroup != 0)
@@ -904,7 +904,7 @@ namespace CyteVia
 
                                 if (login == "owner@mail.example")
                                 {
-                                    cmbSortBy.SelectedIndex = 19;
+                                    cmbSortBy.SelectedIndex = (int)PortfolioSortMode.SortByFilename;
                                 }
 
                                 if (logic.FileArray != null)
