@@ -245,9 +245,9 @@ namespace CyteVia
 
                     int size = Database.ThumbMemCache.GetThumbnailSize();
 
-                    int a = (int)FileToolTip.Tag;
+                    int itemIndex = (int)FileToolTip.Tag;
 
-                    int file_id = (int)lstPortfolio.Items[a].Tag;
+                    int file_id = (int)lstPortfolio.Items[itemIndex].Tag;
 
                     int x = e.Bounds.Left + 2;
                     int y = e.Bounds.Top + 2;
@@ -257,7 +257,7 @@ namespace CyteVia
                         int fileIndex = logic.DB.FileUniqueList[file_id].FilesIds[i];
 
                         long offset;
-                        Image image = logic.DB.GetThumbnail(fileIndex, a, out offset);
+                        Image image = logic.DB.GetThumbnail(fileIndex, itemIndex, out offset);
 
                         e.Graphics.DrawImage(image, x, y);
 
@@ -278,19 +278,19 @@ namespace CyteVia
             if (FileToolTip.OwnerDraw && FileToolTip.Tag != null)
             {
                 int size = Database.ThumbMemCache.GetThumbnailSize();
-                int a = (int)FileToolTip.Tag;
+                int itemIndex = (int)FileToolTip.Tag;
 
-                int file_id = (int)lstPortfolio.Items[a].Tag;
+                int file_id = (int)lstPortfolio.Items[itemIndex].Tag;
 
                 Size ToolTipSize = new Size(0, 0);
                 ToolTipSize.Height = (size+2) * logic.DB.FileUniqueList[file_id].FilesIds.Length + 2;
 
                 for (int i = 0; i < logic.DB.FileUniqueList[file_id].FilesIds.Length; i++)
                 {
-                    int itemIndex = logic.DB.FileUniqueList[file_id].FilesIds[i];
-                    string AgencyText = logic.DB.FileInfoArray[itemIndex].Type.ToString() + ": " +
-                        logic.DB.FileInfoArray[itemIndex].Agency.ToString() + " - " + logic.DB.FileInfoArray[itemIndex].Status.ToString() +
-                        " (" + logic.DB.FileInfoArray[itemIndex].UploadDate.ToString() + ")";
+                    int fileIndex = logic.DB.FileUniqueList[file_id].FilesIds[i];
+                    string AgencyText = logic.DB.FileInfoArray[fileIndex].Type.ToString() + ": " +
+                        logic.DB.FileInfoArray[fileIndex].Agency.ToString() + " - " + logic.DB.FileInfoArray[fileIndex].Status.ToString() +
+                        " (" + logic.DB.FileInfoArray[fileIndex].UploadDate.ToString() + ")";
 
                     Size TextSize = TextRenderer.MeasureText(AgencyText, Control.DefaultFont);
 
@@ -404,11 +404,11 @@ namespace CyteVia
 
                 if( cmbSortBy.SelectedIndex == (int)PortfolioSortMode.SortByGroupByShot )
                 {
-                    int g = logic.FileArray[e.ItemIndex].FileUniqueIndex;
-                    while (logic.DB.FileUniqueList[g].NextFileInGroup != 0)
+                    int GroupFileIndex = logic.FileArray[e.ItemIndex].FileUniqueIndex;
+                    while (logic.DB.FileUniqueList[GroupFileIndex].NextFileInGroup != 0)
                     {
-                        g = logic.DB.FileUniqueList[g].NextFileInGroup;
-                        Revenue += logic.DB.FileUniqueList[g].TotalEstimatedRevenue;
+                        GroupFileIndex = logic.DB.FileUniqueList[GroupFileIndex].NextFileInGroup;
+                        Revenue += logic.DB.FileUniqueList[GroupFileIndex].TotalEstimatedRevenue;
                     }
                 }
 
@@ -948,12 +948,12 @@ namespace CyteVia
                         {
                             for (int j = 0; j < logic.DB.FileUniqueList[FileUniqueIndex].FilesIds.Length; j++)
                             {
-                                int iStockIndex = logic.DB.FileUniqueList[FileUniqueIndex].FilesIds[j];
+                                int FileIndex = logic.DB.FileUniqueList[FileUniqueIndex].FilesIds[j];
 
-                                logic.DB.FileInfoArray[iStockIndex].Title = "";
-                                logic.DB.FileInfoArray[iStockIndex].Description = "";
+                                logic.DB.FileInfoArray[FileIndex].Title = "";
+                                logic.DB.FileInfoArray[FileIndex].Description = "";
 
-                                logic.DB.ClearFileKeywords(iStockIndex);
+                                logic.DB.ClearFileKeywords(FileIndex);
                             }
                         }
                     }
