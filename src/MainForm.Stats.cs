@@ -265,14 +265,14 @@ namespace CyteVia
                     UpdateFileStats(FileList_i, chartParams, 
                                     ref results, ref ItemSales, ref ItemRevenue, -1);
 
-                    int block = FileList_i;
+                    int GroupFileId = FileList_i;
 
                     // Grouped files form a chain through NextFileInGroup, and 0 ends the chain.
                     // Each follow-on file is counted as if it had been selected directly.
-                    while (logic.DB.FileUniqueList[block].NextFileInGroup != 0)
+                    while (logic.DB.FileUniqueList[GroupFileId].NextFileInGroup != 0)
                     {
-                        block = logic.DB.FileUniqueList[block].NextFileInGroup;
-                        UpdateFileStats(block, chartParams, 
+                        GroupFileId = logic.DB.FileUniqueList[GroupFileId].NextFileInGroup;
+                        UpdateFileStats(GroupFileId, chartParams, 
                                         ref results, ref ItemSales, ref ItemRevenue, -1);
                     }
                 }
@@ -427,22 +427,22 @@ namespace CyteVia
                             if (logic.DB.FileInfoArray[FileId].KeywordSales != null)
                             {
 
-                                foreach (FileKeywordSaleInfo fileInfo in logic.DB.FileInfoArray[FileId].KeywordSales)
+                                foreach (FileKeywordSaleInfo KeywordSale in logic.DB.FileInfoArray[FileId].KeywordSales)
                                 {
                                     // -1 marks a sale record with no keyword, and it is skipped.
-                                    if (fileInfo.KeywordIndex != -1)
+                                    if (KeywordSale.KeywordIndex != -1)
                                     {
-                                        results.AllKeywordSales[fileInfo.KeywordIndex].DownloadCount += fileInfo.DreamstimeSalesCount;
-                                        results.AllKeywordSales[fileInfo.KeywordIndex].Revenue += fileInfo.DreamstimeRevenue;
+                                        results.AllKeywordSales[KeywordSale.KeywordIndex].DownloadCount += KeywordSale.DreamstimeSalesCount;
+                                        results.AllKeywordSales[KeywordSale.KeywordIndex].Revenue += KeywordSale.DreamstimeRevenue;
 
-                                        if (fileInfo.ShutterstockPercent > 0)
+                                        if (KeywordSale.ShutterstockPercent > 0)
                                         {
                                             // Shutterstock sales are shared out by the keyword's
                                             // fraction, so download counts can be fractional. For
                                             // example, 0.25 x 8 sales = 2.0 downloads and 0.25 x
                                             // 12 USD = 3 USD.
-                                            results.AllKeywordSales[fileInfo.KeywordIndex].DownloadCount += fileInfo.ShutterstockPercent * logic.DB.FileInfoArray[FileId].TotalShutterstockSales;
-                                            results.AllKeywordSales[fileInfo.KeywordIndex].Revenue += fileInfo.ShutterstockPercent * logic.DB.FileInfoArray[FileId].TotalShutterstockRevenue;
+                                            results.AllKeywordSales[KeywordSale.KeywordIndex].DownloadCount += KeywordSale.ShutterstockPercent * logic.DB.FileInfoArray[FileId].TotalShutterstockSales;
+                                            results.AllKeywordSales[KeywordSale.KeywordIndex].Revenue += KeywordSale.ShutterstockPercent * logic.DB.FileInfoArray[FileId].TotalShutterstockRevenue;
                                         }
 
                                     }
