@@ -289,15 +289,15 @@ namespace CyteVia
             {
                 if (!chartParams.bPerAgency)
                 {
-                    int SeriesCount = AddChartSeries(chartParams, ref PrimaryChart, GetChartTitle(chartParams.type), Downloads);
+                    int SeriesIndex = AddChartSeries(chartParams, ref PrimaryChart, GetChartTitle(chartParams.type), Downloads);
                     int LastValidBucketIndex = buckets.GetLastValidBucketIndex(MaxAge);
                     // The bound is inclusive, and buckets past the last valid index are not
                     // plotted at all, rather than plotted as zero.
                     for (int j = 0; j <= LastValidBucketIndex; j++)
                     {
                         if (Downloads)
-                            PrimaryChart.Series[SeriesCount].Points.AddXY(j + PositionOffset, buckets.Buckets[j].SalesCount);
-                        else PrimaryChart.Series[SeriesCount].Points.AddXY(j + PositionOffset, buckets.Buckets[j].Revenue);
+                            PrimaryChart.Series[SeriesIndex].Points.AddXY(j + PositionOffset, buckets.Buckets[j].SalesCount);
+                        else PrimaryChart.Series[SeriesIndex].Points.AddXY(j + PositionOffset, buckets.Buckets[j].Revenue);
                     }
                 }
                 else
@@ -306,15 +306,15 @@ namespace CyteVia
                     // the per-agency arrays.
                     for (int i = 0; i < Database.AgencyCount; i++)
                     {
-                        int SeriesCount = AddChartSeries(chartParams, ref PrimaryChart, Database.AgencyNames[i], Downloads);
+                        int SeriesIndex = AddChartSeries(chartParams, ref PrimaryChart, Database.AgencyNames[i], Downloads);
                         int LastValidBucketIndex = buckets.GetLastValidBucketIndex(MaxAgePerAgency[i]);
                         for (int j = 0; j <= LastValidBucketIndex; j++)
                         {
                             if (Downloads)
-                                PrimaryChart.Series[SeriesCount].Points.AddXY(
+                                PrimaryChart.Series[SeriesIndex].Points.AddXY(
                                     j + PositionOffset, buckets.Buckets[j].SalesPerAgency[i].SalesCount);
                             else
-                                PrimaryChart.Series[SeriesCount].Points.AddXY(
+                                PrimaryChart.Series[SeriesIndex].Points.AddXY(
                                     j + PositionOffset, buckets.Buckets[j].SalesPerAgency[i].Revenue);
 
                         }
@@ -336,13 +336,13 @@ namespace CyteVia
                         if (MaxAgePerSetPerAgency[i][j] != Database.FileAgeMax && MaxAgePerSetPerAgency[i][j] > MaxAge)
                             MaxAge = MaxAgePerSetPerAgency[i][j];
                     }
-                    int SeriesCount = AddChartSeries(chartParams, ref PrimaryChart, chartParams.FileSetNames[i], Downloads);
+                    int SeriesIndex = AddChartSeries(chartParams, ref PrimaryChart, chartParams.FileSetNames[i], Downloads);
                     int LastValidBucketIndex = bucketsPerSet[i].GetLastValidBucketIndex(MaxAge);
                     for (int j = 0; j <= LastValidBucketIndex; j++)
                     {
                         if (Downloads)
-                            PrimaryChart.Series[SeriesCount].Points.AddXY(j + PositionOffset, bucketsPerSet[i].Buckets[j].SalesCount);
-                        else PrimaryChart.Series[SeriesCount].Points.AddXY(j + PositionOffset, bucketsPerSet[i].Buckets[j].Revenue);
+                            PrimaryChart.Series[SeriesIndex].Points.AddXY(j + PositionOffset, bucketsPerSet[i].Buckets[j].SalesCount);
+                        else PrimaryChart.Series[SeriesIndex].Points.AddXY(j + PositionOffset, bucketsPerSet[i].Buckets[j].Revenue);
                     }
                 }
                 // The labels take their length from the first set only, so every set's bucket list
