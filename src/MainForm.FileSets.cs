@@ -705,7 +705,7 @@ namespace CyteVia
                         // exactly.
                         int[] selectedFilesetFiles = addFilesDlg.GetSelectedFiles();
                         int[] newFileset = new int[logic.DB.FileSets[selectedFileSetIndex].FilesIds.Length];
-                        int num = 0;
+                        int keptCount = 0;
                         float revenue = 0;
                         float lastMonthRevenue = 0;
                         float budget = 0;
@@ -715,7 +715,7 @@ namespace CyteVia
                             int fileId = logic.DB.FileSets[selectedFileSetIndex].FilesIds[i];
                             if (Array.IndexOf(selectedFilesetFiles, fileId) < 0)
                             {
-                                newFileset[num++] = fileId;
+                                newFileset[keptCount++] = fileId;
                                 revenue += logic.DB.FileUniqueList[fileId].Revenue;
                                 lastMonthRevenue += logic.DB.FileUniqueList[fileId].RevenueLastMonth;
                                 budget += logic.DB.FileUniqueList[fileId].Budget;
@@ -724,9 +724,9 @@ namespace CyteVia
 
                         // Trims the array to the kept count. When no files remain, the list
                         // becomes empty; null is the All Files group, which lists every file.
-                        if (num > 0)
+                        if (keptCount > 0)
                         {
-                            Array.Resize(ref newFileset, num);
+                            Array.Resize(ref newFileset, keptCount);
                         }
                         else
                         {
