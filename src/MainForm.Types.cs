@@ -193,9 +193,9 @@ namespace CyteVia
 
             public int Compare(object o1, object o2)
             {
-                ListViewItem x2 = (ListViewItem)o2;
+                ListViewItem Item2 = (ListViewItem)o2;
 
-                string Text2 = x2.SubItems[ByColumn].Text;
+                string Text2 = Item2.SubItems[ByColumn].Text;
                 // A trailing percent sign is stripped so percentage columns parse as numbers.
                 if (Text2 != null && Text2.Length > 0 && Text2[Text2.Length - 1] == '%')
                 {
@@ -216,7 +216,7 @@ namespace CyteVia
                 {
                     // The direction comes from the owning ListView's Sorting property, so set it
                     // before calling Sort.
-                    if (x2.ListView.Sorting == SortOrder.Ascending)
+                    if (Item2.ListView.Sorting == SortOrder.Ascending)
                     {
                         ret = String.Compare(Text1, Text2);
                     }
@@ -227,19 +227,19 @@ namespace CyteVia
                 }
                 else
                 {
-                    // num1 holds o2's value and num2 holds o1's, so the Ascending branch still
+                    // Value2 holds o2's value and Value1 holds o1's, so the Ascending branch
                     // orders o1 before o2 by value. Convert.ToSingle uses the current culture and
                     // throws on an empty or non-numeric cell.
-                    float num1 = Convert.ToSingle(Text2);
-                    float num2 = Convert.ToSingle(Text1);
+                    float Value2 = Convert.ToSingle(Text2);
+                    float Value1 = Convert.ToSingle(Text1);
 
-                    if (x2.ListView.Sorting == SortOrder.Ascending)
+                    if (Item2.ListView.Sorting == SortOrder.Ascending)
                     {
-                        ret = num2.CompareTo(num1);
+                        ret = Value1.CompareTo(Value2);
                     }
                     else
                     {
-                        ret = num1.CompareTo(num2);
+                        ret = Value2.CompareTo(Value1);
                     }
                 }
 
