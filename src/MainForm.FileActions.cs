@@ -200,13 +200,13 @@ namespace CyteVia
                                     // When the stored path is missing, keep it without its drive
                                     // letter and try drives C through Y in turn. This finds files
                                     // whose drive letter changed, and opens the first match only.
-                                    string s = logic.DB.FileInfoArray[fi].Filename.Substring(1);
+                                    string PathWithoutDrive = logic.DB.FileInfoArray[fi].Filename.Substring(1);
                                     for (char d = 'C'; d < 'Z'; d++)
                                     {
-                                        string t = "" + d + s;
-                                        if (System.IO.File.Exists(t))
+                                        string CandidatePath = "" + d + PathWithoutDrive;
+                                        if (System.IO.File.Exists(CandidatePath))
                                         {
-                                            System.Diagnostics.Process.Start(t);
+                                            System.Diagnostics.Process.Start(CandidatePath);
                                             break;
                                         }
                                     }
