@@ -567,7 +567,7 @@ namespace CyteVia
                 // Each thumbnail is scaled to 150 pixels high. A 300x200 image gives ratio 200/150
                 // and becomes 225 pixels wide.
                 double ratio = (double)img.Height / ThumbnailRequiredHeight;
-                int width = (int)((double)img.Width / ratio);
+                int width = (int)(img.Width / ratio);
                 if (CurrentX + width + ThumbnailPadding > ImageWidth)
                 {
                     ImageHeight += ThumbnailRequiredHeight + ThumbnailPadding;
@@ -585,7 +585,7 @@ namespace CyteVia
             {
                 Image img = images[i];
                 double ratio = (double)img.Height / ThumbnailRequiredHeight;
-                int width = (int)((double)img.Width / ratio);
+                int width = (int)(img.Width / ratio);
                 if (CurrentX + width + ThumbnailPadding > ImageWidth + PagePadding)
                 {
                     CurrentY += ThumbnailRequiredHeight + ThumbnailPadding;
@@ -628,8 +628,8 @@ namespace CyteVia
             // square. An 800x400 image at size 256 becomes 256x128 with a 64-pixel band above and
             // below.
             float ratio = (float)Math.Max(Original.Width, Original.Height) / ThumbnailSize;
-            int NewWidth = (int)((float)Original.Width / ratio);
-            int NewHeight = (int)((float)Original.Height / ratio);
+            int NewWidth = (int)(Original.Width / ratio);
+            int NewHeight = (int)(Original.Height / ratio);
             Bitmap bmp = new Bitmap(ThumbnailSize, ThumbnailSize, System.Drawing.Imaging.PixelFormat.Format24bppRgb);
             Graphics g = Graphics.FromImage(bmp);
             g.Clear(System.Drawing.Color.White);

@@ -18,8 +18,8 @@ namespace CyteVia
             AgencyChart.Series.Add(GetAgencyChartTitle());
 
             // Calculate chart min and max
-            double min = (double)ValuesPerAgency[0];
-            double max = (double)ValuesPerAgency[0];
+            double min = ValuesPerAgency[0];
+            double max = ValuesPerAgency[0];
             foreach (var nvalue in ValuesPerAgency)
             {
                 // Each value is narrowed to float before the compare. This only matters for the

@@ -675,7 +675,7 @@ namespace CyteVia
 
             // This guards against dividing by zero when nothing is selected.
             if (chartParams.FileList.Length > 0)
-                estrevperfile = PotentialTotalRevenue / (double)chartParams.FileList.Length;
+                estrevperfile = PotentialTotalRevenue / chartParams.FileList.Length;
 
             AddStat("Estimated Revenue/File", "Average estimated revennue per file", string.Format("{0:0.##} USD", estrevperfile));
 
@@ -726,7 +726,7 @@ namespace CyteVia
                 double avgres = 0;
 
                 if (chartParams.FileList.Length > 0)
-                    avgres = results.TotalMegapixels / (double)chartParams.FileList.Length;
+                    avgres = results.TotalMegapixels / chartParams.FileList.Length;
 
                 AddStat("Average Resolution", "Average file resolution in megapixels", string.Format("{0:0.##} MP", avgres));
 
