@@ -614,7 +614,7 @@ namespace CyteVia
 					ListViewItem item = new ListViewItem(logic.DB.FileKeywords[i].Word);
 
 					item.SubItems.Add(String.Format("{0:0.##}", logic.DB.FileKeywords[i].Revenue));
-					item.SubItems.Add(logic.DB.FileKeywords[i].FileCount.ToString() ?? "");
+					item.SubItems.Add(logic.DB.FileKeywords[i].FileCount.ToString());
 
 					float fRevPerFile = logic.DB.FileKeywords[i].FileCount > 0 ? logic.DB.FileKeywords[i].RevenueLastMonth / logic.DB.FileKeywords[i].FileCount : 0;
 					item.SubItems.Add(String.Format("{0:0.##}", fRevPerFile));

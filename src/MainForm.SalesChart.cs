@@ -659,7 +659,7 @@ namespace CyteVia
                 // The current year is preselected.
                 for (int y = logic.DB.OldestFileUploadDate.Year; y <= System.DateTime.Now.Year + 5; y++)
                 {
-                    cbSalesYear.Items.Add(y.ToString() ?? "");
+                    cbSalesYear.Items.Add(y.ToString());
                     if (System.DateTime.Now.Year == y)
                     {
                         SelectIndex = cbSalesYear.Items.Count - 1;
@@ -836,7 +836,7 @@ namespace CyteVia
             {
                 NewSize = 200;
             }
-            cbThumbnailSize.Text = NewSize.ToString() ?? "";
+            cbThumbnailSize.Text = NewSize.ToString();
             if (ThumbnailSize != NewSize)
             {
                 ThumbnailSize = NewSize;
