@@ -55,8 +55,7 @@ namespace CyteVia
                 // connection limit is used up.
                 using (HttpWebResponse httpWebReponse = (HttpWebResponse)httpWebRequest.GetResponse())
                 {
-                    Image image = Image.FromStream(httpWebReponse.GetResponseStream());
-                    return image;
+                    return Image.FromStream(httpWebReponse.GetResponseStream());
                 }
             }
             catch(Exception e)

@@ -792,8 +792,7 @@ namespace CyteVia
         public static bool IsConnectedToInternet()
         {
             MainForm.InternetConnectionState inetState = 0;
-            bool connectionAvailable = MainForm.InternetGetConnectedState(ref inetState, 0);
-            return connectionAvailable;
+            return MainForm.InternetGetConnectedState(ref inetState, 0);
         }
 
         private void lstPortfolio_RetrieveVirtualItem(object sender, RetrieveVirtualItemEventArgs e)

@@ -131,8 +131,7 @@ namespace CyteVia
                 for (int i = 0; i < lsbPhotoSet.SelectedIndices.Count; i++)
                 {
                     // FileSetList maps set-list rows to FileSets indexes.
-                    int ind = FileSetList[lsbPhotoSet.SelectedIndices[i]];
-                    f.FileSetIndexes[i] = ind;
+                    f.FileSetIndexes[i] = FileSetList[lsbPhotoSet.SelectedIndices[i]];
                 }
                 f.DB = logic.DB;
                 f.ShowDialog();
@@ -158,8 +157,7 @@ namespace CyteVia
                 f.FileSetIndexes = new int[lsbPhotoSet.SelectedIndices.Count];
                 for (int i = 0; i < lsbPhotoSet.SelectedIndices.Count; i++)
                 {
-                    int ind = FileSetList[lsbPhotoSet.SelectedIndices[i]];
-                    f.FileSetIndexes[i] = ind;
+                    f.FileSetIndexes[i] = FileSetList[lsbPhotoSet.SelectedIndices[i]];
                 }
                 f.DB = logic.DB;
                 f.ShowDialog();

@@ -789,8 +789,7 @@ namespace CyteVia
             var selectedFilesets = new List<int>();
             for (int index = 0; index < lsbPhotoSet.SelectedIndices.Count; index++)
             {
-                int fileSetIdx = FileSetList[lsbPhotoSet.SelectedIndices[index]];
-                selectedFilesets.Add(fileSetIdx);
+                selectedFilesets.Add(FileSetList[lsbPhotoSet.SelectedIndices[index]]);
             }
 
             // Delete filesets starting from the bottom of the pile. Do not reverse the sorting or it will crash

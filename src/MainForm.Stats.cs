@@ -40,8 +40,6 @@ namespace CyteVia
                 // every agency value that can occur.
                 if (chartParams.AgencyFilter[(int)logic.DB.FileInfoArray[FileId].Agency])
                 {
-                    FileInfo fileInfo = logic.DB.FileInfoArray[FileId];
-
                     int FileSales = 0;
                     double FileRevenue = 0;
                     double FileLastMonthRevenue = 0;
@@ -355,8 +353,6 @@ namespace CyteVia
                                         // per-set revenue arrays are not touched here.
                                         if (chartParams.AgencyFilter[(int)logic.DB.FileInfoArray[FileId2].Agency])
                                         {
-                                            FileInfo fileInfo = logic.DB.FileInfoArray[FileId2];
-
                                             int FileSales = 0;
                                             double FileRevenue = 0;
                                             double FileLastMonthRevenue = 0;
