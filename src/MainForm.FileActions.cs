@@ -540,13 +540,13 @@ namespace CyteVia
             if (lstPortfolio.SelectedIndices.Count == 0)
                 return null;
 
-            int ThumbnailHeight = 225;
+            int ThumbnailWidth = 225;
             int ThumbnailRequiredHeight = 150;
             int ThumbnailPadding = 5;
             int PagePadding = 5;
             // The row width fits ten 225-pixel thumbnails with 5-pixel gaps: (225+5)*10+5+1 = 2306
             // pixels, and the page is 2316 pixels wide with its padding.
-            int ImageWidth = (ThumbnailHeight + ThumbnailPadding) * 10 + ThumbnailPadding + 1;
+            int ImageWidth = (ThumbnailWidth + ThumbnailPadding) * 10 + ThumbnailPadding + 1;
             int ImageRealWidth = ImageWidth + PagePadding * 2;
             int ImageHeight = PagePadding * 2 + ThumbnailRequiredHeight + ThumbnailPadding;
 
