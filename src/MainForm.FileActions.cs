@@ -34,13 +34,13 @@ namespace CyteVia
                     {
                         // The list item Tag holds an index into FileUniqueList, not into
                         // FileInfoArray.
-                        int fi1 = (int)logic.ListItemCache[i].Tag;
-                        logic.DB.FileUniqueList[fi1].bOnline = false;
-                        if (logic.DB.FileUniqueList[fi1].FilesIds.Length > 0)
+                        int FileUniqueIndex = (int)logic.ListItemCache[i].Tag;
+                        logic.DB.FileUniqueList[FileUniqueIndex].bOnline = false;
+                        if (logic.DB.FileUniqueList[FileUniqueIndex].FilesIds.Length > 0)
                         {
-                            for (int fid = 0; fid < logic.DB.FileUniqueList[fi1].FilesIds.Length; fid++)
+                            for (int fid = 0; fid < logic.DB.FileUniqueList[FileUniqueIndex].FilesIds.Length; fid++)
                             {
-                                int fi = logic.DB.FileUniqueList[fi1].FilesIds[fid];
+                                int fi = logic.DB.FileUniqueList[FileUniqueIndex].FilesIds[fid];
                                 // Files are hidden, not removed, so indexes held in
                                 // FileUniqueList, FileSets and keywords stay valid.
                                 logic.DB.FileInfoArray[fi].Status = Database.FileInfo.FileStatus.Hidden;
@@ -70,12 +70,12 @@ namespace CyteVia
             {
                 foreach (int i in lstPortfolio.SelectedIndices)
                 {
-                    int fi1 = (int)logic.ListItemCache[i].Tag;
-                    if (logic.DB.FileUniqueList[fi1].FilesIds.Length > 0)
+                    int FileUniqueIndex = (int)logic.ListItemCache[i].Tag;
+                    if (logic.DB.FileUniqueList[FileUniqueIndex].FilesIds.Length > 0)
                     {
-                        for (int fid = 0; fid < logic.DB.FileUniqueList[fi1].FilesIds.Length; fid++)
+                        for (int fid = 0; fid < logic.DB.FileUniqueList[FileUniqueIndex].FilesIds.Length; fid++)
                         {
-                            int fi = logic.DB.FileUniqueList[fi1].FilesIds[fid];
+                            int fi = logic.DB.FileUniqueList[FileUniqueIndex].FilesIds[fid];
                             string title = logic.DB.FileInfoArray[fi].Title;
                             string description = logic.DB.FileInfoArray[fi].Description;
                             if ((title != null && title.Length > 0) || (description != null && description.Length > 0))
@@ -177,12 +177,12 @@ namespace CyteVia
             if (lstPortfolio.SelectedIndices.Count > 0)
             {
                 int i = lstPortfolio.SelectedIndices[0];
-                int fi1 = (int)logic.ListItemCache[i].Tag;
-                if (logic.DB.FileUniqueList[fi1].FilesIds.Length > 0)
+                int FileUniqueIndex = (int)logic.ListItemCache[i].Tag;
+                if (logic.DB.FileUniqueList[FileUniqueIndex].FilesIds.Length > 0)
                 {
-                    for (int fid = 0; fid < logic.DB.FileUniqueList[fi1].FilesIds.Length; fid++)
+                    for (int fid = 0; fid < logic.DB.FileUniqueList[FileUniqueIndex].FilesIds.Length; fid++)
                     {
-                        int fi = logic.DB.FileUniqueList[fi1].FilesIds[fid];
+                        int fi = logic.DB.FileUniqueList[FileUniqueIndex].FilesIds[fid];
                         // "ZNOTFOUND" marks a file whose location could not be matched, so it is
                         // treated like an empty name.
                         if (logic.DB.FileInfoArray[fi].Filename != null && logic.DB.FileInfoArray[fi].Filename != "ZNOTFOUND" && logic.DB.FileInfoArray[fi].Filename.Length > 0)
@@ -237,12 +237,12 @@ namespace CyteVia
             if (lstPortfolio.SelectedIndices.Count > 0)
             {
                 int i = lstPortfolio.SelectedIndices[0];
-                int fi1 = (int)logic.ListItemCache[i].Tag;
-                if (logic.DB.FileUniqueList[fi1].FilesIds.Length > 0)
+                int FileUniqueIndex = (int)logic.ListItemCache[i].Tag;
+                if (logic.DB.FileUniqueList[FileUniqueIndex].FilesIds.Length > 0)
                 {
-                    for (int fid = 0; fid < logic.DB.FileUniqueList[fi1].FilesIds.Length; fid++)
+                    for (int fid = 0; fid < logic.DB.FileUniqueList[FileUniqueIndex].FilesIds.Length; fid++)
                     {
-                        int fi = logic.DB.FileUniqueList[fi1].FilesIds[fid];
+                        int fi = logic.DB.FileUniqueList[FileUniqueIndex].FilesIds[fid];
                         if (logic.DB.FileInfoArray[fi].Filename != null && logic.DB.FileInfoArray[fi].Filename != "ZNOTFOUND" && logic.DB.FileInfoArray[fi].Filename.Length > 0)
                         {
                             System.Diagnostics.Process.Start(Path.GetDirectoryName(logic.DB.FileInfoArray[fi].Filename));
@@ -325,8 +325,8 @@ namespace CyteVia
                 for (int i = 0; i < lstPortfolio.SelectedIndices.Count; i++)
                 {
                     int currIndex = lstPortfolio.SelectedIndices[i];
-                    int fi1 = (int)logic.ListItemCache[currIndex].Tag;
-                    string filename = Path.GetFileName(GetFilename(fi1));
+                    int FileUniqueIndex = (int)logic.ListItemCache[currIndex].Tag;
+                    string filename = Path.GetFileName(GetFilename(FileUniqueIndex));
 
                     // Selected files with no usable filename are left out of every group and are
                     // never joined.
@@ -334,12 +334,12 @@ namespace CyteVia
                     {
                         if (FilenamesList.ContainsKey(filename))
                         {
-                            FilenamesList[filename].Add(fi1);
+                            FilenamesList[filename].Add(FileUniqueIndex);
                         }
                         else
                         {
                             List<int> tempList = new List<int>();
-                            tempList.Add(fi1);
+                            tempList.Add(FileUniqueIndex);
                             FilenamesList.Add(filename, tempList);
                         }
                     }
@@ -556,8 +556,8 @@ namespace CyteVia
             // Both must use the same wrap rule, or thumbnails would fall outside the image.
             for (int i = 0; i < lstPortfolio.SelectedIndices.Count; i++)
             {
-                int fi1 = (int)logic.ListItemCache[lstPortfolio.SelectedIndices[i]].Tag;
-                Image img = GetFirstThumbnail(logic.DB.FileUniqueList[fi1].FilesIds);
+                int FileUniqueIndex = (int)logic.ListItemCache[lstPortfolio.SelectedIndices[i]].Tag;
+                Image img = GetFirstThumbnail(logic.DB.FileUniqueList[FileUniqueIndex].FilesIds);
                 // A file with no thumbnail that loads is left off the page.
                 if (img == null)
                     continue;
@@ -680,12 +680,12 @@ namespace CyteVia
             for (int fc = 0; fc < lstPortfolio.SelectedIndices.Count; fc++)
             {
                 int i = lstPortfolio.SelectedIndices[fc];
-                int fi1 = (int)logic.ListItemCache[i].Tag;
-                if (logic.DB.FileUniqueList[fi1].FilesIds != null)
+                int FileUniqueIndex = (int)logic.ListItemCache[i].Tag;
+                if (logic.DB.FileUniqueList[FileUniqueIndex].FilesIds != null)
                 {
-                    for (int j = 0; j < logic.DB.FileUniqueList[fi1].FilesIds.Length; j++)
+                    for (int j = 0; j < logic.DB.FileUniqueList[FileUniqueIndex].FilesIds.Length; j++)
                     {
-                        int FileId = logic.DB.FileUniqueList[fi1].FilesIds[j];
+                        int FileId = logic.DB.FileUniqueList[FileUniqueIndex].FilesIds[j];
                         counters[(int)logic.DB.FileInfoArray[FileId].Type]++;
                     }
                 }
@@ -698,12 +698,12 @@ namespace CyteVia
                     for (int fc = 0; fc < lstPortfolio.SelectedIndices.Count; fc++)
                     {
                         int i = lstPortfolio.SelectedIndices[fc];
-                        int fi1 = (int)logic.ListItemCache[i].Tag;
-                        if (logic.DB.FileUniqueList[fi1].FilesIds != null)
+                        int FileUniqueIndex = (int)logic.ListItemCache[i].Tag;
+                        if (logic.DB.FileUniqueList[FileUniqueIndex].FilesIds != null)
                         {
-                            for (int j = 0; j < logic.DB.FileUniqueList[fi1].FilesIds.Length; j++)
+                            for (int j = 0; j < logic.DB.FileUniqueList[FileUniqueIndex].FilesIds.Length; j++)
                             {
-                                int FileId = logic.DB.FileUniqueList[fi1].FilesIds[j];
+                                int FileId = logic.DB.FileUniqueList[FileUniqueIndex].FilesIds[j];
                                 logic.DB.FileInfoArray[FileId].Type = f.GetNewType();
                             }
                         }
@@ -741,10 +741,10 @@ namespace CyteVia
             for (int fc = 0; fc < lstPortfolio.SelectedIndices.Count; fc++)
             {
                 int i = lstPortfolio.SelectedIndices[fc];
-                int fi1 = (int)logic.ListItemCache[i].Tag;
-                if (logic.DB.FileUniqueList[fi1].FilesIds != null)
+                int FileUniqueIndex = (int)logic.ListItemCache[i].Tag;
+                if (logic.DB.FileUniqueList[FileUniqueIndex].FilesIds != null)
                 {
-                        string Filename = logic.DB.GetFilename(fi1);
+                        string Filename = logic.DB.GetFilename(FileUniqueIndex);
                         if (Filename != null)
                         {
                             string LowerFilename = Filename.ToLower();
@@ -782,23 +782,23 @@ namespace CyteVia
                                 // A file already in the set is skipped, so running this twice adds
                                 // neither the file nor its revenue a second time.
                                 if (logic.DB.FileSets[FilesetIndex].FilesIds == null ||
-                                    Array.IndexOf(logic.DB.FileSets[FilesetIndex].FilesIds,fi1)==-1)
+                                    Array.IndexOf(logic.DB.FileSets[FilesetIndex].FilesIds,FileUniqueIndex)==-1)
                                 {
                                     if (logic.DB.FileSets[FilesetIndex].FilesIds == null)
                                     {
                                         logic.DB.FileSets[FilesetIndex].FilesIds = new int[1];
-                                        logic.DB.FileSets[FilesetIndex].FilesIds[0] = fi1;
+                                        logic.DB.FileSets[FilesetIndex].FilesIds[0] = FileUniqueIndex;
                                     }
                                     else
                                     {
                                         Array.Resize(ref logic.DB.FileSets[FilesetIndex].FilesIds, logic.DB.FileSets[FilesetIndex].FilesIds.Length + 1);
-                                        logic.DB.FileSets[FilesetIndex].FilesIds[logic.DB.FileSets[FilesetIndex].FilesIds.Length - 1] = fi1;
+                                        logic.DB.FileSets[FilesetIndex].FilesIds[logic.DB.FileSets[FilesetIndex].FilesIds.Length - 1] = FileUniqueIndex;
                                     }
                                     // The set totals are raised by hand here because only the new
                                     // file is added; there is no full recount.
-                                    logic.DB.FileSets[FilesetIndex].Revenue += logic.DB.FileUniqueList[fi1].Revenue;
-                                    logic.DB.FileSets[FilesetIndex].RevenueLastMonth += logic.DB.FileUniqueList[fi1].RevenueLastMonth;
-                                    logic.DB.FileSets[FilesetIndex].CalculatedBudget += logic.DB.FileUniqueList[fi1].Budget;
+                                    logic.DB.FileSets[FilesetIndex].Revenue += logic.DB.FileUniqueList[FileUniqueIndex].Revenue;
+                                    logic.DB.FileSets[FilesetIndex].RevenueLastMonth += logic.DB.FileUniqueList[FileUniqueIndex].RevenueLastMonth;
+                                    logic.DB.FileSets[FilesetIndex].CalculatedBudget += logic.DB.FileUniqueList[FileUniqueIndex].Budget;
                                     SetsCount++;
                                     logic.DB.SetChangedFlag();
                                 }
@@ -846,8 +846,8 @@ namespace CyteVia
             for (int fc = 0; fc < lstPortfolio.SelectedIndices.Count; fc++)
             {
                 int i = lstPortfolio.SelectedIndices[fc];
-                int fi1 = (int)logic.ListItemCache[i].Tag;
-                if (logic.DB.FileUniqueList[fi1].FilesIds != null)
+                int FileUniqueIndex = (int)logic.ListItemCache[i].Tag;
+                if (logic.DB.FileUniqueList[FileUniqueIndex].FilesIds != null)
                 {
                     dlg.InitialDirectory = LastManualMatchFolder;
                     // One file dialog opens for each selected item. Cancelling one leaves that
@@ -855,9 +855,9 @@ namespace CyteVia
                     if (dlg.ShowDialog() == DialogResult.OK)
                     {
                         LastManualMatchFolder = System.IO.Path.GetDirectoryName(dlg.FileName);
-                        for (int j = 0; j < logic.DB.FileUniqueList[fi1].FilesIds.Length; j++)
+                        for (int j = 0; j < logic.DB.FileUniqueList[FileUniqueIndex].FilesIds.Length; j++)
                         {
-                            int FileId = logic.DB.FileUniqueList[fi1].FilesIds[j];
+                            int FileId = logic.DB.FileUniqueList[FileUniqueIndex].FilesIds[j];
                             logic.DB.FileInfoArray[FileId].Filename = dlg.FileName;
                             if (logic.DB.FileInfoArray[FileId].Type == Database.FileInfo.FileType.Video && IsVideoFrameFilename(logic.DB.FileInfoArray[FileId].Filename))
                             {
@@ -926,8 +926,8 @@ namespace CyteVia
             for (int i = 0; i < lstPortfolio.SelectedIndices.Count; i++)
             {
                 int idx = lstPortfolio.SelectedIndices[i];
-                int fi1 = (int)logic.ListItemCache[idx].Tag;
-                SelectedFileIds.Add(fi1);
+                int FileUniqueIndex = (int)logic.ListItemCache[idx].Tag;
+                SelectedFileIds.Add(FileUniqueIndex);
             }
             // Sorting by the first file ID puts files uploaded close together next to each other,
             // which the gap test below relies on.
