@@ -55,8 +55,7 @@ namespace CyteVia
                 // connection limit is used up.
                 using (HttpWebResponse httpWebReponse = (HttpWebResponse)httpWebRequest.GetResponse())
                 {
-                    Image image = Image.FromStream(httpWebReponse.GetResponseStream());
-                    return image;
+                    return Image.FromStream(httpWebReponse.GetResponseStream());
                 }
             }
             catch(Exception e)
@@ -280,7 +279,7 @@ namespace CyteVia
             // Agencies 1 to 6 are compared against agency 0, but those holding Database.FileAgeMax
             // are skipped so that value never becomes the maximum. Agency 0 is taken as the
             // starting value without that check.
-            for (int i = 1; i < 7; i++)
+            for (int i = 1; i < Database.AgencyCount; i++)
             {
                 if (MaxAgePerAgency[i] != Database.FileAgeMax && MaxAgePerAgency[i] > MaxAge)
                     MaxAge = MaxAgePerAgency[i];
@@ -289,32 +288,32 @@ namespace CyteVia
             {
                 if (!chartParams.bPerAgency)
                 {
-                    int SeriesCount = AddChartSeries(chartParams, ref PrimaryChart, GetChartTitle(chartParams.type), Downloads);
+                    int SeriesIndex = AddChartSeries(chartParams, ref PrimaryChart, GetChartTitle(chartParams.type), Downloads);
                     int LastValidBucketIndex = buckets.GetLastValidBucketIndex(MaxAge);
                     // The bound is inclusive, and buckets past the last valid index are not
                     // plotted at all, rather than plotted as zero.
                     for (int j = 0; j <= LastValidBucketIndex; j++)
                     {
                         if (Downloads)
-                            PrimaryChart.Series[SeriesCount].Points.AddXY(j + PositionOffset, buckets.Buckets[j].SalesCount);
-                        else PrimaryChart.Series[SeriesCount].Points.AddXY(j + PositionOffset, buckets.Buckets[j].Revenue);
+                            PrimaryChart.Series[SeriesIndex].Points.AddXY(j + PositionOffset, buckets.Buckets[j].SalesCount);
+                        else PrimaryChart.Series[SeriesIndex].Points.AddXY(j + PositionOffset, buckets.Buckets[j].Revenue);
                     }
                 }
                 else
                 {
                     // Exactly seven agencies are assumed here, matching Database.AgencyNames and
                     // the per-agency arrays.
-                    for (int i = 0; i < 7; i++)
+                    for (int i = 0; i < Database.AgencyCount; i++)
                     {
-                        int SeriesCount = AddChartSeries(chartParams, ref PrimaryChart, Database.AgencyNames[i], Downloads);
+                        int SeriesIndex = AddChartSeries(chartParams, ref PrimaryChart, Database.AgencyNames[i], Downloads);
                         int LastValidBucketIndex = buckets.GetLastValidBucketIndex(MaxAgePerAgency[i]);
                         for (int j = 0; j <= LastValidBucketIndex; j++)
                         {
                             if (Downloads)
-                                PrimaryChart.Series[SeriesCount].Points.AddXY(
+                                PrimaryChart.Series[SeriesIndex].Points.AddXY(
                                     j + PositionOffset, buckets.Buckets[j].SalesPerAgency[i].SalesCount);
                             else
-                                PrimaryChart.Series[SeriesCount].Points.AddXY(
+                                PrimaryChart.Series[SeriesIndex].Points.AddXY(
                                     j + PositionOffset, buckets.Buckets[j].SalesPerAgency[i].Revenue);
 
                         }
@@ -331,18 +330,18 @@ namespace CyteVia
                     // The same oldest-age rule is applied per file set, using that set's
                     // per-agency ages.
                     MaxAge = MaxAgePerSetPerAgency[i][0];
-                    for (int j = 1; j < 7; j++)
+                    for (int j = 1; j < Database.AgencyCount; j++)
                     {
                         if (MaxAgePerSetPerAgency[i][j] != Database.FileAgeMax && MaxAgePerSetPerAgency[i][j] > MaxAge)
                             MaxAge = MaxAgePerSetPerAgency[i][j];
                     }
-                    int SeriesCount = AddChartSeries(chartParams, ref PrimaryChart, chartParams.FileSetNames[i], Downloads);
+                    int SeriesIndex = AddChartSeries(chartParams, ref PrimaryChart, chartParams.FileSetNames[i], Downloads);
                     int LastValidBucketIndex = bucketsPerSet[i].GetLastValidBucketIndex(MaxAge);
                     for (int j = 0; j <= LastValidBucketIndex; j++)
                     {
                         if (Downloads)
-                            PrimaryChart.Series[SeriesCount].Points.AddXY(j + PositionOffset, bucketsPerSet[i].Buckets[j].SalesCount);
-                        else PrimaryChart.Series[SeriesCount].Points.AddXY(j + PositionOffset, bucketsPerSet[i].Buckets[j].Revenue);
+                            PrimaryChart.Series[SeriesIndex].Points.AddXY(j + PositionOffset, bucketsPerSet[i].Buckets[j].SalesCount);
+                        else PrimaryChart.Series[SeriesIndex].Points.AddXY(j + PositionOffset, bucketsPerSet[i].Buckets[j].Revenue);
                     }
                 }
                 // The labels take their length from the first set only, so every set's bucket list

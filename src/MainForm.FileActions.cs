@@ -34,13 +34,13 @@ namespace CyteVia
                     {
                         // The list item Tag holds an index into FileUniqueList, not into
                         // FileInfoArray.
-                        int fi1 = (int)logic.ListItemCache[i].Tag;
-                        logic.DB.FileUniqueList[fi1].bOnline = false;
-                        if (logic.DB.FileUniqueList[fi1].FilesIds.Length > 0)
+                        int FileUniqueIndex = (int)logic.ListItemCache[i].Tag;
+                        logic.DB.FileUniqueList[FileUniqueIndex].bOnline = false;
+                        if (logic.DB.FileUniqueList[FileUniqueIndex].FilesIds.Length > 0)
                         {
-                            for (int fid = 0; fid < logic.DB.FileUniqueList[fi1].FilesIds.Length; fid++)
+                            for (int fid = 0; fid < logic.DB.FileUniqueList[FileUniqueIndex].FilesIds.Length; fid++)
                             {
-                                int fi = logic.DB.FileUniqueList[fi1].FilesIds[fid];
+                                int fi = logic.DB.FileUniqueList[FileUniqueIndex].FilesIds[fid];
                                 // Files are hidden, not removed, so indexes held in
                                 // FileUniqueList, FileSets and keywords stay valid.
                                 logic.DB.FileInfoArray[fi].Status = Database.FileInfo.FileStatus.Hidden;
@@ -70,12 +70,12 @@ namespace CyteVia
             {
                 foreach (int i in lstPortfolio.SelectedIndices)
                 {
-                    int fi1 = (int)logic.ListItemCache[i].Tag;
-                    if (logic.DB.FileUniqueList[fi1].FilesIds.Length > 0)
+                    int FileUniqueIndex = (int)logic.ListItemCache[i].Tag;
+                    if (logic.DB.FileUniqueList[FileUniqueIndex].FilesIds.Length > 0)
                     {
-                        for (int fid = 0; fid < logic.DB.FileUniqueList[fi1].FilesIds.Length; fid++)
+                        for (int fid = 0; fid < logic.DB.FileUniqueList[FileUniqueIndex].FilesIds.Length; fid++)
                         {
-                            int fi = logic.DB.FileUniqueList[fi1].FilesIds[fid];
+                            int fi = logic.DB.FileUniqueList[FileUniqueIndex].FilesIds[fid];
                             string title = logic.DB.FileInfoArray[fi].Title;
                             string description = logic.DB.FileInfoArray[fi].Description;
                             if ((title != null && title.Length > 0) || (description != null && description.Length > 0))
@@ -131,8 +131,7 @@ namespace CyteVia
                 for (int i = 0; i < lsbPhotoSet.SelectedIndices.Count; i++)
                 {
                     // FileSetList maps set-list rows to FileSets indexes.
-                    int ind = FileSetList[lsbPhotoSet.SelectedIndices[i]];
-                    f.FileSetIndexes[i] = ind;
+                    f.FileSetIndexes[i] = FileSetList[lsbPhotoSet.SelectedIndices[i]];
                 }
                 f.DB = logic.DB;
                 f.ShowDialog();
@@ -158,8 +157,7 @@ namespace CyteVia
                 f.FileSetIndexes = new int[lsbPhotoSet.SelectedIndices.Count];
                 for (int i = 0; i < lsbPhotoSet.SelectedIndices.Count; i++)
                 {
-                    int ind = FileSetList[lsbPhotoSet.SelectedIndices[i]];
-                    f.FileSetIndexes[i] = ind;
+                    f.FileSetIndexes[i] = FileSetList[lsbPhotoSet.SelectedIndices[i]];
                 }
                 f.DB = logic.DB;
                 f.ShowDialog();
@@ -179,12 +177,12 @@ namespace CyteVia
             if (lstPortfolio.SelectedIndices.Count > 0)
             {
                 int i = lstPortfolio.SelectedIndices[0];
-                int fi1 = (int)logic.ListItemCache[i].Tag;
-                if (logic.DB.FileUniqueList[fi1].FilesIds.Length > 0)
+                int FileUniqueIndex = (int)logic.ListItemCache[i].Tag;
+                if (logic.DB.FileUniqueList[FileUniqueIndex].FilesIds.Length > 0)
                 {
-                    for (int fid = 0; fid < logic.DB.FileUniqueList[fi1].FilesIds.Length; fid++)
+                    for (int fid = 0; fid < logic.DB.FileUniqueList[FileUniqueIndex].FilesIds.Length; fid++)
                     {
-                        int fi = logic.DB.FileUniqueList[fi1].FilesIds[fid];
+                        int fi = logic.DB.FileUniqueList[FileUniqueIndex].FilesIds[fid];
                         // "ZNOTFOUND" marks a file whose location could not be matched, so it is
                         // treated like an empty name.
                         if (logic.DB.FileInfoArray[fi].Filename != null && logic.DB.FileInfoArray[fi].Filename != "ZNOTFOUND" && logic.DB.FileInfoArray[fi].Filename.Length > 0)
@@ -200,13 +198,13 @@ namespace CyteVia
                                     // When the stored path is missing, keep it without its drive
                                     // letter and try drives C through Y in turn. This finds files
                                     // whose drive letter changed, and opens the first match only.
-                                    string s = logic.DB.FileInfoArray[fi].Filename.Substring(1);
+                                    string PathWithoutDrive = logic.DB.FileInfoArray[fi].Filename.Substring(1);
                                     for (char d = 'C'; d < 'Z'; d++)
                                     {
-                                        string t = "" + d + s;
-                                        if (System.IO.File.Exists(t))
+                                        string CandidatePath = "" + d + PathWithoutDrive;
+                                        if (System.IO.File.Exists(CandidatePath))
                                         {
-                                            System.Diagnostics.Process.Start(t);
+                                            System.Diagnostics.Process.Start(CandidatePath);
                                             break;
                                         }
                                     }
@@ -239,12 +237,12 @@ namespace CyteVia
             if (lstPortfolio.SelectedIndices.Count > 0)
             {
                 int i = lstPortfolio.SelectedIndices[0];
-                int fi1 = (int)logic.ListItemCache[i].Tag;
-                if (logic.DB.FileUniqueList[fi1].FilesIds.Length > 0)
+                int FileUniqueIndex = (int)logic.ListItemCache[i].Tag;
+                if (logic.DB.FileUniqueList[FileUniqueIndex].FilesIds.Length > 0)
                 {
-                    for (int fid = 0; fid < logic.DB.FileUniqueList[fi1].FilesIds.Length; fid++)
+                    for (int fid = 0; fid < logic.DB.FileUniqueList[FileUniqueIndex].FilesIds.Length; fid++)
                     {
-                        int fi = logic.DB.FileUniqueList[fi1].FilesIds[fid];
+                        int fi = logic.DB.FileUniqueList[FileUniqueIndex].FilesIds[fid];
                         if (logic.DB.FileInfoArray[fi].Filename != null && logic.DB.FileInfoArray[fi].Filename != "ZNOTFOUND" && logic.DB.FileInfoArray[fi].Filename.Length > 0)
                         {
                             System.Diagnostics.Process.Start(Path.GetDirectoryName(logic.DB.FileInfoArray[fi].Filename));
@@ -327,8 +325,8 @@ namespace CyteVia
                 for (int i = 0; i < lstPortfolio.SelectedIndices.Count; i++)
                 {
                     int currIndex = lstPortfolio.SelectedIndices[i];
-                    int fi1 = (int)logic.ListItemCache[currIndex].Tag;
-                    string filename = Path.GetFileName(GetFilename(fi1));
+                    int FileUniqueIndex = (int)logic.ListItemCache[currIndex].Tag;
+                    string filename = Path.GetFileName(GetFilename(FileUniqueIndex));
 
                     // Selected files with no usable filename are left out of every group and are
                     // never joined.
@@ -336,12 +334,12 @@ namespace CyteVia
                     {
                         if (FilenamesList.ContainsKey(filename))
                         {
-                            FilenamesList[filename].Add(fi1);
+                            FilenamesList[filename].Add(FileUniqueIndex);
                         }
                         else
                         {
                             List<int> tempList = new List<int>();
-                            tempList.Add(fi1);
+                            tempList.Add(FileUniqueIndex);
                             FilenamesList.Add(filename, tempList);
                         }
                     }
@@ -542,13 +540,13 @@ namespace CyteVia
             if (lstPortfolio.SelectedIndices.Count == 0)
                 return null;
 
-            int ThumbnailHeight = 225;
+            int ThumbnailWidth = 225;
             int ThumbnailRequiredHeight = 150;
             int ThumbnailPadding = 5;
             int PagePadding = 5;
             // The row width fits ten 225-pixel thumbnails with 5-pixel gaps: (225+5)*10+5+1 = 2306
             // pixels, and the page is 2316 pixels wide with its padding.
-            int ImageWidth = (ThumbnailHeight + ThumbnailPadding) * 10 + ThumbnailPadding + 1;
+            int ImageWidth = (ThumbnailWidth + ThumbnailPadding) * 10 + ThumbnailPadding + 1;
             int ImageRealWidth = ImageWidth + PagePadding * 2;
             int ImageHeight = PagePadding * 2 + ThumbnailRequiredHeight + ThumbnailPadding;
 
@@ -558,8 +556,8 @@ namespace CyteVia
             // Both must use the same wrap rule, or thumbnails would fall outside the image.
             for (int i = 0; i < lstPortfolio.SelectedIndices.Count; i++)
             {
-                int fi1 = (int)logic.ListItemCache[lstPortfolio.SelectedIndices[i]].Tag;
-                Image img = GetFirstThumbnail(logic.DB.FileUniqueList[fi1].FilesIds);
+                int FileUniqueIndex = (int)logic.ListItemCache[lstPortfolio.SelectedIndices[i]].Tag;
+                Image img = GetFirstThumbnail(logic.DB.FileUniqueList[FileUniqueIndex].FilesIds);
                 // A file with no thumbnail that loads is left off the page.
                 if (img == null)
                     continue;
@@ -567,7 +565,7 @@ namespace CyteVia
                 // Each thumbnail is scaled to 150 pixels high. A 300x200 image gives ratio 200/150
                 // and becomes 225 pixels wide.
                 double ratio = (double)img.Height / ThumbnailRequiredHeight;
-                int width = (int)((double)img.Width / ratio);
+                int width = (int)(img.Width / ratio);
                 if (CurrentX + width + ThumbnailPadding > ImageWidth)
                 {
                     ImageHeight += ThumbnailRequiredHeight + ThumbnailPadding;
@@ -585,7 +583,7 @@ namespace CyteVia
             {
                 Image img = images[i];
                 double ratio = (double)img.Height / ThumbnailRequiredHeight;
-                int width = (int)((double)img.Width / ratio);
+                int width = (int)(img.Width / ratio);
                 if (CurrentX + width + ThumbnailPadding > ImageWidth + PagePadding)
                 {
                     CurrentY += ThumbnailRequiredHeight + ThumbnailPadding;
@@ -628,8 +626,8 @@ namespace CyteVia
             // square. An 800x400 image at size 256 becomes 256x128 with a 64-pixel band above and
             // below.
             float ratio = (float)Math.Max(Original.Width, Original.Height) / ThumbnailSize;
-            int NewWidth = (int)((float)Original.Width / ratio);
-            int NewHeight = (int)((float)Original.Height / ratio);
+            int NewWidth = (int)(Original.Width / ratio);
+            int NewHeight = (int)(Original.Height / ratio);
             Bitmap bmp = new Bitmap(ThumbnailSize, ThumbnailSize, System.Drawing.Imaging.PixelFormat.Format24bppRgb);
             Graphics g = Graphics.FromImage(bmp);
             g.Clear(System.Drawing.Color.White);
@@ -682,12 +680,12 @@ namespace CyteVia
             for (int fc = 0; fc < lstPortfolio.SelectedIndices.Count; fc++)
             {
                 int i = lstPortfolio.SelectedIndices[fc];
-                int fi1 = (int)logic.ListItemCache[i].Tag;
-                if (logic.DB.FileUniqueList[fi1].FilesIds != null)
+                int FileUniqueIndex = (int)logic.ListItemCache[i].Tag;
+                if (logic.DB.FileUniqueList[FileUniqueIndex].FilesIds != null)
                 {
-                    for (int j = 0; j < logic.DB.FileUniqueList[fi1].FilesIds.Length; j++)
+                    for (int j = 0; j < logic.DB.FileUniqueList[FileUniqueIndex].FilesIds.Length; j++)
                     {
-                        int FileId = logic.DB.FileUniqueList[fi1].FilesIds[j];
+                        int FileId = logic.DB.FileUniqueList[FileUniqueIndex].FilesIds[j];
                         counters[(int)logic.DB.FileInfoArray[FileId].Type]++;
                     }
                 }
@@ -700,12 +698,12 @@ namespace CyteVia
                     for (int fc = 0; fc < lstPortfolio.SelectedIndices.Count; fc++)
                     {
                         int i = lstPortfolio.SelectedIndices[fc];
-                        int fi1 = (int)logic.ListItemCache[i].Tag;
-                        if (logic.DB.FileUniqueList[fi1].FilesIds != null)
+                        int FileUniqueIndex = (int)logic.ListItemCache[i].Tag;
+                        if (logic.DB.FileUniqueList[FileUniqueIndex].FilesIds != null)
                         {
-                            for (int j = 0; j < logic.DB.FileUniqueList[fi1].FilesIds.Length; j++)
+                            for (int j = 0; j < logic.DB.FileUniqueList[FileUniqueIndex].FilesIds.Length; j++)
                             {
-                                int FileId = logic.DB.FileUniqueList[fi1].FilesIds[j];
+                                int FileId = logic.DB.FileUniqueList[FileUniqueIndex].FilesIds[j];
                                 logic.DB.FileInfoArray[FileId].Type = f.GetNewType();
                             }
                         }
@@ -743,10 +741,10 @@ namespace CyteVia
             for (int fc = 0; fc < lstPortfolio.SelectedIndices.Count; fc++)
             {
                 int i = lstPortfolio.SelectedIndices[fc];
-                int fi1 = (int)logic.ListItemCache[i].Tag;
-                if (logic.DB.FileUniqueList[fi1].FilesIds != null)
+                int FileUniqueIndex = (int)logic.ListItemCache[i].Tag;
+                if (logic.DB.FileUniqueList[FileUniqueIndex].FilesIds != null)
                 {
-                        string Filename = logic.DB.GetFilename(fi1);
+                        string Filename = logic.DB.GetFilename(FileUniqueIndex);
                         if (Filename != null)
                         {
                             string LowerFilename = Filename.ToLower();
@@ -784,23 +782,23 @@ namespace CyteVia
                                 // A file already in the set is skipped, so running this twice adds
                                 // neither the file nor its revenue a second time.
                                 if (logic.DB.FileSets[FilesetIndex].FilesIds == null ||
-                                    Array.IndexOf(logic.DB.FileSets[FilesetIndex].FilesIds,fi1)==-1)
+                                    Array.IndexOf(logic.DB.FileSets[FilesetIndex].FilesIds,FileUniqueIndex)==-1)
                                 {
                                     if (logic.DB.FileSets[FilesetIndex].FilesIds == null)
                                     {
                                         logic.DB.FileSets[FilesetIndex].FilesIds = new int[1];
-                                        logic.DB.FileSets[FilesetIndex].FilesIds[0] = fi1;
+                                        logic.DB.FileSets[FilesetIndex].FilesIds[0] = FileUniqueIndex;
                                     }
                                     else
                                     {
                                         Array.Resize(ref logic.DB.FileSets[FilesetIndex].FilesIds, logic.DB.FileSets[FilesetIndex].FilesIds.Length + 1);
-                                        logic.DB.FileSets[FilesetIndex].FilesIds[logic.DB.FileSets[FilesetIndex].FilesIds.Length - 1] = fi1;
+                                        logic.DB.FileSets[FilesetIndex].FilesIds[logic.DB.FileSets[FilesetIndex].FilesIds.Length - 1] = FileUniqueIndex;
                                     }
                                     // The set totals are raised by hand here because only the new
                                     // file is added; there is no full recount.
-                                    logic.DB.FileSets[FilesetIndex].Revenue += logic.DB.FileUniqueList[fi1].Revenue;
-                                    logic.DB.FileSets[FilesetIndex].RevenueLastMonth += logic.DB.FileUniqueList[fi1].RevenueLastMonth;
-                                    logic.DB.FileSets[FilesetIndex].CalculatedBudget += logic.DB.FileUniqueList[fi1].Budget;
+                                    logic.DB.FileSets[FilesetIndex].Revenue += logic.DB.FileUniqueList[FileUniqueIndex].Revenue;
+                                    logic.DB.FileSets[FilesetIndex].RevenueLastMonth += logic.DB.FileUniqueList[FileUniqueIndex].RevenueLastMonth;
+                                    logic.DB.FileSets[FilesetIndex].CalculatedBudget += logic.DB.FileUniqueList[FileUniqueIndex].Budget;
                                     SetsCount++;
                                     logic.DB.SetChangedFlag();
                                 }
@@ -848,8 +846,8 @@ namespace CyteVia
             for (int fc = 0; fc < lstPortfolio.SelectedIndices.Count; fc++)
             {
                 int i = lstPortfolio.SelectedIndices[fc];
-                int fi1 = (int)logic.ListItemCache[i].Tag;
-                if (logic.DB.FileUniqueList[fi1].FilesIds != null)
+                int FileUniqueIndex = (int)logic.ListItemCache[i].Tag;
+                if (logic.DB.FileUniqueList[FileUniqueIndex].FilesIds != null)
                 {
                     dlg.InitialDirectory = LastManualMatchFolder;
                     // One file dialog opens for each selected item. Cancelling one leaves that
@@ -857,9 +855,9 @@ namespace CyteVia
                     if (dlg.ShowDialog() == DialogResult.OK)
                     {
                         LastManualMatchFolder = System.IO.Path.GetDirectoryName(dlg.FileName);
-                        for (int j = 0; j < logic.DB.FileUniqueList[fi1].FilesIds.Length; j++)
+                        for (int j = 0; j < logic.DB.FileUniqueList[FileUniqueIndex].FilesIds.Length; j++)
                         {
-                            int FileId = logic.DB.FileUniqueList[fi1].FilesIds[j];
+                            int FileId = logic.DB.FileUniqueList[FileUniqueIndex].FilesIds[j];
                             logic.DB.FileInfoArray[FileId].Filename = dlg.FileName;
                             if (logic.DB.FileInfoArray[FileId].Type == Database.FileInfo.FileType.Video && IsVideoFrameFilename(logic.DB.FileInfoArray[FileId].Filename))
                             {
@@ -928,8 +926,8 @@ namespace CyteVia
             for (int i = 0; i < lstPortfolio.SelectedIndices.Count; i++)
             {
                 int idx = lstPortfolio.SelectedIndices[i];
-                int fi1 = (int)logic.ListItemCache[idx].Tag;
-                SelectedFileIds.Add(fi1);
+                int FileUniqueIndex = (int)logic.ListItemCache[idx].Tag;
+                SelectedFileIds.Add(FileUniqueIndex);
             }
             // Sorting by the first file ID puts files uploaded close together next to each other,
             // which the gap test below relies on.

@@ -18,8 +18,8 @@ namespace CyteVia
             AgencyChart.Series.Add(GetAgencyChartTitle());
 
             // Calculate chart min and max
-            double min = (double)ValuesPerAgency[0];
-            double max = (double)ValuesPerAgency[0];
+            double min = ValuesPerAgency[0];
+            double max = ValuesPerAgency[0];
             foreach (var nvalue in ValuesPerAgency)
             {
                 // Each value is narrowed to float before the compare. This only matters for the
@@ -106,7 +106,7 @@ namespace CyteVia
 
                 // This is fixed at seven entries. ValuesPerAgency and Database.AgencyNames must
                 // both hold at least seven items, and point i must match agency i.
-                for (int i = 0; i < 7; i++)
+                for (int i = 0; i < Database.AgencyCount; i++)
                 {
                     total += ValuesPerAgency[i];
 
@@ -467,7 +467,7 @@ namespace CyteVia
         /// Applies a change of fileset selection to the buttons, portfolio, stats, keywords and
         /// composites. A repeat of the same selection is ignored.
         /// </summary>
-        private void cmbPhotoSet_SelectedIndexChanged(object sender, EventArgs e)
+        private void lsbPhotoSet_SelectedIndexChanged(object sender, EventArgs e)
         {
             if (bIgnorePhotoSetIndexChange)
             {
@@ -493,8 +493,8 @@ namespace CyteVia
                 return;
             }
 
-            // There is a bug in cmbPhotoSet.SelectedIndexChanged that is being triggered twice,
-            // one as a result of this function setting cmbPhotoSet.SelectedIndex to 0
+            // There is a bug in lsbPhotoSet.SelectedIndexChanged that is being triggered twice,
+            // one as a result of this function setting lsbPhotoSet.SelectedIndex to 0
             // The fix is to track an old index value and comparea agains it
             lblShowAgenciesOn.Enabled = lsbPhotoSet.SelectedItems.Count <= 1;
             lblShowAgenciesOff.Enabled = lsbPhotoSet.SelectedItems.Count <= 1;
@@ -705,7 +705,7 @@ namespace CyteVia
                         // exactly.
                         int[] selectedFilesetFiles = addFilesDlg.GetSelectedFiles();
                         int[] newFileset = new int[logic.DB.FileSets[selectedFileSetIndex].FilesIds.Length];
-                        int num = 0;
+                        int keptCount = 0;
                         float revenue = 0;
                         float lastMonthRevenue = 0;
                         float budget = 0;
@@ -715,7 +715,7 @@ namespace CyteVia
                             int fileId = logic.DB.FileSets[selectedFileSetIndex].FilesIds[i];
                             if (Array.IndexOf(selectedFilesetFiles, fileId) < 0)
                             {
-                                newFileset[num++] = fileId;
+                                newFileset[keptCount++] = fileId;
                                 revenue += logic.DB.FileUniqueList[fileId].Revenue;
                                 lastMonthRevenue += logic.DB.FileUniqueList[fileId].RevenueLastMonth;
                                 budget += logic.DB.FileUniqueList[fileId].Budget;
@@ -724,9 +724,9 @@ namespace CyteVia
 
                         // Trims the array to the kept count. When no files remain, the list
                         // becomes empty; null is the All Files group, which lists every file.
-                        if (num > 0)
+                        if (keptCount > 0)
                         {
-                            Array.Resize(ref newFileset, num);
+                            Array.Resize(ref newFileset, keptCount);
                         }
                         else
                         {
@@ -789,8 +789,7 @@ namespace CyteVia
             var selectedFilesets = new List<int>();
             for (int index = 0; index < lsbPhotoSet.SelectedIndices.Count; index++)
             {
-                int fileSetIdx = FileSetList[lsbPhotoSet.SelectedIndices[index]];
-                selectedFilesets.Add(fileSetIdx);
+                selectedFilesets.Add(FileSetList[lsbPhotoSet.SelectedIndices[index]]);
             }
 
             // Delete filesets starting from the bottom of the pile. Do not reverse the sorting or it will crash

@@ -40,8 +40,6 @@ namespace CyteVia
                 // every agency value that can occur.
                 if (chartParams.AgencyFilter[(int)logic.DB.FileInfoArray[FileId].Agency])
                 {
-                    FileInfo fileInfo = logic.DB.FileInfoArray[FileId];
-
                     int FileSales = 0;
                     double FileRevenue = 0;
                     double FileLastMonthRevenue = 0;
@@ -214,15 +212,15 @@ namespace CyteVia
                 }
 
                 // Seven slots, one per AgencyType value used for indexing.
-                results.RevenuePerAgency = new double[7];
+                results.RevenuePerAgency = new double[Database.AgencyCount];
                 // One slot per entry in the string table. GetSalesStats adds country sales by
                 // string index, and BuildSalesByCountry turns the index back into a name.
                 results.SalesPerCountry = new double[logic.DB.GetStringCount()];
-                results.LastMonthRevenuePerAgency = new double[7];
-                results.FilesPerAgency = new double[7];
-                results.FilesSoldPerAgency = new double[7];
-                results.DownloadsPerAgency = new double[7];
-                results.MaxAgePerAgency = new int[7];
+                results.LastMonthRevenuePerAgency = new double[Database.AgencyCount];
+                results.FilesPerAgency = new double[Database.AgencyCount];
+                results.FilesSoldPerAgency = new double[Database.AgencyCount];
+                results.DownloadsPerAgency = new double[Database.AgencyCount];
+                results.MaxAgePerAgency = new int[Database.AgencyCount];
                 // MaxAge is still 0 here, so every per-agency maximum starts at 0.
                 for (int i = 0; i < results.MaxAgePerAgency.Length; i++)
                     results.MaxAgePerAgency[i] = results.MaxAge;
@@ -243,7 +241,7 @@ namespace CyteVia
                 {
                     results.MaxAgePerSet[i] = results.MaxAge;
 
-                    results.MaxAgePerSetPerAgency[i] = new int[7];
+                    results.MaxAgePerSetPerAgency[i] = new int[Database.AgencyCount];
                     for (int j = 0; j < results.MaxAgePerSetPerAgency[i].Length; j++)
                         results.MaxAgePerSetPerAgency[i][j] = results.MaxAge;
                 }
@@ -265,14 +263,14 @@ namespace CyteVia
                     UpdateFileStats(FileList_i, chartParams, 
                                     ref results, ref ItemSales, ref ItemRevenue, -1);
 
-                    int block = FileList_i;
+                    int GroupFileId = FileList_i;
 
                     // Grouped files form a chain through NextFileInGroup, and 0 ends the chain.
                     // Each follow-on file is counted as if it had been selected directly.
-                    while (logic.DB.FileUniqueList[block].NextFileInGroup != 0)
+                    while (logic.DB.FileUniqueList[GroupFileId].NextFileInGroup != 0)
                     {
-                        block = logic.DB.FileUniqueList[block].NextFileInGroup;
-                        UpdateFileStats(block, chartParams, 
+                        GroupFileId = logic.DB.FileUniqueList[GroupFileId].NextFileInGroup;
+                        UpdateFileStats(GroupFileId, chartParams, 
                                         ref results, ref ItemSales, ref ItemRevenue, -1);
                     }
                 }
@@ -355,8 +353,6 @@ namespace CyteVia
                                         // per-set revenue arrays are not touched here.
                                         if (chartParams.AgencyFilter[(int)logic.DB.FileInfoArray[FileId2].Agency])
                                         {
-                                            FileInfo fileInfo = logic.DB.FileInfoArray[FileId2];
-
                                             int FileSales = 0;
                                             double FileRevenue = 0;
                                             double FileLastMonthRevenue = 0;
@@ -427,22 +423,22 @@ namespace CyteVia
                             if (logic.DB.FileInfoArray[FileId].KeywordSales != null)
                             {
 
-                                foreach (FileKeywordSaleInfo fileInfo in logic.DB.FileInfoArray[FileId].KeywordSales)
+                                foreach (FileKeywordSaleInfo KeywordSale in logic.DB.FileInfoArray[FileId].KeywordSales)
                                 {
                                     // -1 marks a sale record with no keyword, and it is skipped.
-                                    if (fileInfo.KeywordIndex != -1)
+                                    if (KeywordSale.KeywordIndex != -1)
                                     {
-                                        results.AllKeywordSales[fileInfo.KeywordIndex].DownloadCount += fileInfo.DreamstimeSalesCount;
-                                        results.AllKeywordSales[fileInfo.KeywordIndex].Revenue += fileInfo.DreamstimeRevenue;
+                                        results.AllKeywordSales[KeywordSale.KeywordIndex].DownloadCount += KeywordSale.DreamstimeSalesCount;
+                                        results.AllKeywordSales[KeywordSale.KeywordIndex].Revenue += KeywordSale.DreamstimeRevenue;
 
-                                        if (fileInfo.ShutterstockPercent > 0)
+                                        if (KeywordSale.ShutterstockPercent > 0)
                                         {
                                             // Shutterstock sales are shared out by the keyword's
                                             // fraction, so download counts can be fractional. For
                                             // example, 0.25 x 8 sales = 2.0 downloads and 0.25 x
                                             // 12 USD = 3 USD.
-                                            results.AllKeywordSales[fileInfo.KeywordIndex].DownloadCount += fileInfo.ShutterstockPercent * logic.DB.FileInfoArray[FileId].TotalShutterstockSales;
-                                            results.AllKeywordSales[fileInfo.KeywordIndex].Revenue += fileInfo.ShutterstockPercent * logic.DB.FileInfoArray[FileId].TotalShutterstockRevenue;
+                                            results.AllKeywordSales[KeywordSale.KeywordIndex].DownloadCount += KeywordSale.ShutterstockPercent * logic.DB.FileInfoArray[FileId].TotalShutterstockSales;
+                                            results.AllKeywordSales[KeywordSale.KeywordIndex].Revenue += KeywordSale.ShutterstockPercent * logic.DB.FileInfoArray[FileId].TotalShutterstockRevenue;
                                         }
 
                                     }
@@ -675,7 +671,7 @@ namespace CyteVia
 
             // This guards against dividing by zero when nothing is selected.
             if (chartParams.FileList.Length > 0)
-                estrevperfile = PotentialTotalRevenue / (double)chartParams.FileList.Length;
+                estrevperfile = PotentialTotalRevenue / chartParams.FileList.Length;
 
             AddStat("Estimated Revenue/File", "Average estimated revennue per file", string.Format("{0:0.##} USD", estrevperfile));
 
@@ -726,7 +722,7 @@ namespace CyteVia
                 double avgres = 0;
 
                 if (chartParams.FileList.Length > 0)
-                    avgres = results.TotalMegapixels / (double)chartParams.FileList.Length;
+                    avgres = results.TotalMegapixels / chartParams.FileList.Length;
 
                 AddStat("Average Resolution", "Average file resolution in megapixels", string.Format("{0:0.##} MP", avgres));
 
