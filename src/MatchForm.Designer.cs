@@ -18,31 +18,31 @@ namespace CyteVia
         private void InitializeComponent()
         {
             this.components = new System.ComponentModel.Container();
-            this.lblImage1 = new System.Windows.Forms.Label();
-            this.picImage1 = new System.Windows.Forms.PictureBox();
+            this.lblThumbnail = new System.Windows.Forms.Label();
+            this.picThumbnail = new System.Windows.Forms.PictureBox();
             this.lblCandidates = new System.Windows.Forms.Label();
             this.lstCandidates = new System.Windows.Forms.ListView();
             this.imlCandidates = new System.Windows.Forms.ImageList(this.components);
             this.btnOK = new System.Windows.Forms.Button();
             this.btnCancel = new System.Windows.Forms.Button();
-            ((System.ComponentModel.ISupportInitialize)(this.picImage1)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.picThumbnail)).BeginInit();
             this.SuspendLayout();
             // 
-            // lblImage1
+            // lblThumbnail
             // 
-            this.lblImage1.AutoSize = true;
-            this.lblImage1.Location = new System.Drawing.Point(12, 9);
-            this.lblImage1.Name = "lblImage1";
-            this.lblImage1.Text = "Database file:";
+            this.lblThumbnail.AutoSize = true;
+            this.lblThumbnail.Location = new System.Drawing.Point(12, 9);
+            this.lblThumbnail.Name = "lblThumbnail";
+            this.lblThumbnail.Text = "Database file:";
             // 
-            // picImage1
+            // picThumbnail
             // 
-            this.picImage1.BorderStyle = System.Windows.Forms.BorderStyle.FixedSingle;
-            this.picImage1.Location = new System.Drawing.Point(12, 28);
-            this.picImage1.Name = "picImage1";
-            this.picImage1.Size = new System.Drawing.Size(200, 200);
-            this.picImage1.SizeMode = System.Windows.Forms.PictureBoxSizeMode.Zoom;
-            this.picImage1.TabStop = false;
+            this.picThumbnail.BorderStyle = System.Windows.Forms.BorderStyle.FixedSingle;
+            this.picThumbnail.Location = new System.Drawing.Point(12, 28);
+            this.picThumbnail.Name = "picThumbnail";
+            this.picThumbnail.Size = new System.Drawing.Size(200, 200);
+            this.picThumbnail.SizeMode = System.Windows.Forms.PictureBoxSizeMode.Zoom;
+            this.picThumbnail.TabStop = false;
             // 
             // lblCandidates
             // 
@@ -97,8 +97,8 @@ namespace CyteVia
             this.AcceptButton = this.btnOK;
             this.CancelButton = this.btnCancel;
             this.ClientSize = new System.Drawing.Size(784, 465);
-            this.Controls.Add(this.lblImage1);
-            this.Controls.Add(this.picImage1);
+            this.Controls.Add(this.lblThumbnail);
+            this.Controls.Add(this.picThumbnail);
             this.Controls.Add(this.lblCandidates);
             this.Controls.Add(this.lstCandidates);
             this.Controls.Add(this.btnOK);
@@ -108,15 +108,15 @@ namespace CyteVia
             this.StartPosition = System.Windows.Forms.FormStartPosition.CenterScreen;
             this.Text = "Match File";
             this.Load += new System.EventHandler(this.MatchForm_Load);
-            ((System.ComponentModel.ISupportInitialize)(this.picImage1)).EndInit();
+            ((System.ComponentModel.ISupportInitialize)(this.picThumbnail)).EndInit();
             this.ResumeLayout(false);
             this.PerformLayout();
         }
 
         #endregion
 
-        private System.Windows.Forms.Label lblImage1;
-        private System.Windows.Forms.PictureBox picImage1;
+        private System.Windows.Forms.Label lblThumbnail;
+        private System.Windows.Forms.PictureBox picThumbnail;
         private System.Windows.Forms.Label lblCandidates;
         private System.Windows.Forms.ListView lstCandidates;
         private System.Windows.Forms.ImageList imlCandidates;

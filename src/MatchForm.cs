@@ -7,11 +7,11 @@ namespace CyteVia
 {
     /// <summary>
     /// Shows a database thumbnail beside the closest local files. OK with a candidate picked sets
-    /// SelectedIndex to its position in Images2; otherwise it stays -1.
+    /// SelectedIndex to its position in CandidateImages; otherwise it stays -1.
     /// </summary>
     public partial class MatchForm : Form
     {
-        public List<Image> Images2;
+        public List<Image> CandidateImages;
         public int SelectedIndex = -1;
 
         public MatchForm()
@@ -19,19 +19,19 @@ namespace CyteVia
             InitializeComponent();
         }
 
-        public void SetImage1(Image Img)
+        public void SetThumbnailImage(Image Img)
         {
-            picImage1.Image = Img;
+            picThumbnail.Image = Img;
         }
 
         private void MatchForm_Load(object sender, EventArgs e)
         {
-            if (Images2 == null)
+            if (CandidateImages == null)
                 return;
             // A candidate without a picture keeps its place as an empty square.
-            for (int i = 0; i < Images2.Count; i++)
+            for (int i = 0; i < CandidateImages.Count; i++)
             {
-                imlCandidates.Images.Add(Images2[i] ?? new Bitmap(1, 1));
+                imlCandidates.Images.Add(CandidateImages[i] ?? new Bitmap(1, 1));
                 lstCandidates.Items.Add(new ListViewItem((i + 1).ToString(), i));
             }
         }

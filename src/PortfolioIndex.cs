@@ -663,8 +663,8 @@ namespace CyteVia
                         MatchForm matchForm = new MatchForm();
                         Image img1 = DB.GetThumbnailSync(FileId);
 
-                        matchForm.SetImage1(img1);
-                        matchForm.Images2 = new List<Image>();
+                        matchForm.SetThumbnailImage(img1);
+                        matchForm.CandidateImages = new List<Image>();
 
                         // Sorting by score ascending puts the closest candidates first, and only
                         // the first 100 are shown.
@@ -729,7 +729,7 @@ namespace CyteVia
                                 GC.Collect();
                                 GC.WaitForPendingFinalizers();
                             }
-                            matchForm.Images2.Add(imgTemp);
+                            matchForm.CandidateImages.Add(imgTemp);
                         }
                         if (matchForm.ShowDialog() == System.Windows.Forms.DialogResult.OK && matchForm.SelectedIndex != -1)
                         {

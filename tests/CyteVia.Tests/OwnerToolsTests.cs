@@ -173,7 +173,7 @@ namespace CyteVia.Tests
                 Assert.IsType<MatchForm>(m);
                 ListView List = Get<ListView>(m, "lstCandidates");
                 Candidates = List.Items.Count;
-                Shown = Get<PictureBox>(m, "picImage1").Image;
+                Shown = Get<PictureBox>(m, "picThumbnail").Image;
                 List.Items[0].Selected = true;
                 Get<Button>(m, "btnOK").PerformClick();
             }))
