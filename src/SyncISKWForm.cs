@@ -104,18 +104,18 @@ namespace CyteVia
                     foreach (string Word in Words)
                     {
                         // Without a tag id the word is only looked up, never added to iStock's list.
-                        int n = DB.AddIStockKeyword(null, Word);
-                        if (n == -1)
+                        int KeywordIndex = DB.AddIStockKeyword(null, Word);
+                        if (KeywordIndex == -1)
                         {
                             Unknown.Add(Word);
                             continue;
                         }
-                        if (!DB.HasIStockKeyword(FileIndex, n))
+                        if (!DB.HasIStockKeyword(FileIndex, KeywordIndex))
                         {
-                            DB.AddIStockKeyword(FileIndex, n);
+                            DB.AddIStockKeyword(FileIndex, KeywordIndex);
                             Added++;
                         }
-                        DB.AddIStockDirectTerm(FileIndex, n);
+                        DB.AddIStockDirectTerm(FileIndex, KeywordIndex);
                     }
                     string Line = "iStock " + DB.FileInfoArray[FileIndex].FileId.ToString() + ": " + Added.ToString() + " keyword(s) added";
                     if (Unknown.Count > 0)
